@@ -1,0 +1,9 @@
+namespace ValraLix.Flow.Datastructures
+{
+	/// <summary>
+	/// ClassDoc(Comment)
+	/// </summary>
+	public partial class Comment
+	{
+	}
+}

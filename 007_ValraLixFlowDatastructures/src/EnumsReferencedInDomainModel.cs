@@ -1,0 +1,6 @@
+namespace ValraLix.Flow.Datastructures
+{
+	#region Supporting data types
+
+	#endregion // Supporting data types
+}

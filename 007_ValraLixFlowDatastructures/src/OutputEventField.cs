@@ -1,0 +1,9 @@
+namespace ValraLix.Flow.Datastructures
+{
+	/// <summary>
+	/// ClassDoc(OutputEventField)
+	/// </summary>
+	public partial class OutputEventField
+	{
+	}
+}

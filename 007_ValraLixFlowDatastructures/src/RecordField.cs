@@ -1,0 +1,9 @@
+namespace ValraLix.Flow.Datastructures
+{
+	/// <summary>
+	/// ClassDoc(RecordField)
+	/// </summary>
+	public partial class RecordField
+	{
+    }
+}
