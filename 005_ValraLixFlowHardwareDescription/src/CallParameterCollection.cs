@@ -23,14 +23,14 @@ namespace ValraLix.Flow.HardwareDescription {
 			if (f.field == null) {
 				if (f.param != null)
 					AddFunctionParameter(f.param);
-				// A custom function is taken as the init call, not the main call. If several
+				// An event or init function is taken as the init call, not the main call. If several
 				// functions match, the last one added wins.
-				if (f.ItemElementName == ItemChoiceType.custom ||
-					f.ItemElementName == ItemChoiceType.init_arg0_scalar ||
-					f.ItemElementName == ItemChoiceType.init_custom)
+				if (f.ItemElementName == ItemChoiceType.@event ||
+					f.ItemElementName == ItemChoiceType.inputInit ||
+					f.ItemElementName == ItemChoiceType.outputInit)
 					initCall.Function = f.name;
-				if (f.ItemElementName == ItemChoiceType.arg0_scalar ||
-					f.ItemElementName == ItemChoiceType.custom_hex) {
+				if (f.ItemElementName == ItemChoiceType.input ||
+					f.ItemElementName == ItemChoiceType.output) {
 					call.Function = f.name;
 				}
 			} else {
@@ -62,7 +62,7 @@ namespace ValraLix.Flow.HardwareDescription {
 				// Incremented before the switch, so the first argument gets position 1.
 				i++;
 				switch (arg.ItemElementName) {
-						case ItemChoiceType1.enable:
+						case ItemChoiceType1.enabled:
 							initCall.EnabledParameterPos = i;
 							initCall.EnabledParameterReferenceType = referenceType;
 							break;
@@ -71,12 +71,12 @@ namespace ValraLix.Flow.HardwareDescription {
 							fieldParam.ParameterPos = i;
 							fieldParam.ParameterReferenceType = referenceType;
 							break;
-						case ItemChoiceType1.ifndef:
+						case ItemChoiceType1.fieldenabled:
 							var fieldEnabled = GetField(arg.Item);
 							fieldEnabled.EnabledParameterPos = i;
 							fieldEnabled.EnabledParameterReferenceType = referenceType;
 							break;
-						case ItemChoiceType1.param:
+						case ItemChoiceType1.parameter:
 							var p = GetParameter(arg.Item);
 							p.ParameterPos = i;
 							p.ParameterReferenceType = referenceType;

@@ -91,20 +91,20 @@ namespace ValraLix.Flow.HardwareDescription
 				{
 					switch (item[0].ItemElementName)
 					{
-						case ItemChoiceType.getevent: 
-						case ItemChoiceType.setevent: 
+						case ItemChoiceType.eventCallback: 
+						case ItemChoiceType.@event: 
 							CreateEvent(item);
 							break;
-						case ItemChoiceType.readevent:
-						case ItemChoiceType.writeevent: 
+						case ItemChoiceType.input:
+						case ItemChoiceType.inputInit: 
 							CreateInput(item);
 							break;
-						case ItemChoiceType.datagram:  
-						case ItemChoiceType.reqdatagram:
+						case ItemChoiceType.outputInit:  
+						case ItemChoiceType.output:
 							CreateOutput(item);
 							break;
-						case ItemChoiceType.getvariable: 
-						case ItemChoiceType.setvariable: 
+						case ItemChoiceType.getVariable: 
+						case ItemChoiceType.setVariable: 
 							CreateVariable(item);
 							break;
 						// Groups of any other kind are silently skipped.
@@ -150,12 +150,12 @@ namespace ValraLix.Flow.HardwareDescription
 		}
 
 		/// <summary>
-		/// Builds one Variable from a getvariable/setvariable group. The type comes from the first
+		/// Builds one Variable from a getVariable/setVariable group. The type comes from the first
 		/// parameter of the first function, so that function must have at least one param.
 		/// </summary>
 		private void CreateVariable(List<function> functions)
 		{
-			if (!ValidateFunctionGroup(functions, ItemChoiceType.setvariable, ItemChoiceType.getvariable)) 
+			if (!ValidateFunctionGroup(functions, ItemChoiceType.setVariable, ItemChoiceType.getVariable)) 
 				return;
 			
 			Variable newVariable = new Variable(store);
@@ -170,10 +170,10 @@ namespace ValraLix.Flow.HardwareDescription
 				if (!string.IsNullOrEmpty(func.description)) 
 					newVariable.Description = func.description;
 
-				if (func.ItemElementName == ItemChoiceType.getvariable)
+				if (func.ItemElementName == ItemChoiceType.getVariable)
 					newVariable.CallGetter       = func.name+"(*)";
 
-				if (func.ItemElementName == ItemChoiceType.setvariable)
+				if (func.ItemElementName == ItemChoiceType.setVariable)
 					newVariable.CallSetter       = func.name+"()";
 			}
 
@@ -183,12 +183,12 @@ namespace ValraLix.Flow.HardwareDescription
 		}
 
 		/// <summary>
-		/// A reqdatagram with a field name adds a single field typed from its first param. Without
-		/// a field name, each field-kind param becomes a field. datagram functions add parameters.
+		/// An output function with a field name adds a single field typed from its first param. Without
+		/// a field name, each field-kind param becomes a field. outputInit functions add parameters.
 		/// </summary>
 		private void CreateOutput(List<function> functions)
 		{
-			if (!ValidateFunctionGroup(functions, ItemChoiceType.reqdatagram, ItemChoiceType.datagram)) 
+			if (!ValidateFunctionGroup(functions, ItemChoiceType.output, ItemChoiceType.outputInit)) 
 				return;
 			
 			Output newOutput = new Output(store);
@@ -204,7 +204,7 @@ namespace ValraLix.Flow.HardwareDescription
 				if (!string.IsNullOrEmpty(func.description) && (func.field==null)) 
 					newOutput.Description = func.description;
 
-				if (func.ItemElementName==ItemChoiceType.reqdatagram)
+				if (func.ItemElementName==ItemChoiceType.output)
 				{
 					//for SerializableValue Fields
 					if(func.field!=null)
@@ -225,7 +225,7 @@ namespace ValraLix.Flow.HardwareDescription
 				}
 
 				//parameters from functions
-				if (func.ItemElementName==ItemChoiceType.datagram)
+				if (func.ItemElementName==ItemChoiceType.outputInit)
 					CreateParameter(newOutput, func);
 			}
 
@@ -242,11 +242,11 @@ namespace ValraLix.Flow.HardwareDescription
 		}
 
 		/// <summary>
-		/// Same as CreateOutput with readevent/writeevent, minus the optional flag on fields.
+		/// Same as CreateOutput with input/inputInit, minus the optional flag on fields.
 		/// </summary>
 		private void CreateInput(List<function> functions)
 		{
-			if (!ValidateFunctionGroup(functions, ItemChoiceType.writeevent, ItemChoiceType.readevent))
+			if (!ValidateFunctionGroup(functions, ItemChoiceType.inputInit, ItemChoiceType.input))
 				return;
 
 			Input newInput = new Input(store);
@@ -261,7 +261,7 @@ namespace ValraLix.Flow.HardwareDescription
 				if (!string.IsNullOrEmpty(func.description) && (func.field==null)) 
 					newInput.Description = func.description;
 
-				if (func.ItemElementName == ItemChoiceType.readevent)
+				if (func.ItemElementName == ItemChoiceType.input)
 				{
 					//for read serializable value Fields
 					if (func.field != null)
@@ -282,7 +282,7 @@ namespace ValraLix.Flow.HardwareDescription
 				}
 				
 				//parameters from functions
-				if (func.ItemElementName == ItemChoiceType.writeevent)
+				if (func.ItemElementName == ItemChoiceType.inputInit)
 					CreateParameter(newInput, func);
 			}
 
@@ -297,7 +297,7 @@ namespace ValraLix.Flow.HardwareDescription
 		/// </summary>
 		private void CreateEvent(List<function> functions)
 		{
-			if (!ValidateFunctionGroup(functions, ItemChoiceType.setevent, ItemChoiceType.getevent))
+			if (!ValidateFunctionGroup(functions, ItemChoiceType.@event, ItemChoiceType.eventCallback))
 				return;
 
 			Event newEvent = new Event(store);
@@ -316,10 +316,10 @@ namespace ValraLix.Flow.HardwareDescription
 				if (func.multiplicitySpecified) 
 					newEvent.Multiplicity = (int)func.multiplicity;
 
-				if (func.ItemElementName == ItemChoiceType.setevent)
+				if (func.ItemElementName == ItemChoiceType.@event)
 					CreateParameter(newEvent, func);
 
-				if (func.ItemElementName == ItemChoiceType.getevent)
+				if (func.ItemElementName == ItemChoiceType.eventCallback)
 					CreateField(newEvent, func);
 			}
 

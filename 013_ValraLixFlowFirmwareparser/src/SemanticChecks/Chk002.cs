@@ -79,10 +79,7 @@ namespace ValraLix.Flow.Firmwareparser.SemanticChecks
                         {
                             string getterType = CodeDescription.GetValueTypeFromPointer(getter.param[0].type);
                             string setterType = CodeDescription.GetValueTypeFromPointer(setter.param[0].type);
-                            // Only the first character of the two value types is compared, so
-                            // types that differ after the first character still pass. An empty
-                            // type string would throw here.
-                            if (getterType[0] != setterType[0])
+                            if (getterType != setterType)
                                 ReportError("002l", "The type of the parameter in both functions for '{0}' must be the same: {1}.", item.Name, functionList);
                         }
                     }

@@ -6,30 +6,29 @@ namespace ValraLix.Flow.Firmwareparser.SemanticChecks
     class Chk050 : SemanticCheckBase
     {
         /// <summary>
-        /// Maps each function kind to the annotation kinds its parameters may carry. A kind missing
-        /// from this map makes the lookup in Check throw KeyNotFoundException.
+        /// Maps each function kind to the annotation kinds its parameters may carry. Functions
+        /// without a kind (none) are left to Chk001.
         /// </summary>
         private Dictionary<ItemChoiceType, ItemChoiceType1[]> allowedAnnotations = new Dictionary<ItemChoiceType, ItemChoiceType1[]>();
 
         public Chk050(IList<ParsingMessage> messages) : base(messages)
         {
-            allowedAnnotations.Add(ItemChoiceType.@event, new[] { ItemChoiceType1.@field});
-            allowedAnnotations.Add(ItemChoiceType.getVariable, new[] { ItemChoiceType1.@field});
-            allowedAnnotations.Add(ItemChoiceType.setVariable, new[] { ItemChoiceType1.@field});
-            allowedAnnotations.Add(ItemChoiceType.input, new[] { ItemChoiceType1.@parameter, ItemChoiceType1.enabled, ItemChoiceType1.fieldenabled });
-            allowedAnnotations.Add(ItemChoiceType.output, new[] { ItemChoiceType1.@parameter, ItemChoiceType1.enabled, ItemChoiceType1.fieldenabled });
-            allowedAnnotations.Add(ItemChoiceType.control, new[] { ItemChoiceType1.parameter, ItemChoiceType1.enabled });
-            allowedAnnotations.Add(ItemChoiceType.heartbeat, new[] { ItemChoiceType1.none });
-            allowedAnnotations.Add(ItemChoiceType.documentationJson, new[] { ItemChoiceType1.none });
+            allowedAnnotations.Add(ItemChoiceType.eventCallback, new[] { ItemChoiceType1.@field});
+            allowedAnnotations.Add(ItemChoiceType.input, new[] { ItemChoiceType1.@field});
+            allowedAnnotations.Add(ItemChoiceType.output, new[] { ItemChoiceType1.@field});
+            allowedAnnotations.Add(ItemChoiceType.inputInit, new[] { ItemChoiceType1.@parameter, ItemChoiceType1.enabled, ItemChoiceType1.fieldenabled });
+            allowedAnnotations.Add(ItemChoiceType.outputInit, new[] { ItemChoiceType1.@parameter, ItemChoiceType1.enabled, ItemChoiceType1.fieldenabled });
+            allowedAnnotations.Add(ItemChoiceType.@event, new[] { ItemChoiceType1.parameter, ItemChoiceType1.enabled });
+            allowedAnnotations.Add(ItemChoiceType.getVariable, new[] { ItemChoiceType1.none });
+            allowedAnnotations.Add(ItemChoiceType.setVariable, new[] { ItemChoiceType1.none });
         }
 
         public override void Check(CodeDescription doc)
         {
             foreach (var item in doc.function)
             {
-                // Functions without a param list are skipped before the lookup, so their kind
-                // needs no entry.
-                if (item.param == null)
+                // Functions without a param list or without a kind are skipped before the lookup.
+                if (item.param == null || !allowedAnnotations.ContainsKey(item.ItemElementName))
                     continue;
                 var allowed = allowedAnnotations[item.ItemElementName];
                 // An input or output with a field set overrides the table, and its parameters may
@@ -59,7 +58,7 @@ namespace ValraLix.Flow.Firmwareparser.SemanticChecks
                             List<string> allowedStr = new List<string>();
                             foreach (var a in allowed)
                                 allowedStr.Add(a.ToString());
-                            // For control this yields "parameter, enabled".
+                            // For event this yields "parameter, enabled".
                             var allowedStrList = string.Join(", ", allowedStr.ToArray());
                             ReportError("050b", "The parameter {0} of function {1}() is missing one of the following mandatory annotations: {2}.", param.declname, item.name, allowedStrList);
                         }
