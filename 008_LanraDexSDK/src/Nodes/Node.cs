@@ -141,8 +141,6 @@ namespace LanraDex.SDK.Nodes
 			// Sent unprefixed, unlike the single-line overload.
 			var response = _networkManager.Channel.SubmitRequest(request, recognizer);
 
-			// The list overload of DecodeMessage always returns null, so callers of this method
-			// get null.
 			NetworkMessage nmsg = MessageDecoder.DecodeMessage(response);
 
 			return nmsg;

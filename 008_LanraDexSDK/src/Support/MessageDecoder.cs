@@ -77,7 +77,33 @@ namespace LanraDex.SDK.Support
         /// </summary>
         public static NetworkMessage DecodeMessage(List<String> message)
         {
-            return null;
+            NetworkMessage response = new NetworkMessage();
+
+            response.OriginalMessage = String.Join("\r\n", message.ToArray());
+            response.BulkMessage = new List<String>();
+
+            // Bulk lines name the command instead of a source, e.g. "[network:start] 2" gives
+            // CommandName "network"; the source is not known.
+            response.SourceID = -1;
+
+            if (message.Count > 0)
+            {
+                String[] parser = message[0].Split(new Char[] { ' ' })[0].Trim(new Char[] { '[', ']' }).Split(new Char[] { ':' });
+
+                if (parser.Length == 2)
+                {
+                    response.CommandName = parser[0];
+                    response.MessageType = MessageTypes.Response;
+                }
+            }
+
+            // Each line without its "[command:part]" prefix, start and end lines included.
+            foreach (String line in message)
+                response.BulkMessage.Add(line.Remove(0, line.IndexOf(']') + 1).Trim());
+
+            response.Message = String.Join("\r\n", response.BulkMessage.ToArray());
+
+            return response;
         }
     }
 }

@@ -39,8 +39,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		Source = 0,
 		Target = 1,
-		SourceRole = Source,
-		TargetRole = Target,
 	}
 
 	public enum Multiplicity
@@ -56,7 +54,6 @@ namespace Microsoft.VisualStudio.Modeling
 		DoNotPropagateCopy = 0,
 		PropagatesCopyToLinkOnly = 1,
 		PropagatesCopyToLinkAndOppositeRolePlayer = 2,
-		PropagateCopyToLinkAndOppositeRolePlayer = PropagatesCopyToLinkAndOppositeRolePlayer,
 	}
 
 	/// <summary>Describes one end of a domain relationship (put on the role property of the link class).</summary>
