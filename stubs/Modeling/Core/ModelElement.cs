@@ -19,7 +19,7 @@ namespace Microsoft.VisualStudio.Modeling
 	}
 
 	/// <summary>Role player for one role of a new link; a placeholder leaves the role empty until it is set.</summary>
-	public sealed class RoleAssignment
+	public sealed partial class RoleAssignment
 	{
 		public RoleAssignment(Guid domainRoleId, ModelElement rolePlayer)
 		{
@@ -362,6 +362,7 @@ namespace Microsoft.VisualStudio.Modeling
 					rolePlayers[role.Index] = ra.RolePlayer;
 					ra.RolePlayer.LinkList(role.Id).Add(this);
 				}
+				else if (ra.RolePlayerMoniker != null) ra.RolePlayerMoniker.Attach(this, role);
 			}
 			Store.ChangeTracker.ElementAdded(this);
 		}

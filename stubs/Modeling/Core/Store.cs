@@ -60,10 +60,10 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public bool TransactionActive { get { return TransactionManager.InTransaction; } }
 
-		/// <summary>True while the outermost open transaction was begun as a serialization (load) transaction.</summary>
+		/// <summary>True while a serialization (load) transaction is open, nested in another one or not.</summary>
 		public bool InSerializationTransaction
 		{
-			get { return TransactionManager.InTransaction && TransactionManager.CurrentTransaction.TopLevelTransaction.IsSerializing; }
+			get { return TransactionManager.InTransaction && TransactionManager.CurrentTransaction.IsSerializing; }
 		}
 
 		/// <summary>True while a transaction is being rolled back.</summary>

@@ -139,6 +139,8 @@ namespace Microsoft.VisualStudio.Modeling
 			committing = true;
 			try
 			{
+				// Monikers read by a load are resolved before any rule sees the links they fill.
+				if (Store.ResolvesMonikersAt(this)) Store.ResolvePendingMonikers(this);
 				// Rules may change the store again and so queue further rules; fire until none are left.
 				while (true)
 				{
