@@ -720,7 +720,7 @@ namespace ValraLix.Flow.HardwareDescription
 
             // Only the end of the name is compared, case-insensitively and without a dot; for
             // example "x.driverinfo" ends with "driverinfo" but not with "driver". Any other
-            // ending gives NoRestriction.
+            // ending gives Original, no restriction.
             if (fileName.EndsWith("hardware", StringComparison.InvariantCultureIgnoreCase))
                 restrictionMode = RestrictionMode.Hardware;
             else if (fileName.EndsWith("hardwareinfo", StringComparison.InvariantCultureIgnoreCase))
@@ -730,7 +730,7 @@ namespace ValraLix.Flow.HardwareDescription
             else if (fileName.EndsWith("driverinfo", StringComparison.InvariantCultureIgnoreCase))
                 restrictionMode = RestrictionMode.DriverInfo;
             else
-                restrictionMode = RestrictionMode.NoRestriction;
+                restrictionMode = RestrictionMode.Original;
 
             ValraLix.Dsl.UserRestrictions.UserRestrictionProvider.SetRestrictionMode(this.Store, (int)restrictionMode);
         }

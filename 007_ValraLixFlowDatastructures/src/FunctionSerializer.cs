@@ -219,7 +219,7 @@ namespace ValraLix.Flow.Datastructures
 			while (!serializationContext.Result.Failed && !reader.EOF && (reader.NodeType == XmlNodeType.Element))
 			{
 				DomainClassXmlSerializer serializer;
-				DomainDataDirectory directory = serializationContext.Directory;
+				DomainXmlSerializerDirectory directory = serializationContext.Directory;
 
 				serializer = directory.GetSerializer(Parameter.DomainClassId);
 				Debug.Assert(serializer != null, "Cannot find serializer for Parameter!");
@@ -262,7 +262,7 @@ namespace ValraLix.Flow.Datastructures
 			while (!serializationContext.Result.Failed && !reader.EOF && (reader.NodeType == XmlNodeType.Element))
 			{
 				DomainClassXmlSerializer serializer;
-				DomainDataDirectory directory = serializationContext.Directory;
+				DomainXmlSerializerDirectory directory = serializationContext.Directory;
 
 				serializer = directory.GetSerializer(ReturnValue.DomainClassId);
 				Debug.Assert(serializer != null, "Cannot find serializer for ReturnValue!");
