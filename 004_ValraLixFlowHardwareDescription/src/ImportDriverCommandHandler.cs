@@ -8,7 +8,6 @@ using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Shell.Interop;
 using ValraLix.VsxTools;
-using ValraLix.Flow.CommonTypes;
 using ValraLix.Flow.HardwareDescription.Data;
 using Microsoft.VisualStudio.Shell;
 

@@ -343,13 +343,13 @@ namespace ValraLix.Flow.HardwareDescription
 			{
 				// Returns null when the field is not linked to an Input, or when the linked
 				// element is not an Input.
-				return this.GetLinkedElement(global::ValraLix.Flow.HardwareDescription.InputHasFields.InputFieldDomainRoleId) as global::ValraLix.Flow.HardwareDescription.Input;
+				return global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.InputHasFields.InputFieldDomainRoleId) as global::ValraLix.Flow.HardwareDescription.Input;
 			}
 		
 			[global::System.Diagnostics.DebuggerStepThrough]
 			set
 			{
-				this.SetLinkedElement(global::ValraLix.Flow.HardwareDescription.InputHasFields.InputFieldDomainRoleId, value);
+				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.InputHasFields.InputFieldDomainRoleId, value);
 			}
 		}
 		#endregion
@@ -504,13 +504,13 @@ namespace ValraLix.Flow.HardwareDescription
 			[global::System.Diagnostics.DebuggerStepThrough]
 			get
 			{
-				return this.GetLinkedElement(global::ValraLix.Flow.HardwareDescription.PortHasParameters.ParameterDomainRoleId) as global::ValraLix.Flow.HardwareDescription.Port;
+				return global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.PortHasParameters.ParameterDomainRoleId) as global::ValraLix.Flow.HardwareDescription.Port;
 			}
 		
 			[global::System.Diagnostics.DebuggerStepThrough]
 			set
 			{
-				this.SetLinkedElement(global::ValraLix.Flow.HardwareDescription.PortHasParameters.ParameterDomainRoleId, value);
+				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.PortHasParameters.ParameterDomainRoleId, value);
 			}
 		}
 		#endregion
@@ -747,13 +747,13 @@ namespace ValraLix.Flow.HardwareDescription
 			[global::System.Diagnostics.DebuggerStepThrough]
 			get
 			{
-				return this.GetLinkedElement(global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModelHasComments.CommentDomainRoleId) as global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModel;
+				return global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModelHasComments.CommentDomainRoleId) as global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModel;
 			}
 		
 			[global::System.Diagnostics.DebuggerStepThrough]
 			set
 			{
-				this.SetLinkedElement(global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModelHasComments.CommentDomainRoleId, value);
+				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetLinkedElement(this, global::ValraLix.Flow.HardwareDescription.HardwareDescriptionModelHasComments.CommentDomainRoleId, value);
 			}
 		}
 		

@@ -285,7 +285,7 @@ namespace ValraLix.Flow.HardwareDescription
 		/// </summary>
 		private void ConstructDerivedClassesLookupTable(SerializationContext serializationContext, DomainDataDirectory domainDataDirectory)
 		{
-			Debug.Assert(derivedClasses == null);
+			Debug.Assert(this.derivedClasses == null);
 			this.derivedClasses = new Dictionary<string, DomainClassInfo>(StringComparer.CurrentCulture);
 			DomainClassInfo classInfo = domainDataDirectory.GetDomainClass(DriverPlatform.DomainClassId);
 			Debug.Assert(classInfo != null, "Cannot find DomainClassInfo for ModelRoot!");

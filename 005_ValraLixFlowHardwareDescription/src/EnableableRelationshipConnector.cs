@@ -3,6 +3,8 @@ namespace ValraLix.Flow.HardwareDescription {
 	
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
+	using Microsoft.VisualStudio.Modeling.Design;
+	using GraphObject = global::Microsoft.VisualStudio.Modeling.Diagrams.GraphObject;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;

@@ -78,11 +78,11 @@ namespace ValraLix.Flow.HardwareDescription
             // unless it is added to this list.
             switch (UserRestrictionProvider.GetRestrictionMode(this.Store))
             {
-                case Restriction.UserCreatedOrModify:
+                case (int)RestrictionMode.Original:
 
-                case Restriction.UserCreatedOrModifyOrReference:
+                case (int)RestrictionMode.Hardware:
                 
-                case Restriction.Off:
+                case (int)RestrictionMode.Driver:
                     return true;
                 default: 
                     return false;

@@ -37,11 +37,11 @@ namespace ValraLix.Flow.HardwareDescription
 
         public bool CanDelete()
         {
-            // Deletion is allowed only in the Disabled, Overridable and Enabled restriction modes.
+            // Deletion is allowed only in the Original, Hardware and Driver restriction modes.
             // Any other mode returned by the provider blocks deletion.
-            return (UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Disabled ||
-                                UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Overridable ||
-                                UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Enabled);
+            return (UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Original ||
+                                UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Hardware ||
+                                UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Driver);
         }
 
         #endregion
@@ -273,11 +273,11 @@ namespace ValraLix.Flow.HardwareDescription
 
         public bool CanDelete()
         {
-            // Same deletion rule as the field base: only the Disabled, Overridable and Enabled
+            // Same deletion rule as the field base: only the Original, Hardware and Driver
             // restriction modes allow it.
-            return (UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Disabled ||
-                                UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Overridable ||
-                                UserRestrictionProvider.GetRestrictionMode(Store) == RestrictionMode.Enabled);
+            return (UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Original ||
+                                UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Hardware ||
+                                UserRestrictionProvider.GetRestrictionMode(Store) == (int)RestrictionMode.Driver);
         }
 
         #endregion

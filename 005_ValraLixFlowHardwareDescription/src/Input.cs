@@ -3,14 +3,15 @@ namespace ValraLix.Flow.HardwareDescription
     using System;
     using ValraLix.Dsl;
     using ValraLix.Dsl.UserRestrictions;
+    using Microsoft.VisualStudio.Modeling;
     using Microsoft.VisualStudio.Modeling.Validation;
 
 
     [DomainObjectId("46528921-da86-4fa3-8b27-289d8acbf06b")]
-    [RestrictElementMerge(ElementGroup.Source, "InputField", true)]
-    [RestrictElementMerge(ElementGroup.Target, "InputField", true)]
-    [RestrictedProperty(ElementGroup.Source, "Call", Restriction.ReadOnly)]
-    [RestrictedProperty(ElementGroup.Target, "Call", Restriction.ReadOnly)]
+    [RestrictElementMerge(2, "InputField", true)]
+    [RestrictElementMerge(4, "InputField", true)]
+    [RestrictedProperty(2, "Call", Restriction.ReadOnly)]
+    [RestrictedProperty(4, "Call", Restriction.ReadOnly)]
     [CLSCompliant(true)]
     public partial class Input
     {
@@ -38,10 +39,10 @@ namespace ValraLix.Flow.HardwareDescription
 
 
     [DomainObjectId("33cc0b9c-f3d6-4b0d-9793-4155c99b6f01")]
-    [RestrictElementMerge(ElementGroup.Source, "OutputField", true)]
-    [RestrictElementMerge(ElementGroup.Target, "OutputField", true)]
-    [RestrictedProperty(ElementGroup.Source, "Call", Restriction.ReadOnly)]
-    [RestrictedProperty(ElementGroup.Target, "Call", Restriction.ReadOnly)]
+    [RestrictElementMerge(2, "OutputField", true)]
+    [RestrictElementMerge(4, "OutputField", true)]
+    [RestrictedProperty(2, "Call", Restriction.ReadOnly)]
+    [RestrictedProperty(4, "Call", Restriction.ReadOnly)]
     [CLSCompliant(true)]
     public partial class Output
     {

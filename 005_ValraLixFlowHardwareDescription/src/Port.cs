@@ -397,11 +397,11 @@ namespace ValraLix.Flow.HardwareDescription
 		{
 			var restrictionMode = ValraLix.Dsl.UserRestrictions.UserRestrictionProvider.GetRestrictionMode(this.Store);
 
-			// Deletion is allowed under the None, Propagating and ReadOnly modes, including
-			// ReadOnly; any other mode blocks it.
-			return (restrictionMode == ValraLix.Dsl.UserRestrictions.Restriction.None
-				|| restrictionMode == ValraLix.Dsl.UserRestrictions.Restriction.Propagating
-				|| restrictionMode == ValraLix.Dsl.UserRestrictions.Restriction.ReadOnly);
+			// Deletion is allowed under the Original, Hardware and Driver modes; the info modes
+			// block it.
+			return (restrictionMode == (int)RestrictionMode.Original
+				|| restrictionMode == (int)RestrictionMode.Hardware
+				|| restrictionMode == (int)RestrictionMode.Driver);
 		}
 		#endregion
 		#endregion Validation Code

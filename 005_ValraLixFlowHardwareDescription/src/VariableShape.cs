@@ -3,6 +3,7 @@ namespace ValraLix.Flow.HardwareDescription {
 	
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
+	using Microsoft.VisualStudio.Modeling.Design;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;

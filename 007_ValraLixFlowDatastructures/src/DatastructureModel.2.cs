@@ -8,7 +8,6 @@ namespace ValraLix.Flow.Datastructures
 {
 	#region Custom validation
 
-	[ValidationState(ValidationState.Enabled)]
 	public partial class DatastructureModel
 	{
 		#region Validation methods

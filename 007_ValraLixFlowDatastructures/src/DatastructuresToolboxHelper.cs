@@ -164,7 +164,7 @@ namespace ValraLix.Flow.Datastructures
 						// With Require, the item is offered only to designers that declare the
 						// same filter string, "Datastructures.1.0".
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require)};
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 
 							prototype, filterAttributes);
@@ -184,7 +184,7 @@ namespace ValraLix.Flow.Datastructures
 						string description = resources.GetString("RecordToolboxTooltip", culture);
                         ElementGroupPrototype prototype = this.CreateElementToolPrototype(store, Record.DomainClassId);
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require)};
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 
 							prototype, filterAttributes);
@@ -204,7 +204,7 @@ namespace ValraLix.Flow.Datastructures
 						string description = resources.GetString("OutputEventToolboxTooltip", culture);
                         ElementGroupPrototype prototype = this.CreateElementToolPrototype(store, OutputEvent.DomainClassId);
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require)};
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 
 							prototype, filterAttributes);
@@ -224,7 +224,7 @@ namespace ValraLix.Flow.Datastructures
 						string description = resources.GetString("FunctionToolboxTooltip", culture);
                         ElementGroupPrototype prototype = this.CreateElementToolPrototype(store, Function.DomainClassId);
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require)};
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 
 							prototype, filterAttributes);
@@ -244,7 +244,7 @@ namespace ValraLix.Flow.Datastructures
 						string description = resources.GetString("CommentToolboxTooltip", culture);
                         ElementGroupPrototype prototype = this.CreateElementToolPrototype(store, Comment.DomainClassId);
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require)};
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 
 							prototype, filterAttributes);
@@ -266,7 +266,7 @@ namespace ValraLix.Flow.Datastructures
 						// element, so it carries no prototype. Its second filter uses the
 						// attribute's default filter type, so only the first one is required.
 						ToolboxItemFilterAttribute[] filterAttributes = new ToolboxItemFilterAttribute[] {
-								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxFilterType.Require), 
+								new ToolboxItemFilterAttribute(ToolboxFilterString, ToolboxItemFilterType.Require), 
 								new ToolboxItemFilterAttribute(CommentConnectionFilterString)};
 						tbItem = new ModelingToolboxItem(persistId,
 							toolItemId, name, bitmap, tabDescriptionId, tabDescriptionName, domainClassId, description, 

@@ -118,7 +118,7 @@ namespace ValraLix.Flow.Datastructures
 		/// <summary>
 		/// Get method for the 'OutputEventField' role.
 		/// </summary>
-		[Microsoft.VisualStudio.Modeling.DomainRole(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="OutputEvent", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.OutputEventHasFields/OutputEventField.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[Microsoft.VisualStudio.Modeling.DomainRole(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="OutputEvent", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.OutputEventHasFields/OutputEventField.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("010ecd59-4ee1-4889-9308-0c98fc4da88b")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"ValraLix.Flow.Datastructures.OutputEventHasFields/OutputEventField.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), @"ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"ValraLix.Flow.Datastructures.OutputEventHasFields/OutputEventField.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), @"ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]

@@ -90,9 +90,7 @@ namespace ValraLix.Flow.Datastructures
 				{
 					var typename = this.GetType().Name;
 					var errorMessage = string.Format("The Type ('{1}') of the {2} '{0}' is not defined in the Hardware Description.", Name, Type.Value, typename);
-					// The error code here is "Variable.ValidateType", which differs from the one
-					// logged for an empty type.
-					context.LogError(errorMessage, "Variable.ValidateType", this);
+					context.LogError(errorMessage, "FieldBase.ValidateType", this);
 				}
 			}
 		}

@@ -8,8 +8,8 @@ namespace ValraLix.Flow.Datastructures
 	/// </summary>
 	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("5fcda984-bdc6-469c-8001-c252b173635e")]
 	[global::Microsoft.VisualStudio.Modeling.DomainModelOwner(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel))]
-	[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx", "ValraLix.Flow.Datastructures.OutputEventShape.Description")]
-	[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx", "ValraLix.Flow.Datastructures.OutputEventShape.DisplayName")]
+	[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ValraLix.Flow.Datastructures.OutputEventShape.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
+	[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ValraLix.Flow.Datastructures.OutputEventShape.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 	[global::System.CLSCompliant(true)]
 	public class OutputEventShape : global::ValraLix.Flow.Datastructures.PortShape
 	{
@@ -377,8 +377,8 @@ namespace ValraLix.Flow.Datastructures
 	/// </summary>
 	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("326a098b-e96c-4a17-be33-061047532bb8")]
 	[global::Microsoft.VisualStudio.Modeling.DomainModelOwner(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel))]
-	[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx", "ValraLix.Flow.Datastructures.FunctionShape.Description")]
-	[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx", "ValraLix.Flow.Datastructures.FunctionShape.DisplayName")]
+	[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ValraLix.Flow.Datastructures.FunctionShape.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
+	[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ValraLix.Flow.Datastructures.FunctionShape.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 	[global::System.CLSCompliant(true)]
 	public class FunctionShape : global::ValraLix.Flow.Datastructures.PortShape
 	{

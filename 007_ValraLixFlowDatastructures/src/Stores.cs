@@ -98,7 +98,7 @@ namespace ValraLix.Flow.Datastructures
 		[DslDesign::DescriptionResource("ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/Comment.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DslDesign::DisplayNameResource("ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/Comment.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("95d46dd3-3c77-4893-89c4-6f58bd944e22")]
-		[DomainRole(DomainRoleOrder.SourceRole, PropertyName="BaseDomainClasses", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/Comment.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="BaseDomainClasses", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/Comment.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "Comment", Justification = "Generated code.")]
 		public virtual global::ValraLix.Flow.Datastructures.Comment Comment
 		{
@@ -153,7 +153,7 @@ namespace ValraLix.Flow.Datastructures
 		[DslDesign::DescriptionResource("ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/BaseDomainClass.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DslDesign::DisplayNameResource("ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/BaseDomainClass.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("848931a6-1657-42a1-b8e1-8fd79c33088d")]
-		[DomainRole(DomainRoleOrder.TargetRole, PropertyName="RefComments", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/BaseDomainClass.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="RefComments", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses/BaseDomainClass.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "BaseDomainClass", Justification = "Generated code.")]
 		public virtual global::ValraLix.Flow.Datastructures.BaseDomainClass BaseDomainClass
 		{
@@ -384,7 +384,7 @@ namespace ValraLix.Flow.Datastructures
 		[DslDesign::DescriptionResource("ValraLix.Flow.Datastructures.RecordHasFields/Record.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DslDesign::DisplayNameResource("ValraLix.Flow.Datastructures.RecordHasFields/Record.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("d2bb904d-c0f7-4ba1-bae8-24d345cc9ebc")]
-		[DomainRole(DomainRoleOrder.SourceRole, PropertyName="Fields", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.RecordHasFields/Record.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="Fields", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.RecordHasFields/Record.PropertyDisplayName", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=Multiplicity.ZeroMany)]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "Record", Justification = "Generated code.")]
 		public virtual global::ValraLix.Flow.Datastructures.Record Record
 		{
@@ -441,7 +441,7 @@ namespace ValraLix.Flow.Datastructures
 		[DslDesign::DisplayNameResource("ValraLix.Flow.Datastructures.RecordHasFields/RecordField.DisplayName", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("1dfc0c28-9258-4ac4-9cd9-e0f050c7e2c6")]
 		[DslDesign::DescriptionResource("ValraLix.Flow.Datastructures.RecordHasFields/RecordField.Description", typeof(global::ValraLix.Flow.Datastructures.DatastructuresDomainModel), "ValraLix.Flow.Datastructures.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.TargetRole, PropertyName="Record", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.RecordHasFields/RecordField.PropertyDisplayName", PropagatesDelete=true, PropagatesCopy=PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, Multiplicity=Multiplicity.One)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="Record", PropertyDisplayNameKey="ValraLix.Flow.Datastructures.RecordHasFields/RecordField.PropertyDisplayName", PropagatesDelete=true, PropagatesCopy=PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, Multiplicity=Multiplicity.One)]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "RecordField", Justification = "Generated code.")]
 		public virtual global::ValraLix.Flow.Datastructures.RecordField RecordField
 		{

@@ -220,9 +220,9 @@ namespace ValraLix.Flow.Datastructures
 
                     break;
                 case DslDataType.Float:
-                    int floatResult;
-                    // The value is parsed as an int, so "42" and "-7" pass and "4.2" fails.
-                    if (!int.TryParse(this.InitialValue, out floatResult))
+                    float floatResult;
+                    // Parsed with '.' as the decimal point, so "42", "-7" and "4.2" pass and "4,2" fails.
+                    if (!float.TryParse(this.InitialValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatResult))
                     {
                         var message = string.Format(
                             "The Initial Value ('{1}') of Variable '{0}' is not a numeric value.",

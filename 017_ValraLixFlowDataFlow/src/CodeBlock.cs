@@ -5,7 +5,6 @@ using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Validation;
 using ValraLix.Dsl;
-using ValraLix.Flow.CommonTypes;
 using System.Text.RegularExpressions;
 
 namespace ValraLix.Flow.DataFlow

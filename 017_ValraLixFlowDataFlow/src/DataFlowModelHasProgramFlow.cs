@@ -150,7 +150,7 @@ namespace ValraLix.Flow.DataFlow
 		/// Implements getter and setter for the target role for this relationship. Target role is the ProgramFlow class.
 		/// DomainPath: ValraLix.Flow.DataFlow.DataFlowModelHasProgramFlow.ProgramFlow
 		/// </summary>
-		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DataFlowModel", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.DataFlowModelHasProgramFlow/ProgramFlow.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete=true, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer)]
+		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DataFlowModel", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.DataFlowModelHasProgramFlow/ProgramFlow.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete=true, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("c029a855-06ff-401c-a96e-89a687f78aeb")]
 		[DescriptionResource("ValraLix.Flow.DataFlow.DataFlowModelHasProgramFlow/ProgramFlow.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("ValraLix.Flow.DataFlow.DataFlowModelHasProgramFlow/ProgramFlow.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]

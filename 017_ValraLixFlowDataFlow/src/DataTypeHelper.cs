@@ -28,7 +28,7 @@ namespace ValraLix.Flow.DataFlow
                     // Only logical and constant kinds are known to be Bool here; other operation
                     // kinds fall through and end as "UNKNOWN".
                     if (operation.Kind == OperationKind.LogicalAnd ||
-                        operation.Kind == OperationKind.And ||
+                        operation.Kind == OperationKind.LogicalNot ||
                         operation.Kind == OperationKind.LogicalOr ||
                         operation.Kind == OperationKind.LogicalXor ||
                         operation.Kind == OperationKind.True ||

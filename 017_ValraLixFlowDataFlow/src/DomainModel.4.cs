@@ -650,7 +650,7 @@ namespace ValraLix.Flow.DataFlow
         /// <summary>
         /// Implements getter and setter for role TriggerFlow.
         /// </summary>
-        [global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DataFlowModel", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, PropertyDisplayNameKey="ValraLix.Flow.DataFlow.DataFlowModelHasTriggerFlow/TriggerFlow.PropertyDisplayName", PropagatesDelete=true, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+        [global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DataFlowModel", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, PropertyDisplayNameKey="ValraLix.Flow.DataFlow.DataFlowModelHasTriggerFlow/TriggerFlow.PropertyDisplayName", PropagatesDelete=true, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
         [global::Microsoft.VisualStudio.Modeling.DomainObjectId("d57e4122-e56e-4b68-977f-1fc8453c279e")]
         [global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ValraLix.Flow.DataFlow.DataFlowModelHasTriggerFlow/TriggerFlow.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
         [global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ValraLix.Flow.DataFlow.DataFlowModelHasTriggerFlow/TriggerFlow.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]

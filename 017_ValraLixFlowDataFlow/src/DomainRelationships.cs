@@ -153,7 +153,7 @@ namespace ValraLix.Flow.DataFlow
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResourceAttribute(@"ValraLix.Flow.DataFlow.DataFlowModelHasComments/Comment.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), @"ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute(@"ValraLix.Flow.DataFlow.DataFlowModelHasComments/Comment.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), @"ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("f670bff7-e570-41ce-b74b-d112d0870772")]
-		[Microsoft.VisualStudio.Modeling.DomainRole(DomainRoleOrder.Target, PropertyName = "DataFlowModel", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.DataFlowModelHasComments/Comment.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, Multiplicity = Multiplicity.ZeroOne)]
+		[Microsoft.VisualStudio.Modeling.DomainRole(DomainRoleOrder.Target, PropertyName = "DataFlowModel", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.DataFlowModelHasComments/Comment.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, Multiplicity = Multiplicity.ZeroOne)]
 		public virtual global::ValraLix.Flow.DataFlow.Comment Comment
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]

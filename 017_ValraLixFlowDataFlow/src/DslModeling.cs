@@ -383,6 +383,9 @@ namespace ValraLix.Flow.DataFlow
 }
 namespace ValraLix.Flow.DataFlow
 {
+	using global::System;
+	using global::System.Windows.Forms;
+	using global::Microsoft.VisualStudio.Modeling;
 	using global::Microsoft.VisualStudio.Modeling.Diagrams;
 	#region FormulaCreateAction
 
@@ -641,6 +644,10 @@ namespace ValraLix.Flow.DataFlow.Update
 		/// High
 		/// </summary>
 		High,
+		/// <summary>
+		/// Error
+		/// </summary>
+		Error,
 	}
 }
 namespace ValraLix.Flow.DataFlow
@@ -663,6 +670,15 @@ namespace ValraLix.Flow.DataFlow
         /// Opens the given code block of a model for editing.
         /// </summary>
         void OpenCodeBlockEditor(CodeBlock codeblock, string modelName, Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy);
+    }
+
+    /// <summary>
+    /// Service type under which the ICodeBlockEditor service is offered.
+    /// </summary>
+    [Guid("5B0C4E2A-7D31-4F8E-9A62-3C1D8E0F4B17")]
+    [ComVisible(true)]
+    public interface SCodeBlockEditor
+    {
     }
 }
 namespace ValraLix.Flow.DataFlow

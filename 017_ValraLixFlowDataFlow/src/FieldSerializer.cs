@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Xml;
-using ValraLix.Flow.CommonTypes;
 using ValraLix.Flow.DataTypes;
 using Microsoft.VisualStudio.Modeling;
 

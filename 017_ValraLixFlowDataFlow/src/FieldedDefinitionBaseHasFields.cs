@@ -89,7 +89,7 @@ namespace ValraLix.Flow.DataFlow
 		/// Implements getter and setter for the source role for this relationship. Source role is the FieldedDefinitionBase class.
 		/// DomainPath: ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields.FieldedDefinitionBase
 		/// </summary>
-		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName="Fields", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/FieldedDefinitionBase.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer)]
+		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName="Fields", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/FieldedDefinitionBase.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("7d8bd97b-c591-4df2-927c-6951326ce570")]
 		[DescriptionResource("ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/FieldedDefinitionBase.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/FieldedDefinitionBase.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
@@ -147,7 +147,7 @@ namespace ValraLix.Flow.DataFlow
 		/// Implements getter and setter for the target role for this relationship. Target role is the Field class.
 		/// DomainPath: ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields.Field
 		/// </summary>
-		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="FieldedDefinitionBase", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/Field.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne, PropagatesDelete=true, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer)]
+		[Microsoft.VisualStudio.Modeling.DomainRoleAttribute(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="FieldedDefinitionBase", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/Field.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne, PropagatesDelete=true, PropagatesCopy=Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("e0f7bde5-2e9f-4cc0-bc14-43d5633197e6")]
 		[DescriptionResource("ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/Field.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("ValraLix.Flow.DataFlow.FieldedDefinitionBaseHasFields/Field.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]

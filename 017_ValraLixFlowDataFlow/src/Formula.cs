@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core.Parser;
 using System.Linq.Expressions;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
@@ -294,7 +294,7 @@ namespace ValraLix.Flow.DataFlow
 		/// <returns>The parsed expression</returns>
 		private Expression ParseExpression(ParameterExpression[] parameters, Type resultType, string expression, params object[] values)
 		{
-			ExpressionParser parser = new ExpressionParser(parameters, expression, values);
+			ExpressionParser parser = new ExpressionParser(parameters, expression, values, null);
 			Expression e = parser.Parse(resultType);
 			return e;
 		}
@@ -308,8 +308,8 @@ namespace ValraLix.Flow.DataFlow
 		/// </summary>
 		public void InvalidateType()
 		{
-			// Nothing shown here calls this when FormulaText or the links change, so a caller must
-			// invoke it after such a change or Type keeps its old value.
+			// The formula-type rules call this when FormulaText or an incoming link changes or
+			// goes, so the next read of Type parses again.
 			typeUpToDate = false;
 		}
 

@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 
-using ValraLix.VsxTools.Dsl;
 
 using ValraLix.Flow.Datastructures.Data;
 

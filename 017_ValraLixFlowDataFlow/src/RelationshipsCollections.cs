@@ -154,7 +154,7 @@ namespace ValraLix.Flow.DataFlow
 		/// </summary>
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ValraLix.Flow.DataFlow.FlowBaseHasFlowElements/FlowElement.Description", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("ce4c04ba-3568-49f7-b4ea-d08b744e8276")]
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="FlowBase", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FlowBaseHasFlowElements/FlowElement.PropertyDisplayName", PropagatesDelete=true, PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="FlowBase", PropertyDisplayNameKey="ValraLix.Flow.DataFlow.FlowBaseHasFlowElements/FlowElement.PropertyDisplayName", PropagatesDelete=true, PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ValraLix.Flow.DataFlow.FlowBaseHasFlowElements/FlowElement.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		public virtual global::ValraLix.Flow.DataFlow.FlowElement FlowElement
 		{

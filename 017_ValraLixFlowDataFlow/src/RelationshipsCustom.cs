@@ -137,7 +137,7 @@ namespace ValraLix.Flow.DataFlow
 		/// DomainRole CodeBlockInputField.
 		/// </summary>
 		[DomainObjectId("5a989198-5baf-4fdd-8243-a8b8c4d1bde3")]
-		[DomainRole(DomainRoleOrder.Target, Multiplicity = Multiplicity.One, PropagatesCopy = PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, PropagatesDelete = true, PropertyName = "CodeBlock", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.CodeBlockHasInputs/CodeBlockInputField.PropertyDisplayName")]
+		[DomainRole(DomainRoleOrder.Target, Multiplicity = Multiplicity.One, PropagatesCopy = PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, PropagatesDelete = true, PropertyName = "CodeBlock", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.CodeBlockHasInputs/CodeBlockInputField.PropertyDisplayName")]
 		[DisplayNameResource("ValraLix.Flow.DataFlow.CodeBlockHasInputs/CodeBlockInputField.DisplayName", typeof(DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("ValraLix.Flow.DataFlow.CodeBlockHasInputs/CodeBlockInputField.Description", typeof(DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		public virtual CodeBlockInputField CodeBlockInputField
@@ -153,7 +153,7 @@ namespace ValraLix.Flow.DataFlow
 			set
 			{
 				// Copying the field copies this link and the block on the opposite side, because
-				// the field role uses PropagateCopyToLinkAndOppositeRolePlayer.
+				// the field role uses PropagatesCopyToLinkAndOppositeRolePlayer.
 				DomainRoleInfo.SetRolePlayer(this, CodeBlockInputFieldDomainRoleId, value);
 			}
 		}
@@ -384,7 +384,7 @@ namespace ValraLix.Flow.DataFlow
 		/// DomainRole CodeBlockOutputField.
 		/// </summary>
 		[DomainObjectId("080667c2-7176-4634-8e94-552b143a74c2")]
-		[DomainRole(DomainRoleOrder.Target, Multiplicity = Multiplicity.One, PropagatesCopy = PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, PropagatesDelete = true, PropertyName = "CodeBlock", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.CodeBlockHasOutputs/CodeBlockOutputField.PropertyDisplayName")]
+		[DomainRole(DomainRoleOrder.Target, Multiplicity = Multiplicity.One, PropagatesCopy = PropagatesCopyOption.PropagatesCopyToLinkAndOppositeRolePlayer, PropagatesDelete = true, PropertyName = "CodeBlock", PropertyDisplayNameKey = "ValraLix.Flow.DataFlow.CodeBlockHasOutputs/CodeBlockOutputField.PropertyDisplayName")]
 		[DisplayNameResource("ValraLix.Flow.DataFlow.CodeBlockHasOutputs/CodeBlockOutputField.DisplayName", typeof(DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("ValraLix.Flow.DataFlow.CodeBlockHasOutputs/CodeBlockOutputField.Description", typeof(DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 		public virtual CodeBlockOutputField CodeBlockOutputField
@@ -400,7 +400,7 @@ namespace ValraLix.Flow.DataFlow
 			set
 			{
 				// Copying the output field copies this link and its block, as the field role sets
-				// PropagateCopyToLinkAndOppositeRolePlayer.
+				// PropagatesCopyToLinkAndOppositeRolePlayer.
 				DomainRoleInfo.SetRolePlayer(this, CodeBlockOutputFieldDomainRoleId, value);
 			}
 		}

@@ -12,7 +12,7 @@ namespace ValraLix.Flow.DataFlow
 	[Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("ValraLix.Flow.DataFlow.FunctionCallShape.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 	[Microsoft.VisualStudio.Modeling.DomainModelOwnerAttribute(typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel))]
 	[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("5e1b00c8-0a28-4146-a343-80050083b274")]
-	public abstract class FunctionCallShapeBase : global::Microsoft.VisualStudio.Modeling.Diagrams.BaseCompartmentShape
+	public abstract class FunctionCallShapeBase : global::ValraLix.Flow.DataFlow.BaseCompartmentShape
 	{
 		#region Constructor
 		/// <summary>
@@ -306,7 +306,7 @@ namespace ValraLix.Flow.DataFlow
 	[Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("ValraLix.Flow.DataFlow.RecordShape.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 	[Microsoft.VisualStudio.Modeling.DomainModelOwnerAttribute(typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel))]
 	[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("a0316691-024a-4cd6-89a8-d4763a410ae8")]
-	public partial class RecordShape : global::Microsoft.VisualStudio.Modeling.Diagrams.BaseCompartmentShape
+	public partial class RecordShape : global::ValraLix.Flow.DataFlow.BaseCompartmentShape
 	{
 		#region Constructor
 		/// <summary>
@@ -522,8 +522,7 @@ namespace ValraLix.Flow.DataFlow
 	/// <summary>
 	/// RecordShape
 	/// </summary>
-	[System.CLSCompliant(true)]
-	public partial class RecordShape : global::Microsoft.VisualStudio.Modeling.Diagrams.BaseCompartmentShape
+	public partial class RecordShape : global::ValraLix.Flow.DataFlow.BaseCompartmentShape
 	{
 		#region Constructor, domain properties
 		/// <summary>
@@ -568,7 +567,7 @@ namespace ValraLix.Flow.DataFlow
 	[Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("ValraLix.Flow.DataFlow.OutputEventShape.DisplayName", typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel), "ValraLix.Flow.DataFlow.GeneratedCode.DomainModelResx")]
 	[Microsoft.VisualStudio.Modeling.DomainModelOwnerAttribute(typeof(global::ValraLix.Flow.DataFlow.DataFlowDomainModel))]
 	[Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("7881267c-c430-4b0f-9eb2-502d0e7c9357")]
-	public partial class OutputEventShape : global::Microsoft.VisualStudio.Modeling.Diagrams.BaseCompartmentShape
+	public partial class OutputEventShape : global::ValraLix.Flow.DataFlow.BaseCompartmentShape
 	{
 		#region Constructor
 		/// <summary>
@@ -782,8 +781,7 @@ namespace ValraLix.Flow.DataFlow
 	/// <summary>
 	/// OutputEventShape
 	/// </summary>
-	[System.CLSCompliant(true)]
-	public partial class OutputEventShape : global::Microsoft.VisualStudio.Modeling.Diagrams.BaseCompartmentShape
+	public partial class OutputEventShape : global::ValraLix.Flow.DataFlow.BaseCompartmentShape
 	{
 		#region Constructor, domain properties
 		/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Microsoft.VisualStudio.Modeling.Design;
-using ValraLix.Flow.CommonTypes;
 
 namespace ValraLix.Flow.DataFlow
 {

@@ -54,9 +54,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public virtual void ConfigureHostShape(ShapeElement parentShape) { }
 
-		public virtual ShapeElement GetHostShape(ShapeElement parentShape) { return RequiresHost ? null : parentShape; }
+		/// <summary>The shape the decorator sits on; null, since the stand-in makes no host shapes.</summary>
+		public virtual NodeShape GetHostShape(ShapeElement parentShape) { return null; }
 
-		public virtual void RepositionHostShape(ShapeElement hostShape) { }
+		public virtual void RepositionHostShape(NodeShape hostShape) { }
 
 		/// <summary>Shows the value of a domain property in the decorator's field.</summary>
 		public void AssociateValueWith(Store store, AssociatedPropertyInfo propertyInfo)

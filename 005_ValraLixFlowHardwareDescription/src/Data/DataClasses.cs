@@ -1,6 +1,5 @@
 using System;
 using System.Xml.XPath;
-using JaDAL.Engineering;
 using Microsoft.VisualStudio.Modeling;
 
 namespace ValraLix.Flow.HardwareDescription.Data

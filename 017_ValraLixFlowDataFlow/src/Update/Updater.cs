@@ -4,8 +4,9 @@ using System.Linq;
 using ValraLix.Flow.Datastructures.Data;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.HardwareDescription.Data;
-using ValraLix.Flow.CommonTypes;
 using Microsoft.VisualStudio.Modeling;
+using FieldBaseData = ValraLix.Flow.Datastructures.Data.FieldBaseData;
+using VariableData = ValraLix.Flow.Datastructures.Data.VariableData;
 
 namespace ValraLix.Flow.DataFlow.Update
 {

@@ -1,0 +1,300 @@
+// Stand-in for Visual Studio (host program): the host itself. It opens a folder as a solution with
+// one project and serves the packages' requests for the shell's services.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using EnvDTE;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextTemplating.VSHost;
+using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+
+namespace Flow.VisualStudioStandIn
+{
+    /// <summary>
+    /// The stand-in for Visual Studio. <see cref="Open"/> loads the project file of a folder; the host
+    /// then serves DTE, the solution, the running document table, selection, output window, error list,
+    /// message boxes, command line options, option pages and the T4 service, plus whatever services the
+    /// host program adds (the packages' own services).
+    /// </summary>
+    public sealed class VisualStudioHost : IServiceProvider, IOleServiceProvider, IServiceContainer, IDisposable
+    {
+        /// <summary>One selected thing: the project (Item null) or one of its items.</summary>
+        public struct SelectionEntry
+        {
+            public DteProject Project;
+            public DteProjectItem Item;
+        }
+
+        // A service type maps to its instance, or to the callback that makes it on first request.
+        private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+        private readonly List<SelectionEntry> selection = new List<SelectionEntry>();
+        private readonly Dictionary<string, Func<string, object>> documentFactories = new Dictionary<string, Func<string, object>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The host opened last (the shell's global service provider).</summary>
+        public static VisualStudioHost Current { get; private set; }
+
+        private VisualStudioHost(ProjectFile file)
+        {
+            Dte = new Dte(this);
+            Project = new DteProject(this, file);
+            RunningDocumentTable = new RunningDocumentTable();
+            Solution = new SolutionService(this);
+            OutputWindow = new OutputWindowService();
+            ErrorList = new ErrorListService();
+            UIShell = new UIShell();
+            CommandLine = new AppCommandLine();
+            MonitorSelection = new MonitorSelection(this);
+            OptionPages = new OptionPages();
+            TextTemplating = new TextTemplatingService();
+            ErrorList.AddHostSource(() => TextTemplating.Errors.Select(e => new ErrorListEntry
+            {
+                Category = e.IsWarning ? "warning" : "error",
+                Text = e.ErrorText,
+                Document = e.FileName,
+                Line = e.Line - 1,
+                Column = e.Column - 1
+            }));
+
+            AddShellService(Dte, typeof(DTE), typeof(_DTE), typeof(EnvDTE80.DTE2), typeof(SDTE));
+            AddShellService(Solution, typeof(SVsSolution), typeof(IVsSolution));
+            AddShellService(RunningDocumentTable, typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
+            AddShellService(OutputWindow, typeof(SVsOutputWindow), typeof(IVsOutputWindow));
+            AddShellService(ErrorList, typeof(SVsErrorList), typeof(SVsTaskList), typeof(IVsTaskList), typeof(IVsErrorList));
+            AddShellService(UIShell, typeof(SVsUIShell), typeof(IVsUIShell));
+            AddShellService(CommandLine, typeof(SVsAppCommandLine), typeof(IVsAppCommandLine));
+            AddShellService(MonitorSelection, typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+            AddShellService(TextTemplating, typeof(STextTemplating), typeof(ITextTemplating));
+        }
+
+        private void AddShellService(object service, params Type[] types)
+        {
+            foreach (var type in types)
+                services[type] = service;
+        }
+
+        /// <summary>
+        /// Opens a project: a folder holding one project file (*.flowproj), or the project file itself.
+        /// The project is selected, as after a click on it in the solution explorer.
+        /// </summary>
+        public static VisualStudioHost Open(string folderOrProjectFile)
+        {
+            string path = Directory.Exists(folderOrProjectFile) ? ProjectFile.Find(folderOrProjectFile) : folderOrProjectFile;
+            var host = new VisualStudioHost(ProjectFile.Load(path));
+            host.SelectProject();
+            Current = host;
+            return host;
+        }
+
+        public Dte Dte { get; private set; }
+        public DteProject Project { get; private set; }
+        public RunningDocumentTable RunningDocumentTable { get; private set; }
+        public SolutionService Solution { get; private set; }
+        public OutputWindowService OutputWindow { get; private set; }
+        public ErrorListService ErrorList { get; private set; }
+        public UIShell UIShell { get; private set; }
+        public AppCommandLine CommandLine { get; private set; }
+        public MonitorSelection MonitorSelection { get; private set; }
+        public OptionPages OptionPages { get; private set; }
+        public TextTemplatingService TextTemplating { get; private set; }
+        public bool IsClosed { get; private set; }
+
+        internal DteEvents Events { get { return Dte.EventsObject; } }
+        internal DteDocument ActiveDocumentObject { get; set; }
+
+        /// <summary>The solution's file name; the stand-in keeps no solution file, the project is the solution.</summary>
+        public string SolutionFileName { get { return Path.ChangeExtension(Project.FullName, ".sln"); } }
+
+        // Services
+
+        public object GetService(Type serviceType)
+        {
+            object service;
+            if (serviceType == null || !services.TryGetValue(serviceType, out service))
+                return null;
+            var callback = service as ServiceCreatorCallback;
+            if (callback != null)
+            {
+                service = callback(this, serviceType);
+                if (service == null) return null;
+                services[serviceType] = service;
+            }
+            return service;
+        }
+
+        /// <summary>Offers a service (the packages' own services; promote has no meaning here).</summary>
+        public void AddService(Type serviceType, object serviceInstance) { services[serviceType] = serviceInstance; }
+        public void AddService(Type serviceType, object serviceInstance, bool promote) { AddService(serviceType, serviceInstance); }
+        /// <summary>Offers a service made by the callback on its first request.</summary>
+        public void AddService(Type serviceType, ServiceCreatorCallback callback) { services[serviceType] = callback; }
+        public void AddService(Type serviceType, ServiceCreatorCallback callback, bool promote) { AddService(serviceType, callback); }
+        public void RemoveService(Type serviceType) { services.Remove(serviceType); }
+        public void RemoveService(Type serviceType, bool promote) { RemoveService(serviceType); }
+
+        /// <summary>The OLE form: the service is looked up by the GUID of its type.</summary>
+        int IOleServiceProvider.QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
+        {
+            ppvObject = IntPtr.Zero;
+            foreach (var type in services.Keys.ToList())
+            {
+                if (type.GUID != guidService) continue;
+                var service = GetService(type);
+                if (service == null) continue;
+                IntPtr unknown = Marshal.GetIUnknownForObject(service);
+                if (riid == VSConstants.IID_IUnknown)
+                {
+                    ppvObject = unknown;
+                    return VSConstants.S_OK;
+                }
+                int hr = Marshal.QueryInterface(unknown, ref riid, out ppvObject);
+                Marshal.Release(unknown);
+                return hr;
+            }
+            return VSConstants.E_NOINTERFACE;
+        }
+
+        /// <summary>The option page of the given type, as a package's GetDialogPage gives it.</summary>
+        public object GetDialogPage(Type pageType)
+        {
+            return OptionPages.Get(pageType);
+        }
+
+        // Selection
+
+        public IEnumerable<SelectionEntry> Selection { get { return selection.ToList(); } }
+
+        /// <summary>Selects the project node.</summary>
+        public void SelectProject()
+        {
+            selection.Clear();
+            selection.Add(new SelectionEntry { Project = Project });
+        }
+
+        /// <summary>Selects project items (adding to the selection when add is true).</summary>
+        public void SelectItems(bool add, params DteProjectItem[] items)
+        {
+            if (!add) selection.Clear();
+            foreach (var item in items)
+                selection.Add(new SelectionEntry { Project = Project, Item = item });
+        }
+
+        /// <summary>Selects the project items of the given files (full or project-relative paths).</summary>
+        public void SelectFiles(params string[] paths)
+        {
+            var items = paths.Select(p =>
+            {
+                var item = Project.FindItem(Path.IsPathRooted(p) ? p : Path.Combine(Project.Folder, p));
+                if (item == null) throw new ArgumentException("Not an item of the project: " + p);
+                return item;
+            }).ToArray();
+            SelectItems(false, items);
+        }
+
+        public void ClearSelection()
+        {
+            selection.Clear();
+        }
+
+        // Documents
+
+        /// <summary>
+        /// Registers the editor for files of an extension (".datastructures"): the function makes the
+        /// document data for a file. Files of other extensions open in the text editor.
+        /// </summary>
+        public void RegisterDocumentFactory(string extension, Func<string, object> createDocData)
+        {
+            documentFactories[extension] = createDocData;
+        }
+
+        /// <summary>Opens a file of the project (full or project-relative path).</summary>
+        public Window OpenDocument(string path)
+        {
+            var item = Project.FindItem(Path.IsPathRooted(path) ? path : Path.Combine(Project.Folder, path));
+            if (item == null) throw new ArgumentException("Not an item of the project: " + path);
+            return OpenDocument(item);
+        }
+
+        /// <summary>
+        /// Opens an item: an open document just shows its window again; otherwise its document data is
+        /// made, loaded from the file, registered in the running document table, and its window shown.
+        /// </summary>
+        internal Window OpenDocument(DteProjectItem item)
+        {
+            string path = item.FullPath;
+            var entry = RunningDocumentTable.Find(path);
+            if (entry != null)
+            {
+                RunningDocumentTable.RaiseBeforeDocumentWindowShow(entry, false, entry.Frame);
+                return entry.Document.Window;
+            }
+
+            Func<string, object> factory;
+            object docData = documentFactories.TryGetValue(Path.GetExtension(path), out factory) ? factory(path) : new TextDocumentData(path);
+            var persist = docData as IVsPersistDocData;
+            if (persist != null)
+                ErrorHandler.ThrowOnFailure(persist.LoadDocData(path));
+            uint cookie;
+            RunningDocumentTable.Register((uint)_VSRDTFLAGS.RDT_EditLock, path, Project.Hierarchy, item.ItemId, docData, out cookie);
+            entry = RunningDocumentTable.Find(cookie);
+            entry.Document = new DteDocument(this, entry, item);
+            entry.Frame = new WindowFrame(this, entry);
+            RunningDocumentTable.RaiseBeforeDocumentWindowShow(entry, true, entry.Frame);
+            return entry.Document.Window;
+        }
+
+        /// <summary>Closes an open document (saving it first when asked and dirty).</summary>
+        public void CloseDocument(string path, bool save)
+        {
+            var entry = RunningDocumentTable.Find(path);
+            if (entry == null) return;
+            if (save && entry.IsDirty)
+            {
+                RunningDocumentTable.NotifyOnBeforeSave(entry.Cookie);
+                entry.Save();
+                RunningDocumentTable.NotifyOnAfterSave(entry.Cookie);
+            }
+            if (entry.Frame != null)
+                RunningDocumentTable.RaiseAfterDocumentWindowHide(entry, entry.Frame);
+            if (ActiveDocumentObject != null && ActiveDocumentObject.Entry == entry)
+                ActiveDocumentObject = null;
+            RunningDocumentTable.Remove(entry, (uint)_VSRDTFLAGS.RDT_EditLock);
+        }
+
+        /// <summary>Saves the dirty open documents and the project file.</summary>
+        public void SaveAll()
+        {
+            RunningDocumentTable.SaveDocuments(0, null, VSConstants.VSITEMID_NIL, 0);
+            if (Project.IsDirty)
+                Project.Save(null);
+        }
+
+        /// <summary>
+        /// Closes the solution as Visual Studio does on exit: the listeners are told, the documents are
+        /// closed (saved first when saveAll), and the project file is saved when saveAll.
+        /// </summary>
+        public void Close(bool saveAll = true)
+        {
+            if (IsClosed) return;
+            Solution.RaiseClosing();
+            Events.SolutionEventsObject.RaiseBeforeClosing();
+            foreach (var entry in RunningDocumentTable.Entries.ToList())
+                CloseDocument(entry.Moniker, saveAll);
+            if (saveAll && Project.IsDirty)
+                Project.Save(null);
+            IsClosed = true;
+            selection.Clear();
+            OutputWindow.ClearWithSolution();
+            Solution.RaiseClosed();
+            Events.SolutionEventsObject.RaiseAfterClosing();
+        }
+
+        public void Dispose()
+        {
+            Close();
+            if (Current == this) Current = null;
+        }
+    }
+}
