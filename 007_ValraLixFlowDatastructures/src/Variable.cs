@@ -219,9 +219,11 @@ namespace ValraLix.Flow.Datastructures
                     }
 
                     break;
+                case DslDataType.Int:
                 case DslDataType.Float:
                     float floatResult;
-                    // Parsed with '.' as the decimal point, so "42", "-7" and "4.2" pass and "4,2" fails.
+                    // Numbers are parsed with '.' as the decimal point, so "42", "-7" and "4.2" pass and
+                    // "4,2" fails.
                     if (!float.TryParse(this.InitialValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatResult))
                     {
                         var message = string.Format(

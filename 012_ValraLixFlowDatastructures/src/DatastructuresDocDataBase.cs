@@ -613,7 +613,7 @@ namespace ValraLix.Flow.Datastructures
 						// Suspend the file change notification before save
 						this.SuspendFileChangeNotification(diagramFile);
 
-						DatastructuresSerializationHelper.Instance.SaveModelAndDiagram(results, rootObject, fileName, datastructuresDiagram, diagramFile, this.Encoding, preserveBackupFiles: false);
+						DatastructuresSerializationHelper.Instance.SaveModelAndDiagram(results, rootObject, fileName, datastructuresDiagram, diagramFile, this.Encoding, writeOptionalPropertiesWithDefaultValue: false);
 
 					}
 					finally
@@ -631,7 +631,7 @@ namespace ValraLix.Flow.Datastructures
 				// The model is also saved alone when the first presentation is not a
 				// DatastructuresDiagram? No: that case writes nothing here; this branch covers no
 				// diagram or Save As with a locked diagram.
-				DatastructuresSerializationHelper.Instance.SaveModel(results, rootObject, fileName, this.Encoding, preserveBackupFiles: false);
+				DatastructuresSerializationHelper.Instance.SaveModel(results, rootObject, fileName, this.Encoding, writeOptionalPropertiesWithDefaultValue: false);
 			}
 
 			this.SuspendErrorListRefresh();
@@ -687,7 +687,7 @@ namespace ValraLix.Flow.Datastructures
 						this.SuspendFileChangeNotification(fileName);
 
 						// Serialize the diagram
-						DatastructuresSerializationHelper.Instance.SaveDiagram(results, datastructuresDiagram, fileName, this.Encoding, preserveBackupFiles: false);
+						DatastructuresSerializationHelper.Instance.SaveDiagram(results, datastructuresDiagram, fileName, this.Encoding, writeOptionalPropertiesWithDefaultValue: false);
 					}
 					finally
 					{
