@@ -1,6 +1,7 @@
 // Stand-in for the Modeling SDK: XML serializers of shapes, connectors and diagrams. A shape is
 // written with its bounds and state as attributes, the element it shows as a <subject> element
-// (by id; a link by its relationship and role players), its nested shapes inside
+// (by id, and by moniker where the model file keeps no id; a link by its relationship and role
+// players), its nested shapes inside
 // <nestedChildShapes> and, for a connector, its end shapes inside <nodes>. Reading rebuilds the
 // shapes and links them again to the model, which is read before the diagram.
 using System;
@@ -113,7 +114,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			base.WriteElements(serializationContext, element, writer);
 			var shape = element as ShapeElement;
 			if (shape == null) return;
-			WriteSubject(shape, writer);
+			WriteSubject(serializationContext, shape, writer);
 			var children = shape.NestedChildShapes.Where(c => !c.IsDeleted).ToList();
 			if (children.Count > 0)
 			{
@@ -139,7 +140,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		private static void WriteSubject(ShapeElement shape, XmlWriter writer)
+		private static void WriteSubject(SerializationContext serializationContext, ShapeElement shape, XmlWriter writer)
 		{
 			var subject = shape.ModelElement;
 			if (subject == null || subject.IsDeleted) return;
@@ -150,29 +151,67 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				writer.WriteAttributeString("relationship", link.GetDomainClass().Id.ToString("D", CultureInfo.InvariantCulture));
 				writer.WriteAttributeString("source", link.LinkedElements[0].Id.ToString("D", CultureInfo.InvariantCulture));
 				writer.WriteAttributeString("target", link.LinkedElements[1].Id.ToString("D", CultureInfo.InvariantCulture));
+				WriteMonikerOf(serializationContext, link.LinkedElements[0], "sourceMoniker", writer);
+				WriteMonikerOf(serializationContext, link.LinkedElements[1], "targetMoniker", writer);
 			}
 			writer.WriteAttributeString("Id", subject.Id.ToString("D", CultureInfo.InvariantCulture));
+			if (WriteMonikerOf(serializationContext, subject, "moniker", writer))
+				writer.WriteAttributeString("domainClass", subject.GetDomainClass().Id.ToString("D", CultureInfo.InvariantCulture));
 			writer.WriteEndElement();
+		}
+
+		/// <summary>
+		/// An element whose serializer names a moniker attribute keeps no id in the model file; the shape names it
+		/// by its qualified name as well, to find it again after the model is read.
+		/// </summary>
+		private static bool WriteMonikerOf(SerializationContext serializationContext, ModelElement element, string attribute, XmlWriter writer)
+		{
+			var serializer = serializationContext.Directory.GetSerializer(element.GetDomainClass().Id);
+			if (serializer == null || string.IsNullOrEmpty(serializer.MonikerAttributeName)) return false;
+			writer.WriteAttributeString(attribute, serializer.CalculateQualifiedName(serializationContext.Directory, element));
+			return true;
+		}
+
+		/// <summary>Whether the element plays the role of the link, or the moniker still standing for the role names it.</summary>
+		private static bool Plays(ElementLink link, DomainRoleInfo role, ModelElement element, string moniker)
+		{
+			var player = link.GetRolePlayer(role);
+			if (player != null) return player == element;
+			var pending = link.Store.FindPendingMoniker(link, role);
+			return pending != null && !string.IsNullOrEmpty(moniker) && pending.MonikerName == moniker;
+		}
+
+		/// <summary>The element of the class (or a derived class) with the given id, else with the given qualified name.</summary>
+		private static ModelElement FindSubject(SerializationContext serializationContext, Store store, Guid domainClassId, string id, string moniker)
+		{
+			Guid guid;
+			ModelElement found = Guid.TryParse(id ?? string.Empty, out guid) ? store.ElementDirectory.FindElement(guid) : null;
+			if (found != null || string.IsNullOrEmpty(moniker) || store.DomainDataDirectory.FindDomainClass(domainClassId) == null) return found;
+			return store.ElementDirectory.FindElements(domainClassId).FirstOrDefault(e =>
+			{
+				var serializer = serializationContext.Directory.GetSerializer(e.GetDomainClass().Id);
+				return serializer != null && !string.IsNullOrEmpty(serializer.MonikerAttributeName)
+					&& serializer.CalculateQualifiedName(serializationContext.Directory, e) == moniker;
+			});
 		}
 
 		/// <summary>Links the shape to the element it shows: by id, else (for a link) by its relationship and role players.</summary>
 		private static void ReadSubject(SerializationContext serializationContext, ShapeElement shape, XmlReader reader)
 		{
 			var store = shape.Store;
-			ModelElement subject = null;
-			Guid id;
-			if (Guid.TryParse(reader.GetAttribute("Id") ?? string.Empty, out id)) subject = store.ElementDirectory.FindElement(id);
-			Guid relId, sourceId, targetId;
+			Guid classId;
+			Guid.TryParse(reader.GetAttribute("domainClass") ?? string.Empty, out classId);
+			ModelElement subject = FindSubject(serializationContext, store, classId, reader.GetAttribute("Id"), reader.GetAttribute("moniker"));
+			Guid relId;
 			if (subject == null
-				&& Guid.TryParse(reader.GetAttribute("relationship") ?? string.Empty, out relId)
-				&& Guid.TryParse(reader.GetAttribute("source") ?? string.Empty, out sourceId)
-				&& Guid.TryParse(reader.GetAttribute("target") ?? string.Empty, out targetId))
+				&& Guid.TryParse(reader.GetAttribute("relationship") ?? string.Empty, out relId))
 			{
 				var rel = store.DomainDataDirectory.FindDomainRelationship(relId);
-				var source = store.ElementDirectory.FindElement(sourceId);
-				if (rel != null && source != null)
+				var source = rel == null ? null : FindSubject(serializationContext, store, rel.DomainRoles[0].RolePlayer.Id, reader.GetAttribute("source"), reader.GetAttribute("sourceMoniker"));
+				var target = rel == null ? null : FindSubject(serializationContext, store, rel.DomainRoles[1].RolePlayer.Id, reader.GetAttribute("target"), reader.GetAttribute("targetMoniker"));
+				if (source != null && target != null)
 					subject = rel.DomainRoles[0].GetElementLinks(source)
-						.FirstOrDefault(l => l.GetDomainClass().IsDerivedFrom(rel) && l.LinkedElements[1] != null && l.LinkedElements[1].Id == targetId);
+						.FirstOrDefault(l => l.GetDomainClass().IsDerivedFrom(rel) && Plays(l, rel.DomainRoles[1], target, reader.GetAttribute("targetMoniker")));
 			}
 			if (subject != null && !subject.IsDeleted)
 				DomainRoleInfo.SetLinkedElement(shape, PresentationViewsSubject.PresentationDomainRoleId, subject);

@@ -184,7 +184,12 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			Id = Guid.NewGuid();
 			var byId = new Dictionary<Guid, ProtoElementBase>();
-			foreach (var e in group.Elements)
+			// Links among the group's elements come along even when no copy closure reached them
+			// (two graphs added one after the other and linked to each other).
+			var members = new HashSet<ModelElement>(group.Elements);
+			var among = group.Elements.Where(e => !(e is ElementLink)).SelectMany(DomainRoleInfo.GetAllElementLinks)
+				.Where(l => !members.Contains(l) && l.LinkedElements.All(members.Contains)).Distinct().ToList();
+			foreach (var e in group.Elements.Concat(among))
 			{
 				var link = e as ElementLink;
 				ProtoElementBase proto;

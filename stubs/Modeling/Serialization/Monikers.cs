@@ -315,6 +315,12 @@ namespace Microsoft.VisualStudio.Modeling
 			if (!pendingMonikers.Contains(moniker)) pendingMonikers.Add(moniker);
 		}
 
+		/// <summary>The moniker that still stands for a role player of the link (until the load transaction commits).</summary>
+		internal Moniker FindPendingMoniker(ElementLink link, DomainRoleInfo role)
+		{
+			return pendingMonikers.FirstOrDefault(m => ReferenceEquals(m.Link, link) && m.DomainRole == role);
+		}
+
 		/// <summary>True when committing the transaction must resolve the monikers read so far.</summary>
 		internal bool ResolvesMonikersAt(Transaction transaction)
 		{

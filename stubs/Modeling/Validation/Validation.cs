@@ -293,7 +293,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		{
 			for (var t = type; t != null; t = t.BaseType)
 			{
-				var a = t.GetCustomAttribute<ValidationStateAttribute>(false);
+				var a = t.GetCustomAttributes<ValidationStateAttribute>(false).FirstOrDefault();
 				if (a != null && a.State != ValidationState.Inherited) return a.State == ValidationState.Enabled;
 			}
 			return false;
