@@ -36,8 +36,9 @@ namespace ValraLix.Flow.DataFlow
 		{
 			// A new entry gets its own Guid, so a link can tell it apart from its siblings. Fields
 			// taken over from a definition and entries read from a file get the stored Guid
-			// assigned afterwards.
-			Guid = Guid.NewGuid();
+			// assigned afterwards; a copy or a toolbox prototype assigns it above and keeps it.
+			if (guidPropertyStorage == Guid.Empty)
+				Guid = Guid.NewGuid();
 		}
 		#endregion // Constructor
 
