@@ -105,8 +105,8 @@ namespace ValraLix.Flow.HardwareDescription
             {
                 // Null marks the argument as required; an empty string marks it as optional with
                 // an empty default.
-                requiresDictionary[requiresFileParameter] = null;
-                requiresDictionary[requiresValidationParameter] = String.Empty;
+                if (!requiresDictionary.ContainsKey(requiresFileParameter)) requiresDictionary[requiresFileParameter] = null;
+                if (!requiresDictionary.ContainsKey(requiresValidationParameter)) requiresDictionary[requiresValidationParameter] = String.Empty;
             }
         }
 
@@ -119,7 +119,7 @@ namespace ValraLix.Flow.HardwareDescription
 			{
 				// The default output name is HardwareDescriptionModel unless the template supplies
 				// its own provides value.
-				providesDictionary[providesModelParameter] = defaultProvidesModelParameter;
+				if (!providesDictionary.ContainsKey(providesModelParameter)) providesDictionary[providesModelParameter] = defaultProvidesModelParameter;
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace ValraLix.Flow.HardwareDescription
                 // Otherwise the host keeps its own encoding.
                 if (!string.IsNullOrEmpty(modelFile) && File.Exists(modelFile))
                 {
-                    Host.SetOutputEncoding(EncodingHelper.GetEncoding(modelFile), false);
+                    using (var reader = new StreamReader(modelFile, true)) { reader.Peek(); Host.SetOutputEncoding(reader.CurrentEncoding, false); }
                 }
                 if (languageProvider != null)
                 {
@@ -411,7 +411,7 @@ namespace ValraLix.Flow.HardwareDescription
 			if (StringComparer.OrdinalIgnoreCase.Compare(directiveName, supportedDirectiveName) == 0)
 			{
                 // Ensure that the model file name is fully qualified.
-				requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter]);
+				requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter].TrimStart('=').Trim('\''));
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace ValraLix.Flow.HardwareDescription
 		public override string[] GetImportsForProcessingRun()
 		{
             // These imports are added to whatever the base class supplies.
-            return new List<string>(base.GetImportsForProcessingRun()){
+            return new List<string>(base.GetImportsForProcessingRun() ?? new string[0]){
                     "Microsoft.VisualStudio.Modeling",
                     "System.CodeDom.Compiler", 
                     "ValraLix.Flow.HardwareDescription" }.ToArray();
@@ -434,7 +434,7 @@ namespace ValraLix.Flow.HardwareDescription
 		{
             // Assembly locations are taken from the loaded types. The last entry is given by file
             // name only and is left for the host to resolve.
-            return new List<string>(base.GetReferencesForProcessingRun()){
+            return new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]){
                     this.GetType().Assembly.Location,
                     typeof(Diagram).Assembly.Location,
                     typeof(Store).Assembly.Location,

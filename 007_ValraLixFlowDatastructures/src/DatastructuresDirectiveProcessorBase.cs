@@ -107,10 +107,10 @@ namespace ValraLix.Flow.Datastructures
             {
                 // A null default marks FileName as mandatory for the requires/provides processor,
                 // so a directive without it is reported as an error.
-                requiresDictionary[requiresFileParameter] = null;
+                if (!requiresDictionary.ContainsKey(requiresFileParameter)) requiresDictionary[requiresFileParameter] = null;
                 // An empty default makes Validation optional. An empty value later suppresses the
                 // ValidateStore call.
-                requiresDictionary[requiresValidationParameter] = "";
+                if (!requiresDictionary.ContainsKey(requiresValidationParameter)) requiresDictionary[requiresValidationParameter] = "";
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace ValraLix.Flow.Datastructures
 				// This is the default name of the generated model property. A template can rename
 				// it through the provides argument, which also changes the field and transaction
 				// names derived from it.
-				providesDictionary[providesModelParameter] = DatastructuresDirectiveProcessorBase.defaultProvidesModelParameter;
+				if (!providesDictionary.ContainsKey(providesModelParameter)) providesDictionary[providesModelParameter] = DatastructuresDirectiveProcessorBase.defaultProvidesModelParameter;
 			}
 		}
 		
@@ -309,7 +309,7 @@ namespace ValraLix.Flow.Datastructures
 				{
 					// The false argument means the encoding is not treated as coming from an
 					// output directive.
-					this.Host.SetOutputEncoding(EncodingHelper.GetEncoding(modelRelativePath), false);
+					using (var reader = new StreamReader(modelRelativePath, true)) { reader.Peek(); this.Host.SetOutputEncoding(reader.CurrentEncoding, false); }
 				}
 
 				// Only generate code if we can be sure the provider is not null
@@ -471,7 +471,7 @@ namespace ValraLix.Flow.Datastructures
 				// The file name is resolved by the host relative to the template. Every later use,
 				// including the File.Exists check, the embedded literals and the load call, sees
 				// this resolved path rather than the one written in the template.
-				requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter]);
+				requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter].TrimStart('=').Trim('\''));
 			}
 		}
 
@@ -481,7 +481,7 @@ namespace ValraLix.Flow.Datastructures
 		/// <returns>An array with the names of the namespaces that are implicitly imported.</returns>
 		public override string[] GetImportsForProcessingRun()
 		{
-			List<string> imports = new List<string>(base.GetImportsForProcessingRun());
+			List<string> imports = new List<string>(base.GetImportsForProcessingRun() ?? new string[0]);
 			// These namespaces are imported so that generated code and template code can use
 			// Store, Transaction and the model types without qualification.
 			imports.AddRange(new string[] {"Microsoft.VisualStudio.Modeling", "System.CodeDom.Compiler", "ValraLix.Flow.Datastructures"});
@@ -494,7 +494,7 @@ namespace ValraLix.Flow.Datastructures
 		/// <returns>An array with the names of the assemblies that are implicitly referenced</returns>
 		public override string[] GetReferencesForProcessingRun()
 		{
-			List<string> references = new List<string>(base.GetReferencesForProcessingRun());
+			List<string> references = new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
 			// The assembly containing this processor is referenced so that the generated code can
 			// resolve DatastructureModel and the serialization helper.
 			references.AddRange(new string[]

@@ -91,6 +91,7 @@ namespace ValraLix.Flow.CodeGen {
 			switch (dslType) {
 				case DslDataType.Bit:
 				case DslDataType.Bool:
+				case DslDataType.Int:
 				case DslDataType.Record:
 				case DslDataType.Code:
 					sb.AppendFormatLine("{0} = {1};", into, from);
@@ -122,6 +123,7 @@ namespace ValraLix.Flow.CodeGen {
 			switch (type) {
 				case DslDataType.Bit:
 				case DslDataType.Bool:
+				case DslDataType.Int:
 					return str;
 				case DslDataType.String:
 					// The string is quoted as is; embedded quotes or backslashes are not escaped.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.HardwareDescription.Data;
-using ValraLix.Flow.CommonTypes.Extensions;
 using ValraLix.Flow.HardwareDescription;
 using System.Diagnostics;
 

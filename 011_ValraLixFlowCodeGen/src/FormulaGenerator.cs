@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text;
-using ValraLix.Flow.Common;
 using ValraLix.Flow.HardwareDescription;
 using Dsl = ValraLix.Flow.DataFlow;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using ValraLix.Flow.HardwareDescription;
 using ValraLix.Flow.HardwareDescription.Data;
-using ValraLix.Flow.DataFlow;
 
 namespace ValraLix.Flow.CodeGen
 {

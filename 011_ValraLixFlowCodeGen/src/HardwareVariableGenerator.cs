@@ -26,7 +26,7 @@ namespace ValraLix.Flow.CodeGen
         }
 
         private void GenerateSet() {
-            var inputLink = IncomingLink();
+            var inputLink = IncomingLink(Guid.Empty);
             // Without an incoming link nothing is written to the hardware variable.
             if (inputLink == null) return;
 

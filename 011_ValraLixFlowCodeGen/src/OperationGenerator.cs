@@ -16,7 +16,7 @@ namespace ValraLix.Flow.CodeGen
 
         public override void generateBehavior() {
             var varname = nameProvider.GetName(flowElement);
-            var typename = flowElement.GetDataType();
+            var typename = DataTypeHelper.GetDataType(flowElement, null);
             // First throws if the hardware description has no data type with this name.
             var type = hardware.DataTypes.First(x => x.Name == typename);
             this.sb.AppendFormatLine("{0} {1};", type.CType, varname);
@@ -47,10 +47,10 @@ namespace ValraLix.Flow.CodeGen
                     // Bitwise xor; on two booleans it acts as logical xor.
                     seperator = " ^ ";
                     break;
-                case OperationKind.LogicalTrue:
+                case OperationKind.True:
                     sb.Append("true");
                     break;
-                case OperationKind.LogicalFalse:
+                case OperationKind.False:
                     sb.Append("false");
                     break;
                 default:

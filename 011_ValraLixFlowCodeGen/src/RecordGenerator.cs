@@ -3,7 +3,6 @@ using System.Linq;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.HardwareDescription;
 using ValraLix.Flow.HardwareDescription.Data;
-using ValraLix.Flow.CommonTypes.Extensions;
 
 namespace ValraLix.Flow.CodeGen
 {

@@ -20,13 +20,13 @@ namespace ValraLix.Flow.CodeGen
 
             var variableName = nameProvider.GetName(flowElement);
 
-            var inputLink = IncomingLink();
+            var inputLink = IncomingLink(Guid.Empty);
             // No incoming link means this block creates the record itself; format index {2} is the
             // name and {1} the id.
             if (inputLink == null) {
                 sb.AppendFormatLine("Record {0} = new Record(\"{2}\", {1});", variableName, flowElement.RecordId, flowElement.Name);
 
-                foreach (var field in flowElement.Fields) {
+                foreach (Dsl::OptionalbleFieldWithDefault field in flowElement.Fields) {
                     // generate add datafield
                     var line = variableName + ".AddData(\"" + field.Name + "\", {0});";
                     var sourceLinkline = IncomingLink(field.Guid);

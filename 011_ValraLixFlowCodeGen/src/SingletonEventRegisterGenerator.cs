@@ -7,6 +7,7 @@ using Microsoft.VisualStudio.Modeling;
 using ValraLix.Dsl.DynamicProperties;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.HardwareDescription;
+using Data = ValraLix.Flow.HardwareDescription.Data;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using System.Diagnostics;
 

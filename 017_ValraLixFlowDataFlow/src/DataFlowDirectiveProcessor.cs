@@ -92,10 +92,10 @@ namespace ValraLix.Flow.DataFlow
             if (StringComparer.OrdinalIgnoreCase.Compare(directiveName, supportedDirectiveName) == 0)
             {
                 // A null default marks FileName as required; the template must supply it.
-                requiresDictionary[requiresFileParameter] = null;
+                if (!requiresDictionary.ContainsKey(requiresFileParameter)) requiresDictionary[requiresFileParameter] = null;
                 // An empty default makes Validation optional; empty later means no ValidateStore
                 // call is emitted.
-                requiresDictionary[requiresValidationParameter] = "";
+                if (!requiresDictionary.ContainsKey(requiresValidationParameter)) requiresDictionary[requiresValidationParameter] = "";
             }
         }
 
@@ -111,7 +111,7 @@ namespace ValraLix.Flow.DataFlow
             {
                 // The provided name defaults to "DataFlowModel", so the generated property is
                 // named DataFlowModel unless the template renames it.
-                providesDictionary[providesModelParameter] = defaultProvidesModelParameter;
+                if (!providesDictionary.ContainsKey(providesModelParameter)) providesDictionary[providesModelParameter] = defaultProvidesModelParameter;
             }
         }
 
@@ -293,7 +293,7 @@ namespace ValraLix.Flow.DataFlow
                 {
                     // Makes the generated output use the same encoding as the model file, when
                     // that file exists.
-                    Host.SetOutputEncoding(EncodingHelper.GetEncoding(fileName), false);
+                    using (var reader = new StreamReader(fileName, true)) { reader.Peek(); Host.SetOutputEncoding(reader.CurrentEncoding, false); }
                 }
 
                 if (languageProvider != null)
@@ -571,13 +571,13 @@ namespace ValraLix.Flow.DataFlow
             {
                 // The relative FileName is resolved through the host before any code generation
                 // writes it into the template.
-                requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter]);
+                requiresArguments[requiresFileParameter] = Host.ResolvePath(requiresArguments[requiresFileParameter].TrimStart('=').Trim('\''));
             }
         }
 
         public override string[] GetImportsForProcessingRun()
         {
-            List<string> imports = new List<string>(base.GetImportsForProcessingRun());
+            List<string> imports = new List<string>(base.GetImportsForProcessingRun() ?? new string[0]);
             imports.AddRange(
                 new string[] { "Microsoft.VisualStudio.Modeling", "System.CodeDom.Compiler", "ValraLix.Flow.DataFlow" });
             return imports.ToArray();
@@ -585,7 +585,7 @@ namespace ValraLix.Flow.DataFlow
 
         public override string[] GetReferencesForProcessingRun()
         {
-            List<string> references = new List<string>(base.GetReferencesForProcessingRun());
+            List<string> references = new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
             references.AddRange(
                 new string[]
                     {
