@@ -10,8 +10,6 @@ using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.DataFlow.Update;
 using ValraLix.Flow.Datastructures.Data;
 
-using ValraLix.Flow.ServiceInterfaces;
-
 namespace ValraLix.GlobalValidation
 {
   internal class DataFlowEventCount : GlobalValidationRule

@@ -8,6 +8,9 @@ using ValraLix.Flow.HardwareDescription;
 using ValraLix.Flow.DataFlow;
 
 using Microsoft.VisualStudio.Modeling;
+using Variable = ValraLix.Flow.Datastructures.Variable;
+using Record = ValraLix.Flow.Datastructures.Record;
+using OutputEvent = ValraLix.Flow.Datastructures.OutputEvent;
 
 namespace ValraLix.GlobalValidation
 {

@@ -7,7 +7,7 @@ using ValraLix.Flow.DataFlow;
 namespace ValraLix.GlobalValidation
 {
 	/// <summary>
-	/// Reports every loaded model file that no longer exists on disk.
+	/// Reports every model file of the project that does not exist on disk.
 	/// </summary>
 	class FileExist : GlobalValidationRule
 	{

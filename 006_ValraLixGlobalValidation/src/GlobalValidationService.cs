@@ -46,19 +46,20 @@ namespace ValraLix.GlobalValidation
 			// Once one project shows project-level errors, the projects after it get only
 			// project-level checks, never per-file validation.
 			bool withDetailValidation = true;
+			int errorCount = 0;
 			foreach (Project project in selectedProjects)
 			{
 				bool projectLevelErrorsDetected;
 				ValidateProject(project, withDetailValidation, out projectLevelErrorsDetected);
+				errorCount += errorListObserver.Count;
 				if (projectLevelErrorsDetected)
 					withDetailValidation = false;
 			}
 
 			ShowErrorList();
 
-			// Returns the messages collected for the last validated project only, because each
-			// project's validation clears the observer first.
-			return errorListObserver.Count;
+			// Each project's validation clears the observer first, so the counts are summed above.
+			return errorCount;
 		}
 
 		private void ValidateProject(Project project, bool withDetailValidation, out bool projectLevelErrorsDetected)

@@ -32,7 +32,7 @@ namespace ValraLix.GlobalValidation
 		public IEnumerable<string> DataflowsFiles { get; private set; }
 
 		/// <summary>
-		/// Keyed by full file name; only files that existed at load time appear here.
+		/// Keyed by full file name; a file missing at load time appears with a null model.
 		/// </summary>
 		private Dictionary<string, HardwareDescriptionModel> HardwareInfos = new Dictionary<string, HardwareDescriptionModel>();
 		private Dictionary<string, DatastructureModel> Datastructures = new Dictionary<string, DatastructureModel>();
@@ -62,7 +62,10 @@ namespace ValraLix.GlobalValidation
 			foreach (var filename in HardwareInfosFiles)
 			{
 				if (!File.Exists(filename))
+				{
+					HardwareInfos.Add(filename, null);
 					continue;
+				}
 
 				// Load model
 				var store = new Store();
@@ -83,8 +86,8 @@ namespace ValraLix.GlobalValidation
 			// get the datatypes from the hardware info
 			IEnumerable<DataType> dataTypes = null;
 			// With several hardware descriptions only the first one in the dictionary supplies the
-			// data types; with none, the other models get no data types at all.
-			if (HardwareInfos.Count > 0)
+			// data types; with none (or the first one missing), the other models get no data types at all.
+			if (HardwareInfos.Count > 0 && HardwareInfos.First().Value != null)
 			{
 				var hwInfoModel = HardwareInfos.First().Value;
 				dataTypes = hwInfoModel.DataTypes;
@@ -93,7 +96,10 @@ namespace ValraLix.GlobalValidation
 			foreach (var filename in DatastructuresFiles)
 			{
 				if (!File.Exists(filename))
+				{
+					Datastructures.Add(filename, null);
 					continue;
+				}
 
 				// Load model
 				var store = new Store();
@@ -121,7 +127,10 @@ namespace ValraLix.GlobalValidation
 			foreach (var filename in DataflowsFiles)
 			{
 				if (!File.Exists(filename))
+				{
+					Dataflows.Add(filename, null);
 					continue;
+				}
 
 				// Load model
 				var store = new Store();
@@ -227,8 +236,8 @@ namespace ValraLix.GlobalValidation
 			// after Dispose.
 			foreach (var kvp in stores)
 			{
-				kvp.Value.Dispose();
 				DataTypeConverter.RemoveDataTypes(kvp.Value);
+				kvp.Value.Dispose();
 			}
 
 			stores = null;

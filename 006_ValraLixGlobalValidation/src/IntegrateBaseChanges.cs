@@ -10,6 +10,7 @@ using ValraLix.Flow.HardwareDescription;
 using ValraLix.Flow.HardwareDescription.Data;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.DataFlow.Update;
+using VariableLoader = ValraLix.Flow.Datastructures.Data.VariableLoader;
 
 namespace ValraLix.GlobalValidation
 {
