@@ -84,12 +84,12 @@ namespace ValraLix.Flow.HardwareDescription
 				{
 					foreach (var x in fp.Messages)
 					{
-						Microsoft.VisualStudio.Shell.Task t = new Microsoft.VisualStudio.Shell.Task();
+						Microsoft.VisualStudio.Shell.TaskListItem t = new Microsoft.VisualStudio.Shell.TaskListItem();
 						t.Text = x.Text;
 						t.Document = x.File;
 						t.Line = x.Line;
 						t.Column = 0;
-						// Priorities outside these three keep the Task's default priority.
+						// Priorities outside these three keep the TaskListItem's default priority.
 						switch (x.Priority)
 						{
 							case ParsingMessagePriority.Information:
@@ -130,7 +130,7 @@ namespace ValraLix.Flow.HardwareDescription
 			{
 				foreach (var x in mc.Messages)
 				{
-					Microsoft.VisualStudio.Shell.Task t = new Microsoft.VisualStudio.Shell.Task();
+					Microsoft.VisualStudio.Shell.TaskListItem t = new Microsoft.VisualStudio.Shell.TaskListItem();
 					t.Priority = TaskPriority.Low;
 					t.Text = x;
 					errorList.Tasks.Add(t);

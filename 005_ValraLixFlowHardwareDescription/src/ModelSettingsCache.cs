@@ -41,14 +41,14 @@ namespace ValraLix.Flow.HardwareDescription
             shapePositions = new Dictionary<Guid, RectangleD>();
 
             // cache shapes as they'll be destroyed on regeneration
-            foreach (var shape in model.Partition.ElementDirectory.FindElements(VariableShape.DomainClassId))
+            foreach (var shape in model.Store.ElementDirectory.FindElements(VariableShape.DomainClassId))
             {
                 Variable dm = (shape as VariableShape).ModelElement as Variable;
                 if (dm != null)
                     shapePositions.Add(dm.Guid, (shape as VariableShape).Bounds);
             }
 
-            foreach (var shape in model.Partition.ElementDirectory.FindElements(PortShapeBase.DomainClassId))
+            foreach (var shape in model.Store.ElementDirectory.FindElements(PortShapeBase.DomainClassId))
             {
                 Port dm = (shape as PortShape).ModelElement as Port;
                  if (dm != null)
@@ -86,7 +86,7 @@ namespace ValraLix.Flow.HardwareDescription
         public void RestoreSettings(HardwareDescriptionModel model)
         {
             // restore shape positions
-            foreach (var shape in model.Partition.ElementDirectory.FindElements(VariableShape.DomainClassId))
+            foreach (var shape in model.Store.ElementDirectory.FindElements(VariableShape.DomainClassId))
             {
                 Variable dm = (shape as VariableShape).ModelElement as Variable;
                 if (dm != null)
@@ -94,7 +94,7 @@ namespace ValraLix.Flow.HardwareDescription
                         (shape as VariableShape).Bounds = shapePositions[dm.Guid];
             }
 
-            foreach (var shape in model.Partition.ElementDirectory.FindElements(PortShapeBase.DomainClassId))
+            foreach (var shape in model.Store.ElementDirectory.FindElements(PortShapeBase.DomainClassId))
             {
                 Port dm = (shape as PortShape).ModelElement as Port;
                  if (dm != null)

@@ -763,14 +763,14 @@ namespace ValraLix.Flow.DataFlow
 		/// <param name="e">Event Arguments.</param>
 		private void ClearErrorList(object sender, EventArgs e)
 		{
-			List<Task> toremove = new List<Task>();
+			List<TaskListItem> toremove = new List<TaskListItem>();
 			// Only tasks for this document are removed, so entries that other open files put in
 			// the shared error list stay.
-			foreach (Task item in this.errorList.Tasks)
+			foreach (TaskListItem item in this.errorList.Tasks)
 				if (item.Document.Equals(DocData.FileName, StringComparison.InvariantCultureIgnoreCase))
 					toremove.Add(item);
 
-			foreach (Task item in toremove)
+			foreach (TaskListItem item in toremove)
 				this.errorList.Tasks.Remove(item);
 		}
 		#endregion

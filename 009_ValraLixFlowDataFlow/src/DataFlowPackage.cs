@@ -38,8 +38,7 @@ namespace ValraLix.Flow.DataFlow
     internal sealed class DataFlowPackage : DataFlowPackageBase
     {
         /// <summary>
-        /// Skips the dynamic toolbox when the shell runs in design-time mode; the base Initialize
-        /// has already populated it once regardless.
+        /// Skips the dynamic toolbox when the shell runs in design-time mode.
         /// </summary>
         private void Initialize1()
         {

@@ -78,7 +78,7 @@ namespace ValraLix.Flow.DataFlow
     // Editor setup - the name listed in the first attribute must match the name provided in the XmlEditorDocDataFactory factory to ensure our XmlEditor loads as our editor.
     [ProvideEditorFactory(typeof(DataFlowEditorFactory), 103, TrustLevel = __VSEDITORTRUSTLEVEL.ETL_AlwaysTrusted)]
     [ProvideEditorExtension(typeof(DataFlowEditorFactory), ".dataflow", 82)]
-    [ProvideXmlEditorChooserBlockSxSWithXmlEditor("DataFlow", typeof(DataFlowEditorFactory))]
+    [Microsoft.VisualStudio.Modeling.Shell.ProvideXmlEditorChooserBlockSxSWithXmlEditor("DataFlow", typeof(DataFlowEditorFactory))]
     [ProvideRelatedFileAttribute(".dataflow", ".diagram", ProjectSystem = "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", FileOptions = RelatedFileType.FileName)]
     [ProvideRelatedFileAttribute(".dataflow", ".diagram", ProjectSystem = "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}", FileOptions = RelatedFileType.FileName)]
     [ComVisible(true)]
@@ -89,7 +89,7 @@ namespace ValraLix.Flow.DataFlow
     [PackageRegistration(RegisterUsing = RegistrationMethod.Assembly, UseManagedResourcesOnly = true)]
     [DefaultRegistryRoot("Software\\Microsoft\\VisualStudio\\10.0")]
     [RegisterAsDslToolsEditor]
-    [ProvideBindingPath]
+    [Microsoft.VisualStudio.Modeling.Shell.ProvideBindingPath]
     internal abstract class DataFlowPackageBase : ModelingPackage
     {
         // Set in Initialize before toolbox items are asked for; CreateToolboxItems and
@@ -109,16 +109,13 @@ namespace ValraLix.Flow.DataFlow
             // The editor factory must be registered before any .dataflow document can be opened
             // with this designer.
             this.RegisterEditorFactory(new DataFlowEditorFactory(this));
-            // The helper is created before SetupDynamicToolbox below, which can call back into
-            // CreateToolboxItems and would otherwise hit a null helper.
+            // The helper is created before the derived package's SetupDynamicToolbox, which calls
+            // back into CreateToolboxItems and would otherwise hit a null helper.
             this.toolboxHelper = new DataFlowToolboxHelper(this);
             DataFlowCommandSet commandSet = new DataFlowCommandSet(this);
             // Initialize wires the command set's menu commands into the shell; constructing it
             // alone does not register anything.
             commandSet.Initialize();
-            // Runs last so the editor factory, toolbox helper and commands all exist when the
-            // toolbox is populated.
-            this.SetupDynamicToolbox();
             // </dsltools>
         }
 

@@ -15,7 +15,6 @@ namespace ValraLix.Flow.DataFlow
 	using Microsoft.VisualStudio.Modeling.Validation;
 	using Microsoft.VisualStudio.Shell;
 	using Microsoft.VisualStudio.Shell.Interop;
-	using DataFlowModel = ValraLix.Flow.DataFlow.DataFlowModel;
 
 	/// <summary>
 	/// Base class DocData for the domain models in this DSL.

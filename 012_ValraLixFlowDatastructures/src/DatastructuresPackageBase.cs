@@ -15,8 +15,8 @@ namespace ValraLix.Flow.Datastructures
 	#region Attribute
 	[ComVisible(true)]
 	[DefaultRegistryRoot("Software\\Microsoft\\VisualStudio\\10.0")]
-	[ProvideBindingPath]
-	[ProvideXmlEditorChooserBlockSxSWithXmlEditorAttribute("Datastructures", typeof(DatastructuresEditorFactory))]
+	[Microsoft.VisualStudio.Modeling.Shell.ProvideBindingPath]
+	[Microsoft.VisualStudio.Modeling.Shell.ProvideXmlEditorChooserBlockSxSWithXmlEditorAttribute("Datastructures", typeof(DatastructuresEditorFactory))]
 	[PackageRegistration(RegisterUsing = RegistrationMethod.CodeBase, UseManagedResourcesOnly = true)]
     [ProvideToolWindow(typeof(DatastructuresExplorerToolWindow), MultiInstances = false, Style = VsDockStyle.Tabbed, Orientation = ToolWindowOrientation.Right, Window="{3AE79031-E1BC-11D0-8F78-00A0C9110057}")]
     [ProvideToolWindowVisibility(typeof(DatastructuresExplorerToolWindow), Constants.DatastructuresEditorFactoryId)]

@@ -15,7 +15,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using ValraLix.Flow;
 using ValraLix.VsxTools;
-using ValraLix.Flow.CommonTypes;
 
 namespace ValraLix.Flow.UiSupportPackage
 {

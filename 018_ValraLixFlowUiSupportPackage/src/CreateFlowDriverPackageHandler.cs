@@ -193,7 +193,7 @@ namespace ValraLix.Flow.UiSupportPackage
 
             // The builder runs without waiting. Cleanup happens when it exits, so Invoke returns
             // while the archive and script still exist.
-            var nsiProcess = Process.Start( nsisPath, "\"" + nsiFilePath + "\"" );
+            var nsiProcess = System.Diagnostics.Process.Start( nsisPath, "\"" + nsiFilePath + "\"" );
             nsiProcess.EnableRaisingEvents = true;
             nsiProcess.Exited += nsiProcess_Exited;
         }

@@ -234,7 +234,7 @@ namespace ValraLix.Flow.UiSupportPackage
                     "NSIS not found", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             else
-                Process.Start(makensisExe, "\"" + setupNsiFile + "\"");
+                System.Diagnostics.Process.Start(makensisExe, "\"" + setupNsiFile + "\"");
         }
 
         internal static string GetNsisPath()

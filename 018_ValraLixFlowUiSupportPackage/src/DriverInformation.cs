@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using ValraLix.Flow.HardwareDescription;
-using ValraLix.Flow.ServiceInterfaces;
 using EnvDTE;
-using ValraLix.Flow.ServiceInterfaces.HardwareDefinition;
 
 namespace ValraLix.Flow.UiSupportPackage
 {

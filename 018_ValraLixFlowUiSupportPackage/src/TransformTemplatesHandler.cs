@@ -86,7 +86,7 @@ namespace ValraLix.Flow.UiSupportPackage
             {
                 // Make sure project is validated and warn the user in case
                 // any errors were found.
-                var validator = serviceProvider.GetService(typeof(SGlobalValidation)) as CommonTypes.IGlobalValidation;
+                var validator = serviceProvider.GetService(typeof(SGlobalValidation)) as IGlobalValidation;
                 System.Diagnostics.Debug.Assert(validator != null, "IGlobalValidation");
                 // Any positive result means validation errors; the user must confirm, and the
                 // default button is No.

@@ -10,22 +10,13 @@ using Microsoft.Win32;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Modeling.Shell;
-using ValraLix.Flow.CommonTypes;
 using ValraLix.Flow.DataFlow;
-using ValraLix.Flow.DsPackage;
-using ValraLix.Flow.ServiceInterfaces;
-using ValraLix.Flow.ServiceInterfaces.Files;
 using ValraLix.VsxTools;
 using ValraLix.Flow.HardwareDescription;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
-using Microsoft.VisualStudio.TextTemplating.Interfaces._10;
 using Microsoft.VisualStudio.Zip;
-using Microsoft.VisualStudio.Zip.ZipUI;
-using Microsoft.VisualBasic.PowerPacks.Vs;
-using ValraLix.Flow.GlobalValidation;
-using ValraLix.Flow.DsPackage.ErrorListItems;
 
 #endregion
 
@@ -127,7 +118,7 @@ namespace ValraLix.Flow.UiSupportPackage
             // request it. The instance is created lazily by the callback on first request.
             container.AddService(typeof(Flow.DataFlow.SCodeBlockEditor),
                                  createDataService, true);
-            container.AddService(typeof(ValraLix.Flow.ServiceInterfaces.SGlobalValidation),
+            container.AddService(typeof(SGlobalValidation),
                                  createGlobalValidation, true);
             container.AddService(typeof(SImportDriverService),
                      createImportDriverService, true);
@@ -256,7 +247,7 @@ namespace ValraLix.Flow.UiSupportPackage
         {
             // Create the command for the menu item.
             CommandID menuCommandID = new CommandID(TransformTemplatesHandler.guidTransformTemplates,
-                                                    (int)0x402C);
+                                                    (int)0x403C);
             MenuCommand menuItem = new DynamicStatusMenuCommand(
                 delegate(object sender, EventArgs e)
                 {

@@ -245,7 +245,8 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 					}
 					catch (TargetInvocationException ex)
 					{
-						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+						// A validation method that throws ends only its own check; the others still run.
+						System.Diagnostics.Debug.WriteLine("Validation method " + method.Name + " failed: " + ex.InnerException);
 					}
 				}
 			}

@@ -323,11 +323,15 @@ namespace Flow.VisualStudioStandIn
 
         public bool Closed { get; private set; }
 
+        /// <summary>The document's view (the editor's window pane), when its editor made one.</summary>
+        public object View { get; internal set; }
+
         public int GetProperty(int propid, out object pvar)
         {
             pvar = null;
             switch ((__VSFPROPID)propid)
             {
+                case __VSFPROPID.VSFPROPID_DocView: pvar = View; return VSConstants.S_OK;
                 case __VSFPROPID.VSFPROPID_DocData: pvar = entry.DocData; return VSConstants.S_OK;
                 case __VSFPROPID.VSFPROPID_DocCookie: pvar = unchecked((int)entry.Cookie); return VSConstants.S_OK;
                 case __VSFPROPID.VSFPROPID_pszMkDocument: pvar = entry.Moniker; return VSConstants.S_OK;
@@ -345,6 +349,11 @@ namespace Flow.VisualStudioStandIn
         }
 
         public int Show()
+        {
+            return VSConstants.S_OK;
+        }
+
+        public int ShowNoActivate()
         {
             return VSConstants.S_OK;
         }

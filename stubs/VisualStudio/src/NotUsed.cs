@@ -519,6 +519,5 @@ namespace Flow.VisualStudioStandIn
         int Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame.QueryViewInterface(ref System.Guid riid, out System.IntPtr ppv) { throw new NotImplementedException(); }
         int Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame.SetFramePos(Microsoft.VisualStudio.Shell.Interop.VSSETFRAMEPOS dwSFP, ref System.Guid rguidRelativeTo, int x, int y, int cx, int cy) { throw new NotImplementedException(); }
         int Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame.SetGuidProperty(int propid, ref System.Guid rguid) { throw new NotImplementedException(); }
-        int Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame.ShowNoActivate() { throw new NotImplementedException(); }
     }
 }

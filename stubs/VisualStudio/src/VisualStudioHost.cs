@@ -17,7 +17,7 @@ namespace Flow.VisualStudioStandIn
     /// <summary>
     /// The stand-in for Visual Studio. <see cref="Open"/> loads the project file of a folder; the host
     /// then serves DTE, the solution, the running document table, selection, output window, error list,
-    /// message boxes, command line options, option pages and the T4 service, plus whatever services the
+    /// message boxes, command line options, option pages, the toolbox and the T4 service, plus whatever services the
     /// host program adds (the packages' own services).
     /// </summary>
     public sealed class VisualStudioHost : IServiceProvider, IOleServiceProvider, IServiceContainer, IDisposable
@@ -32,7 +32,14 @@ namespace Flow.VisualStudioStandIn
         // A service type maps to its instance, or to the callback that makes it on first request.
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
         private readonly List<SelectionEntry> selection = new List<SelectionEntry>();
-        private readonly Dictionary<string, Func<string, object>> documentFactories = new Dictionary<string, Func<string, object>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, DocumentFactory> documentFactories = new Dictionary<string, DocumentFactory>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>An editor: it makes and loads the document data of a project item, and may make its view.</summary>
+        private sealed class DocumentFactory
+        {
+            public Func<string, IVsHierarchy, uint, object> OpenDocData;
+            public Func<object, IVsWindowFrame, object> CreateView;
+        }
 
         /// <summary>The host opened last (the shell's global service provider).</summary>
         public static VisualStudioHost Current { get; private set; }
@@ -50,6 +57,7 @@ namespace Flow.VisualStudioStandIn
             MonitorSelection = new MonitorSelection(this);
             OptionPages = new OptionPages();
             TextTemplating = new TextTemplatingService();
+            Toolbox = new ToolboxService();
             ErrorList.AddHostSource(() => TextTemplating.Errors.Select(e => new ErrorListEntry
             {
                 Category = e.IsWarning ? "warning" : "error",
@@ -68,6 +76,7 @@ namespace Flow.VisualStudioStandIn
             AddShellService(CommandLine, typeof(SVsAppCommandLine), typeof(IVsAppCommandLine));
             AddShellService(MonitorSelection, typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             AddShellService(TextTemplating, typeof(STextTemplating), typeof(ITextTemplating));
+            AddShellService(Toolbox, typeof(SVsToolbox), typeof(IVsToolbox), typeof(IVsToolbox2), typeof(System.Drawing.Design.IToolboxService));
         }
 
         private void AddShellService(object service, params Type[] types)
@@ -100,6 +109,7 @@ namespace Flow.VisualStudioStandIn
         public MonitorSelection MonitorSelection { get; private set; }
         public OptionPages OptionPages { get; private set; }
         public TextTemplatingService TextTemplating { get; private set; }
+        public ToolboxService Toolbox { get; private set; }
         public bool IsClosed { get; private set; }
 
         internal DteEvents Events { get { return Dte.EventsObject; } }
@@ -201,12 +211,14 @@ namespace Flow.VisualStudioStandIn
         // Documents
 
         /// <summary>
-        /// Registers the editor for files of an extension (".datastructures"): the function makes the
-        /// document data for a file. Files of other extensions open in the text editor.
+        /// Registers the editor for files of an extension (".datastruct"): openDocData makes the document
+        /// data of a project item (path, project hierarchy, item id) and loads it from the file, as an
+        /// editor factory does; createView, when given, makes the view shown in the document's window
+        /// frame once the document is registered. Files of other extensions open in the text editor.
         /// </summary>
-        public void RegisterDocumentFactory(string extension, Func<string, object> createDocData)
+        public void RegisterDocumentFactory(string extension, Func<string, IVsHierarchy, uint, object> openDocData, Func<object, IVsWindowFrame, object> createView = null)
         {
-            documentFactories[extension] = createDocData;
+            documentFactories[extension] = new DocumentFactory { OpenDocData = openDocData, CreateView = createView };
         }
 
         /// <summary>Opens a file of the project (full or project-relative path).</summary>
@@ -231,16 +243,22 @@ namespace Flow.VisualStudioStandIn
                 return entry.Document.Window;
             }
 
-            Func<string, object> factory;
-            object docData = documentFactories.TryGetValue(Path.GetExtension(path), out factory) ? factory(path) : new TextDocumentData(path);
-            var persist = docData as IVsPersistDocData;
-            if (persist != null)
-                ErrorHandler.ThrowOnFailure(persist.LoadDocData(path));
+            DocumentFactory factory;
+            object docData;
+            if (documentFactories.TryGetValue(Path.GetExtension(path), out factory))
+                docData = factory.OpenDocData(path, Project.Hierarchy, item.ItemId);
+            else
+            {
+                docData = new TextDocumentData(path);
+                ErrorHandler.ThrowOnFailure(((IVsPersistDocData)docData).LoadDocData(path));
+            }
             uint cookie;
             RunningDocumentTable.Register((uint)_VSRDTFLAGS.RDT_EditLock, path, Project.Hierarchy, item.ItemId, docData, out cookie);
             entry = RunningDocumentTable.Find(cookie);
             entry.Document = new DteDocument(this, entry, item);
             entry.Frame = new WindowFrame(this, entry);
+            if (factory != null && factory.CreateView != null)
+                entry.Frame.View = factory.CreateView(docData, entry.Frame);
             RunningDocumentTable.RaiseBeforeDocumentWindowShow(entry, true, entry.Frame);
             return entry.Document.Window;
         }

@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.IO;
+using Flow.VisualStudioStandIn;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Modeling.Validation;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using ValraLix.Dsl.UserRestrictions;
+using ValraLix.Flow.Datastructures;
+using ValraLix.Flow.Datastructures.DataService;
+using ValraLix.Flow.DataFlow;
+using ValraLix.Flow.HardwareDescription;
+using ValraLix.Flow.HardwareDescription.DataService;
+using ValraLix.Flow.UiSupportPackage;
+using ValraLix.GlobalValidation;
+
+namespace Flow.FlowHost
+{
+	/// <summary>
+	/// What the designer packages give Visual Studio when they load, made as their constructors and
+	/// Initialize make it: their services, their editors (document data and views), the directive
+	/// processors they register for text templating, and their menu commands.
+	/// </summary>
+	internal sealed class Packages
+	{
+		private readonly VisualStudioHost host;
+		private readonly MenuCommandService menuCommands;
+		private readonly Dictionary<string, CommandID> commandNames = new Dictionary<string, CommandID>(StringComparer.OrdinalIgnoreCase);
+
+		public Packages(VisualStudioHost host)
+		{
+			this.host = host;
+			menuCommands = new MenuCommandService(host);
+			host.AddService(typeof(IMenuCommandService), menuCommands);
+
+			// The designers' directive processors (ProvideDirectiveProcessor of 004, 009, 012).
+			host.TextTemplating.RegisterDirectiveProcessor("HardwareDescriptionDirectiveProcessor", typeof(HardwareDescriptionDirectiveProcessor));
+			host.TextTemplating.RegisterDirectiveProcessor("DatastructuresDirectiveProcessor", typeof(DatastructuresDirectiveProcessor));
+			host.TextTemplating.RegisterDirectiveProcessor("DataFlowDirectiveProcessor", typeof(DataFlowDirectiveProcessor));
+
+			// 004 HardwareDescriptionPackage: data service, firmware parser (with the package's error
+			// list), the editor of the four hardware description file kinds, the command set.
+			var hardwareErrors = new ErrorListProvider(host)
+			{
+				ProviderName = "Hardware Description",
+				ProviderGuid = new Guid(0x9ec14be5, 0xd6e1, 0x4b38, 0xbb, 0x12, 0x57, 0xa0, 0xaa, 0x67, 0x12, 0xc8)
+			};
+			OfferService(typeof(SHardwareDescriptionDataService), () => new HardwareDescriptionDataService(host));
+			OfferService(typeof(SFirmwareParser), () => new FirmwareParserService(host, host.GetDialogPage(typeof(FirmwareParserOptionPage)) as FirmwareParserOptionPage, hardwareErrors));
+			RegisterEditor(new HardwareDescriptionEditorFactory(host), ".hardware", ".hardwareinfo", ".driver", ".driverinfo");
+			new HardwareDescriptionCommandSet(host).Initialize();
+			UserRestrictionProvider.RegisterAllRestrictedElements<HardwareDescriptionDiagram>();
+
+			// 012 DatastructuresPackage: data service, editor, command set.
+			OfferService(typeof(SDatastructureDataService), () => new DatastructureDataService(host));
+			RegisterEditor(new DatastructuresEditorFactory(host), ".datastruct");
+			new DatastructuresCommandSet(host).Initialize();
+			UserRestrictionProvider.RegisterAllRestrictedElements<DatastructuresDiagram>();
+
+			// 009 DataFlowPackage: editor, command set.
+			RegisterEditor(new DataFlowEditorFactory(host), ".dataflow");
+			new DataFlowCommandSet(host).Initialize();
+			UserRestrictionProvider.RegisterAllRestrictedElements<DataFlowDiagram>();
+
+			// 018 UiSupportPackage: global validation (006), the code block editor.
+			OfferService(typeof(SGlobalValidation), () => new GlobalValidationService(host));
+			OfferService(typeof(SCodeBlockEditor), () => new CodeBlockEditor(host));
+
+			// 018 UiSupportPackage: its commands, one line each, as its Initialize adds them, e.g.
+			// AddCommand("validate-project", ValidateProjectHandler.guidValidateProject, 0x4D72, s => ValidateProjectHandler.QueryStatus(s, host), () => ValidateProjectHandler.Invoke(host));
+		}
+
+		/// <summary>The names of the commands FlowHost can run.</summary>
+		public IEnumerable<string> CommandNames { get { return commandNames.Keys; } }
+
+		/// <summary>
+		/// Runs a command as the shell runs a menu item: its status is asked first, and a command that is
+		/// hidden or disabled is not run. False when there is no such command or it may not run now.
+		/// </summary>
+		public bool RunCommand(string name, TextWriter output)
+		{
+			CommandID id;
+			var command = commandNames.TryGetValue(name, out id) ? menuCommands.FindCommand(id) : null;
+			if (command == null)
+			{
+				output.WriteLine("Unknown command: " + name);
+				return false;
+			}
+			var status = command as DynamicStatusMenuCommand;
+			if (status != null) status.QueryStatus();
+			if (!command.Visible || !command.Enabled)
+			{
+				output.WriteLine("The command '{0}' is not available here.", name);
+				return false;
+			}
+			command.Invoke();
+			output.WriteLine("Ran the command '{0}'.", name);
+			return true;
+		}
+
+		/// <summary>Adds a command of a package, with the status and invoke handlers its Initialize gives it.</summary>
+		private void AddCommand(string name, Guid group, int id, Action<object> queryStatus, Action invoke)
+		{
+			var commandId = new CommandID(group, id);
+			menuCommands.AddCommand(new DynamicStatusMenuCommand((sender, e) => queryStatus(sender), (sender, e) => invoke(), commandId));
+			commandNames[name] = commandId;
+		}
+
+		/// <summary>Offers a package's service, made on its first request as the package's creator callback makes it.</summary>
+		private void OfferService(Type serviceType, Func<object> create)
+		{
+			host.AddService(serviceType, (container, type) => create());
+		}
+
+		/// <summary>
+		/// Registers a package's editor factory for the extensions it is registered for: opening such
+		/// a file makes and loads the document data, and shows the designer view.
+		/// </summary>
+		private void RegisterEditor(ModelingEditorFactory factory, params string[] extensions)
+		{
+			foreach (var extension in extensions)
+				host.RegisterDocumentFactory(extension,
+					(path, hierarchy, itemId) => factory.OpenDocData(path, hierarchy, itemId),
+					(docData, frame) =>
+					{
+						var view = factory.CreateView((ModelingDocData)docData);
+						view.Open(frame);
+						return view;
+					});
+		}
+
+		/// <summary>The validation controller of a designer document (each package's document data has its own).</summary>
+		public static ValidationController ValidationControllerOf(ModelingDocData docData)
+		{
+			if (docData is HardwareDescriptionDocData) return ((HardwareDescriptionDocData)docData).ValidationController;
+			if (docData is DatastructuresDocData) return ((DatastructuresDocData)docData).ValidationController;
+			if (docData is DataFlowDocData) return ((DataFlowDocData)docData).ValidationController;
+			return null;
+		}
+	}
+}
