@@ -43,6 +43,7 @@ namespace Flow.VisualStudioStandIn
 
         /// <summary>The host opened last (the shell's global service provider).</summary>
         public static VisualStudioHost Current { get; private set; }
+        private bool isGlobalProvider;
 
         private VisualStudioHost(ProjectFile file)
         {
@@ -58,6 +59,7 @@ namespace Flow.VisualStudioStandIn
             OptionPages = new OptionPages();
             TextTemplating = new TextTemplatingService();
             Toolbox = new ToolboxService();
+            ActivityLog = new ActivityLogService();
             ErrorList.AddHostSource(() => TextTemplating.Errors.Select(e => new ErrorListEntry
             {
                 Category = e.IsWarning ? "warning" : "error",
@@ -76,6 +78,7 @@ namespace Flow.VisualStudioStandIn
             AddShellService(CommandLine, typeof(SVsAppCommandLine), typeof(IVsAppCommandLine));
             AddShellService(MonitorSelection, typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             AddShellService(TextTemplating, typeof(STextTemplating), typeof(ITextTemplating));
+            AddShellService(ActivityLog, typeof(SVsActivityLog), typeof(IVsActivityLog));
             AddShellService(Toolbox, typeof(SVsToolbox), typeof(IVsToolbox), typeof(IVsToolbox2), typeof(System.Drawing.Design.IToolboxService));
         }
 
@@ -95,6 +98,17 @@ namespace Flow.VisualStudioStandIn
             var host = new VisualStudioHost(ProjectFile.Load(path));
             host.SelectProject();
             Current = host;
+            // The host is the shell's global service provider (as Visual Studio is to the packages it sites).
+            // That needs the shell's threading, which needs WPF: a program without the WPF stand-in goes on
+            // without a global service provider.
+            try
+            {
+                Microsoft.VisualStudio.Shell.ServiceProvider.CreateFromSetSite(host);
+                host.isGlobalProvider = true;
+            }
+            catch (FileNotFoundException)
+            {
+            }
             return host;
         }
 
@@ -110,6 +124,7 @@ namespace Flow.VisualStudioStandIn
         public OptionPages OptionPages { get; private set; }
         public TextTemplatingService TextTemplating { get; private set; }
         public ToolboxService Toolbox { get; private set; }
+        public ActivityLogService ActivityLog { get; private set; }
         public bool IsClosed { get; private set; }
 
         internal DteEvents Events { get { return Dte.EventsObject; } }
@@ -313,6 +328,12 @@ namespace Flow.VisualStudioStandIn
         {
             Close();
             if (Current == this) Current = null;
+            if (isGlobalProvider)
+            {
+                // Unsited, so that the next host opened becomes the global service provider.
+                isGlobalProvider = false;
+                Microsoft.VisualStudio.Shell.ServiceProvider.GlobalProvider.Dispose();
+            }
         }
     }
 }
