@@ -64,10 +64,9 @@ namespace ValraLix.Flow.UiSupportPackage
             }
 
 
-            // The returned path uses only the file name. This assumes UncompressZipEntry with the
-            // final argument true places the entry directly under the temp folder.
+            // The entry is extracted at its path inside the package, below the temp folder.
             String destinationDriverInfoName = Path.Combine(Path.GetTempPath(),
-                                                            Path.GetFileName(selectedEntries.First().FileName)
+                                                            selectedEntries.First().FileName
                                                             );
             zfd.UncompressZipEntry(selectedEntries.First(), Path.GetTempPath(), true);
 

@@ -15,7 +15,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	/// Document data of the shell: one file, its owner in the project (hierarchy and item id), its cookie
 	/// in the running document table and its dirty state.
 	/// </summary>
-	public abstract class DocData : IVsPersistDocData, IDisposable
+	public abstract class DocData : IVsPersistDocData, IVsPersistDocData2, IDisposable
 	{
 		private readonly IServiceProvider serviceProvider;
 		private readonly Guid editorFactoryId;
@@ -235,6 +235,30 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		int IVsPersistDocData.ReloadDocData(uint grfFlags)
 		{
 			LoadDocument(FileName, true);
+			return VSConstants.S_OK;
+		}
+
+		// IVsPersistDocData2 (as the running document table's users ask for it): the same members, and read-only state.
+		private IVsPersistDocData Persist { get { return this; } }
+		int IVsPersistDocData2.GetGuidEditorType(out Guid pClassID) { return Persist.GetGuidEditorType(out pClassID); }
+		int IVsPersistDocData2.IsDocDataDirty(out int pfDirty) { return Persist.IsDocDataDirty(out pfDirty); }
+		int IVsPersistDocData2.SetUntitledDocPath(string pszDocDataPath) { return Persist.SetUntitledDocPath(pszDocDataPath); }
+		int IVsPersistDocData2.LoadDocData(string pszMkDocument) { return Persist.LoadDocData(pszMkDocument); }
+		int IVsPersistDocData2.SaveDocData(VSSAVEFLAGS dwSave, out string pbstrMkDocumentNew, out int pfSaveCanceled) { return Persist.SaveDocData(dwSave, out pbstrMkDocumentNew, out pfSaveCanceled); }
+		int IVsPersistDocData2.Close() { return Persist.Close(); }
+		int IVsPersistDocData2.OnRegisterDocData(uint docCookie, IVsHierarchy pHierNew, uint itemidNew) { return Persist.OnRegisterDocData(docCookie, pHierNew, itemidNew); }
+		int IVsPersistDocData2.RenameDocData(uint grfAttribs, IVsHierarchy pHierNew, uint itemidNew, string pszMkDocumentNew) { return Persist.RenameDocData(grfAttribs, pHierNew, itemidNew, pszMkDocumentNew); }
+		int IVsPersistDocData2.IsDocDataReloadable(out int pfReloadable) { return Persist.IsDocDataReloadable(out pfReloadable); }
+		int IVsPersistDocData2.ReloadDocData(uint grfFlags) { return Persist.ReloadDocData(grfFlags); }
+
+		int IVsPersistDocData2.IsDocDataReadOnly(out int pfReadOnly)
+		{
+			pfReadOnly = 0;
+			return VSConstants.S_OK;
+		}
+
+		int IVsPersistDocData2.SetDocDataReadOnly(int fReadOnly)
+		{
 			return VSConstants.S_OK;
 		}
 

@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.IO;
+using System.Linq;
 using Flow.VisualStudioStandIn;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using ValraLix.Dsl.UserRestrictions;
+using ValraLix.Flow;
 using ValraLix.Flow.Datastructures;
 using ValraLix.Flow.Datastructures.DataService;
 using ValraLix.Flow.DataFlow;
@@ -39,6 +42,8 @@ namespace Flow.FlowHost
 			host.TextTemplating.RegisterDirectiveProcessor("HardwareDescriptionDirectiveProcessor", typeof(HardwareDescriptionDirectiveProcessor));
 			host.TextTemplating.RegisterDirectiveProcessor("DatastructuresDirectiveProcessor", typeof(DatastructuresDirectiveProcessor));
 			host.TextTemplating.RegisterDirectiveProcessor("DataFlowDirectiveProcessor", typeof(DataFlowDirectiveProcessor));
+			// The assemblies the templates name are the packages' own, found where Visual Studio loads them from.
+			host.TextTemplating.AddReferencePath(Path.GetDirectoryName(typeof(Packages).Assembly.Location));
 
 			// 004 HardwareDescriptionPackage: data service, firmware parser (with the package's error
 			// list), the editor of the four hardware description file kinds, the command set.
@@ -64,12 +69,56 @@ namespace Flow.FlowHost
 			new DataFlowCommandSet(host).Initialize();
 			UserRestrictionProvider.RegisterAllRestrictedElements<DataFlowDiagram>();
 
-			// 018 UiSupportPackage: global validation (006), the code block editor.
+			// 018 UiSupportPackage: global validation (006), the code block editor, driver import.
 			OfferService(typeof(SGlobalValidation), () => new GlobalValidationService(host));
 			OfferService(typeof(SCodeBlockEditor), () => new CodeBlockEditor(host));
+			OfferService(typeof(SImportDriverService), () => new ImportDriverService(host));
 
-			// 018 UiSupportPackage: its commands, one line each, as its Initialize adds them, e.g.
-			// AddCommand("validate-project", ValidateProjectHandler.guidValidateProject, 0x4D72, s => ValidateProjectHandler.QueryStatus(s, host), () => ValidateProjectHandler.Invoke(host));
+			// 018 UiSupportPackage: its commands, one line each, as its Initialize adds them.
+			AddCommand("add-datastructures", AddDslItemHandler.guidAddDsl, AddDslItemHandler.cmdidAddDatastructures, s => AddDslItemHandler.QueryStatusUserItems(s, host, false), () => AddDslItemHandler.AddDatastructes(host));
+			AddCommand("add-dataflow", AddDslItemHandler.guidAddDsl, AddDslItemHandler.cmdidAddDataflow, s => AddDslItemHandler.QueryStatusUserItems(s, host, false), () => AddDslItemHandler.AddDataflow(host));
+			AddCommand("add-empty-driver", AddDslItemHandler.guidAddDsl, AddDslItemHandler.cmdidAddEmptyDriver, s => AddDslItemHandler.QueryStatusVendorItems(s, host, ((UiSupportPackageOptionPage)host.GetDialogPage(typeof(UiSupportPackageOptionPage))).ShowHardwareVendorOptions, true), () => AddDslItemHandler.AddEmptyDriver(host));
+			AddCommand("repair-project", AddDslItemHandler.guidRepairProject, AddDslItemHandler.cmdidRepairProject, s => AddDslItemHandler.QueryStatusUserItems(s, host, true), () => AddDslItemHandler.RepairProject(host));
+			AddCommand("transform-templates", TransformTemplatesHandler.guidTransformTemplates, TransformTemplatesHandler.cmdidTransformTemplates, s => TransformTemplatesHandler.QueryStatus(s, host), () => TransformTemplatesHandler.Invoke(host));
+			AddCommand("parse-firmware", ParseFirmwareHandler.guidParseFirmware, ParseFirmwareHandler.cmdidParseFirmware, s => ParseFirmwareHandler.QueryStatus(s, host), () => ParseFirmwareHandler.Invoke(host));
+			AddCommand("validate-project", ValidateProjectHandler.guidValidateProject, ValidateProjectHandler.cmdidValidateProject, s => ValidateProjectHandler.QueryStatus(s, host), () => ValidateProjectHandler.Invoke(host));
+			// Its project item and project events, solution events and running document table listener.
+			var itemEvents = (EnvDTE.ProjectItemsEvents)host.Dte.Events.GetObject("ProjectItemsEvents");
+			itemEvents.ItemRemoved += RemoveProjectItemHandler.ProjectItemsEvents_ItemRemoved;
+			itemEvents.ItemRenamed += RenameProjectItemHandler.ProjectItemsEvents_ItemRenamed;
+			host.Dte.Events.SolutionEvents.ProjectRenamed += RenameProjectHandler.ProjectEvents_ProjectRenamed;
+			uint cookie;
+			var uiSupport = new UiSupportPackage();
+			((IServiceContainer)uiSupport).AddService(typeof(SGlobalValidation), (container, type) => host.GetService(typeof(SGlobalValidation)));
+			host.Solution.AdviseSolutionEvents(uiSupport, out cookie);
+			host.RunningDocumentTable.AdviseRunningDocTableEvents(new RdtListener(host.RunningDocumentTable), out cookie);
+			// Platform setup, driver package (on the project's driver description, selected as in the solution
+			// explorer) and Flow references (which look Visual Studio up in the Windows running object table).
+			AddCommand("create-platform-setup", CreateFlowPlatformSetupHandler.guidCreatePlatformSetup, CreateFlowPlatformSetupHandler.cmdidCreatePlatformSetup, s => CreateFlowPlatformSetupHandler.QueryStatus(s, host), () => CreateFlowPlatformSetupHandler.Invoke(host));
+			AddCommand("create-driver-package", CreateFlowPlatformSetupHandler.guidCreatePlatformSetup, CreateFlowDriverPackageHandler.cmdidCreateDriverPackage, s => { host.SelectFiles(ItemsEndingWith(Const.FileExtensionDriverDescription).Select(i => i.FullPath).ToArray()); CreateFlowDriverPackageHandler.QueryStatus(s, host); }, () => CreateFlowDriverPackageHandler.Invoke(host));
+			AddCommand("manage-flow-references", ManageFlowReferencesHandler.guidManageFlowReferences, ManageFlowReferencesHandler.cmdidManageFlowReferences, s => ManageFlowReferencesHandler.QueryStatusUserItems(s, host), () => ManageFlowReferencesHandler.ManageFlowReferences(uiSupport));
+			// 004's Import Driver, a command of the hardware description designer (see ImportDriver).
+			commandNames["import-driver"] = new CommandID(CommandConst.guidHardwareDescription, (int)ImportDriverCommandHandler.cmdId);
+		}
+
+		private IEnumerable<DteProjectItem> ItemsEndingWith(string extension)
+		{
+			return host.Project.AllItems().Where(i => !i.IsFolder && i.RelativePath.EndsWith(extension, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>
+		/// Before 004's Import Driver is run: the project's .hardwareinfo is opened in the designer and its
+		/// hardware platform's swimlane selected, where the command sits in the context menu.
+		/// </summary>
+		private void ImportDriver()
+		{
+			var item = ItemsEndingWith(Const.FileExtensionHardwareInfo).FirstOrDefault();
+			if (item == null) return;
+			host.OpenDocument(item.FullPath);
+			var view = (ModelingDocView)new MonitorSelectionService().CurrentDocumentView;
+			var platform = ((HardwareDescriptionModel)view.DocData.RootElement).Platforms.OfType<HardwarePlatform>().FirstOrDefault();
+			if (platform != null)
+				view.SetSelectedComponents(PresentationViewsSubject.GetPresentation(platform).OfType<HardwareSwimLane>().ToArray());
 		}
 
 		/// <summary>The names of the commands FlowHost can run.</summary>
@@ -82,6 +131,7 @@ namespace Flow.FlowHost
 		public bool RunCommand(string name, TextWriter output)
 		{
 			CommandID id;
+			if (string.Equals(name, "import-driver", StringComparison.OrdinalIgnoreCase)) ImportDriver();
 			var command = commandNames.TryGetValue(name, out id) ? menuCommands.FindCommand(id) : null;
 			if (command == null)
 			{

@@ -15,7 +15,9 @@ namespace Flow.FlowHost
 	///   open &lt;file&gt;      opens a designer document (its document data and view)
 	///   validate &lt;file&gt;  opens it and validates it, as the designer's Validate menu does
 	///   save &lt;file&gt;      opens it and saves it
-	///   &lt;command name&gt;   runs a package command (the names are printed when none is given)
+	///   &lt;command name&gt; [answers]  runs a package command (the names are printed when none is given);
+	///                   the answers answer its dialogs in order (see DialogAnswers), and what it
+	///                   left open or changed is saved, as on leaving Visual Studio with Yes to saving
 	/// It prints what it did, the output window and the error list. Exit code 0 when the action ran
 	/// and the error list holds no error, 1 otherwise, 2 for a wrong command line.
 	/// </summary>
@@ -31,10 +33,11 @@ namespace Flow.FlowHost
 			if (args.Length < 2)
 			{
 				output.WriteLine("Usage: FlowHost <project folder> <open|validate|save> <file>");
-				output.WriteLine("       FlowHost <project folder> <command>");
+				output.WriteLine("       FlowHost <project folder> <command> [answers to its dialogs]");
 				return 2;
 			}
 			var host = VisualStudioHost.Open(args[0]);
+			bool save = false;
 			try
 			{
 				host.OutputWindow.Echo = output;
@@ -54,7 +57,8 @@ namespace Flow.FlowHost
 						ran = RunDocumentAction(host, args[1].ToLowerInvariant(), args[2], output);
 						break;
 					default:
-						ran = packages.RunCommand(args[1], output);
+						using (new DialogAnswers(args.Skip(2), output))
+							ran = save = packages.RunCommand(args[1], output);
 						if (!ran) output.WriteLine("Commands: " + string.Join(", ", packages.CommandNames.OrderBy(n => n)));
 						break;
 				}
@@ -68,8 +72,8 @@ namespace Flow.FlowHost
 			}
 			finally
 			{
-				// Documents are saved only by the save action or the commands themselves.
-				host.Close(false);
+				// The document actions save only through the save action; a command's documents are saved.
+				host.Close(save);
 				host.Dispose();
 			}
 		}
