@@ -38,7 +38,8 @@ namespace ValraLix.Flow.DataFlow
     internal sealed class DataFlowPackage : DataFlowPackageBase
     {
         /// <summary>
-        /// Skips the dynamic toolbox when the shell runs in design-time mode.
+        /// Skips the dynamic toolbox when the shell runs in design-time mode; the base Initialize
+        /// has already populated it once regardless.
         /// </summary>
         private void Initialize1()
         {

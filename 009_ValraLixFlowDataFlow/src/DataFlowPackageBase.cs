@@ -109,13 +109,16 @@ namespace ValraLix.Flow.DataFlow
             // The editor factory must be registered before any .dataflow document can be opened
             // with this designer.
             this.RegisterEditorFactory(new DataFlowEditorFactory(this));
-            // The helper is created before the derived package's SetupDynamicToolbox, which calls
-            // back into CreateToolboxItems and would otherwise hit a null helper.
+            // The helper is created before SetupDynamicToolbox below, which can call back into
+            // CreateToolboxItems and would otherwise hit a null helper.
             this.toolboxHelper = new DataFlowToolboxHelper(this);
             DataFlowCommandSet commandSet = new DataFlowCommandSet(this);
             // Initialize wires the command set's menu commands into the shell; constructing it
             // alone does not register anything.
             commandSet.Initialize();
+            // Runs last so the editor factory, toolbox helper and commands all exist when the
+            // toolbox is populated.
+            this.SetupDynamicToolbox();
             // </dsltools>
         }
 

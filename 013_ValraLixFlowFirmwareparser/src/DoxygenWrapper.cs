@@ -141,7 +141,7 @@ namespace ValraLix.Flow.Firmwareparser
             sb.AppendLine("HIDE_UNDOC_MEMBERS = " + (HideUndocMembers ? "YES" : "NO"));
             sb.AppendLine("HIDE_UNDOC_CLASSES = " + (HideUndocClasses ? "YES" : "NO"));
             foreach (string input in Input) sb.AppendLine("INPUT += \"" + input + "\"");
-            sb.AppendLine("FILE_PATTERNS = " + FilePatterns);
+            sb.AppendLine("FILE_PATTERNS = \"" + FilePatterns + "\"");
             sb.AppendLine("XML_OUTPUT = \"" + XmlOutput + "\"");
             sb.AppendLine("XML_PROGRAMLISTING = " + (XmlProgrammlisting ? "YES" : "NO"));
             // INPUT_ENCODING is only written when set, so the template default stays otherwise;

@@ -124,7 +124,6 @@ namespace ValraLix.Flow.Firmwareparser
             doxygen.OutputDirectory = workDirectory;
             doxygen.HideUndocMembers = true;
             doxygen.HideUndocClasses = true;
-            doxygen.FilePatterns = "*.h *.c";
             doxygen.Generate = DoxygenOutput.Xml;
             doxygen.XmlOutput = "xml";
             doxygen.XmlProgrammlisting = false;
@@ -132,6 +131,8 @@ namespace ValraLix.Flow.Firmwareparser
                 doxygen.Aliases.Add(DoxygenWrapper.XmlAliasWithParameter(name));
             foreach (string name in AnnotationsWithoutParameter)
                 doxygen.Aliases.Add(DoxygenWrapper.XmlAliasWithoutParameter(name));
+            // The input is the files themselves, which doxygen reads whatever FILE_PATTERNS says,
+            // so no pattern is given.
             foreach (string file in files)
                 doxygen.Input.Add(Path.GetFullPath(file));
 

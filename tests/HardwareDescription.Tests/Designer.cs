@@ -1,24 +1,29 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Flow.VisualStudioStandIn;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
-using ValraLix.Dsl.UserRestrictions;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
 using ValraLix.Flow.HardwareDescription;
 
 namespace HardwareDescription.Tests
 {
     /// <summary>
-    /// A hardware description document the way the designer's document data holds one: a store with the
-    /// design surface and hardware description domain models, the restriction mode of the file kind, and
-    /// model and diagram loaded inside the document's load transaction.
+    /// A hardware description document opened in the Visual Studio stand-in through the designer's editor
+    /// factory: its document data sets the restriction mode of the file kind and loads model and diagram.
     /// </summary>
     internal sealed class Designer : IDisposable
     {
-        public Store Store { get; private set; }
-        public HardwareDescriptionModel Model { get; private set; }
-        public HardwareDescriptionDiagram Diagram { get; private set; }
-        public SerializationResult Result { get; private set; }
+        private VisualStudioHost host;
+        public ModelingDocData DocData { get; private set; }
+        public Store Store { get { return DocData.Store; } }
+        public HardwareDescriptionModel Model { get { return (HardwareDescriptionModel)DocData.RootElement; } }
+        public HardwareDescriptionDiagram Diagram { get { return PresentationViewsSubject.GetPresentation(Model).OfType<HardwareDescriptionDiagram>().Single(); } }
+        public List<ErrorListEntry> ErrorList { get { return host.ErrorList.Entries; } }
 
         public static string TempFile(string extension)
         {
@@ -27,33 +32,22 @@ namespace HardwareDescription.Tests
             return Path.Combine(dir, "Board" + extension);
         }
 
-        /// <summary>Opens the file (an empty new one when it does not exist) under the given restriction mode.</summary>
-        public static Designer Open(string fileName, RestrictionMode mode)
+        /// <summary>Opens the file (an empty new one when it does not exist) in a project of its folder.</summary>
+        public static Designer Open(string fileName)
         {
             if (!File.Exists(fileName))
                 File.WriteAllText(fileName, string.Empty);
             var designer = new Designer();
-            designer.Store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(HardwareDescriptionDomainModel));
-            UserRestrictionProvider.SetRestrictionMode(designer.Store, (int)mode);
-            HardwareDescriptionDomainModel.EnableDiagramRules(designer.Store);
-            designer.Result = new SerializationResult();
-            using (Transaction t = designer.Store.TransactionManager.BeginTransaction("Load", true))
-            {
-                designer.Model = HardwareDescriptionSerializationHelper.Instance.LoadModelAndDiagram(designer.Result,
-                    designer.Store.DefaultPartition, fileName, new Partition(designer.Store), fileName + ".diagram", null, null, null);
-                t.Commit();
-            }
-            if (designer.Model != null)
-                designer.Diagram = PresentationViewsSubject.GetPresentation(designer.Model).OfType<HardwareDescriptionDiagram>().FirstOrDefault();
+            designer.host = VisualStudioHost.Open(ProjectFile.Create(Path.GetDirectoryName(fileName), "Node", null, null, null).Path);
+            designer.DocData = new HardwareDescriptionEditorFactory(designer.host).OpenDocData(fileName, null, VSConstants.VSITEMID_NIL);
             return designer;
         }
 
-        public void Save(string fileName)
+        public void Save()
         {
-            var result = new SerializationResult();
-            HardwareDescriptionSerializationHelper.Instance.SaveModelAndDiagram(result, Model, fileName, Diagram, fileName + ".diagram", new System.Text.UTF8Encoding(true), false);
-            if (result.Failed)
-                throw new InvalidOperationException(string.Join("; ", result.Select(m => m.Message)));
+            int cancelled;
+            string newName;
+            ErrorHandler.ThrowOnFailure(((IVsPersistDocData)DocData).SaveDocData(VSSAVEFLAGS.VSSAVE_Save, out newName, out cancelled));
         }
 
         public void Change(Action change)
@@ -67,7 +61,8 @@ namespace HardwareDescription.Tests
 
         public void Dispose()
         {
-            Store.Dispose();
+            DocData.Dispose();
+            host.Dispose();
         }
     }
 }

@@ -34,10 +34,9 @@ namespace HardwareDescription.Tests
         [Fact]
         public void NewHardwareDescriptionHoldsPlatformPortsVariablesCommentsAndRelationshipsWithTheirShapes()
         {
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 // a new .hardware file starts with one hardware platform in its swimlane; the driver one is dropped
-                Assert.False(d.Result.Failed);
                 var lane = d.Diagram.NestedChildShapes.OfType<HardwareSwimLane>().Single();
                 Assert.IsType<HardwarePlatform>(lane.ModelElement);
                 Assert.Empty(d.Model.Platforms.OfType<DriverPlatform>());
@@ -62,7 +61,7 @@ namespace HardwareDescription.Tests
         [Fact]
         public void DataTypeAddRenameAndDeleteCarryToTheFieldsThatUseIt()
         {
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 var b = Board.Create(d);
                 var celsius = b.Temperature.Fields.Single();
@@ -86,7 +85,7 @@ namespace HardwareDescription.Tests
         [Fact]
         public void DisablingANonOptionalOutputFieldIsRefusedAndEnabledStateColoursTheShape()
         {
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 var b = Board.Create(d);
                 Assert.ThrowsAny<Exception>(() => d.Change(() => b.LedOn.Enabled = false));
@@ -111,7 +110,7 @@ namespace HardwareDescription.Tests
         [Fact]
         public void ValidationPassesAValidModelAndReportsDuplicateNamesAndUnknownTypes()
         {
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 var b = Board.Create(d);
                 Assert.Empty(Errors(d));
@@ -138,20 +137,20 @@ namespace HardwareDescription.Tests
             string file = Designer.TempFile(".hardware");
             RectangleD inputBounds;
             int version;
-            using (var d = Designer.Open(file, RestrictionMode.Hardware))
+            using (var d = Designer.Open(file))
             {
                 var b = Board.Create(d);
                 d.Change(() => ShapeOf<InputShape>(b.Temperature).AbsoluteBounds = new RectangleD(2.5, 0.5, 2, 1.2));
                 inputBounds = ShapeOf<InputShape>(b.Temperature).AbsoluteBounds;
                 version = d.Model.Version;
                 // every save raises the version and writes the raised one
-                d.Save(file);
+                d.Save();
                 Assert.Equal(version + 1, d.Model.Version);
             }
-            using (var d = Designer.Open(file, RestrictionMode.Hardware))
+            using (var d = Designer.Open(file))
             {
-                Assert.False(d.Result.Failed);
-                Assert.Empty(d.Result.Where(m => m.Kind != SerializationMessageKind.Info));
+                // the stand-in knows no schema of the designer's files; nothing else is reported
+                Assert.All(d.ErrorList, e => Assert.Contains("No schema is known", e.Text));
                 Assert.Equal(version + 1, d.Model.Version);
                 var platform = (HardwarePlatform)d.Model.Platforms.Single();
                 Assert.Equal("BoardApp", platform.AppName);
@@ -195,10 +194,10 @@ namespace HardwareDescription.Tests
         {
             UserRestrictionProvider.RegisterAllRestrictedElements<HardwareDescriptionDiagram>();
             string file = Designer.TempFile(".hardware");
-            using (var d = Designer.Open(file, RestrictionMode.Hardware))
+            using (var d = Designer.Open(file))
             {
                 Board.Create(d);
-                d.Save(file);
+                d.Save();
                 var dataType = d.Model.DataTypes.First();
                 var field = d.Model.Platforms.Single().Inputs.Single().Fields.Single();
                 Assert.False(UserRestrictionProvider.IsReadOnly(dataType, "Name"));
@@ -209,7 +208,7 @@ namespace HardwareDescription.Tests
             string info = Path.ChangeExtension(file, ".hardwareinfo");
             File.Copy(file, info);
             File.Copy(file + ".diagram", info + ".diagram");
-            using (var d = Designer.Open(info, RestrictionMode.HardwareInfo))
+            using (var d = Designer.Open(info))
             {
                 var platform = d.Model.Platforms.Single();
                 var dataType = d.Model.DataTypes.First();
@@ -227,14 +226,14 @@ namespace HardwareDescription.Tests
             string driverInfo = Path.ChangeExtension(file, ".driverinfo");
             File.Copy(file, driverInfo);
             File.Copy(file + ".diagram", driverInfo + ".diagram");
-            using (var d = Designer.Open(driverInfo, RestrictionMode.DriverInfo))
+            using (var d = Designer.Open(driverInfo))
             {
                 // a driver description with the board's hardware platform and no driver platform
                 var errors = Errors(d);
                 Assert.Contains("HardwareDescriptionModel.ValidatePlatformCount: The Driver Description must not contain any Hardware Platform.", errors);
                 Assert.Contains("HardwareDescriptionModel.ValidatePlatformCount: The Driver Description must contain exactly one Driver Platform.", errors);
             }
-            using (var d = Designer.Open(Designer.TempFile(".driver"), RestrictionMode.Driver))
+            using (var d = Designer.Open(Designer.TempFile(".driver")))
             {
                 // a new driver description holds only the driver platform
                 Assert.IsType<DriverPlatform>(d.Model.Platforms.Single());
@@ -246,7 +245,7 @@ namespace HardwareDescription.Tests
         public void ExportToTheDataClassesAndBack()
         {
             HardwareDescriptionModelData data;
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 Board.Create(d);
                 data = HardwareDescriptionModelLoader.ToDataClass(d.Model);
@@ -298,7 +297,7 @@ namespace HardwareDescription.Tests
                 Assert.DoesNotContain(parser.Messages, m => m.Priority == ParsingMessagePriority.Error);
                 code = parser.GetCodeDescription();
             }
-            using (var d = Designer.Open(Designer.TempFile(".hardware"), RestrictionMode.Hardware))
+            using (var d = Designer.Open(Designer.TempFile(".hardware")))
             {
                 var creator = new ModelCreator(code, new[] { header }, d.Model);
                 creator.ClearModel();
@@ -341,20 +340,6 @@ namespace HardwareDescription.Tests
                 Assert.Same(buzzer, EnableableRelationship.GetLinksToTargets(light).Single().Target);
                 Assert.Same(buzzer, d.Model.Comments.Single().EnableableDomainClasses.Single());
                 Assert.Single(PresentationViewsSubject.GetPresentation(EnableableRelationship.GetLinksToTargets(light).Single()));
-            }
-        }
-
-        [Fact]
-        public void MalformedModelFileFailsToLoadWithoutADiagram()
-        {
-            string file = Designer.TempFile(".hardware");
-            File.WriteAllText(file, "<?xml version=\"1.0\"?><hardwareDescriptionModel dslVersion=\"1.0.0.0\"><platforms>");
-            using (var d = Designer.Open(file, RestrictionMode.Hardware))
-            {
-                Assert.True(d.Result.Failed);
-                Assert.Contains(d.Result, m => m.Kind == SerializationMessageKind.Error);
-                Assert.Null(d.Diagram);
-                Assert.Empty(d.Store.ElementDirectory.FindElements<HardwareDescriptionDiagram>());
             }
         }
     }

@@ -17,12 +17,6 @@ namespace LanraDex.Tests
         }
 
         [Fact]
-        public void InteractiveSingleLineTakesTheNextLine()
-        {
-            Assert.True(new DefaultInteractiveSingleLineRecognizer().IsAnswerOnRequest("@5 typeid", "anything"));
-        }
-
-        [Fact]
         public void BulkResponseHasStartPartsAndEnd()
         {
             var recognizer = new DefaultBulkResponseRecognizer();

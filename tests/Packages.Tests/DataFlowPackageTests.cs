@@ -1,16 +1,17 @@
 using System;
 using System.ComponentModel.Design;
+using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Modeling.Validation;
-using Microsoft.VisualStudio.Shell.Interop;
 using ValraLix.Flow.DataFlow;
 using ValraLix.Flow.Datastructures.DataService;
 using ValraLix.Flow.DataTypes;
 using ValraLix.Flow.HardwareDescription.Data;
 using ValraLix.Flow.HardwareDescription.DataService;
+using ValraLix.Flow.UiSupportPackage;
 using Xunit;
 using static Packages.Tests.HardwareDescriptionProject;
 using Hardware = ValraLix.Flow.HardwareDescription;
@@ -134,27 +135,12 @@ namespace Packages.Tests
             }
         }
 
-        private sealed class RecordingCodeBlockEditor : ICodeBlockEditor, SCodeBlockEditor
-        {
-            public CodeBlock CodeBlock;
-            public string ModelName;
-            public IVsHierarchy Hierarchy;
-
-            public void OpenCodeBlockEditor(CodeBlock codeblock, string modelName, IVsHierarchy hierarchy)
-            {
-                CodeBlock = codeblock;
-                ModelName = modelName;
-                Hierarchy = hierarchy;
-            }
-        }
-
         [Fact]
-        public void OpenCodeBlockEditorCommandReachesTheEditorService()
+        public void OpenCodeBlockEditorCommandWritesTheFunctionStubOfTheSelectedBlock()
         {
             using (var project = CreateDataflowProject("Flow.dataflow"))
             {
-                var editor = new RecordingCodeBlockEditor();
-                project.Host.AddService(typeof(SCodeBlockEditor), editor);
+                project.Host.AddService(typeof(SCodeBlockEditor), new CodeBlockEditor(project.Host));
                 project.Host.OpenDocument("Flow.dataflow");
                 var entry = project.Host.RunningDocumentTable.Find(project.PathOf("Flow.dataflow"));
                 var docData = (DataFlowDocData)entry.DocData;
@@ -172,9 +158,8 @@ namespace Packages.Tests
                 command.QueryStatus();
                 Assert.True(command.Visible && command.Enabled);
                 command.Invoke();
-                Assert.Same(block, editor.CodeBlock);
-                Assert.Equal("Flow", editor.ModelName);
-                Assert.Same(project.Host.Project.Hierarchy, editor.Hierarchy);
+                project.Host.SaveAll();
+                Assert.Contains("'Filter' from the data flow 'Flow'", File.ReadAllText(project.PathOf("UserCodeblocks/Flow_Filter.c")));
             }
         }
     }
