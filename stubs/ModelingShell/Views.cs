@@ -177,7 +177,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// <summary>
 		/// Opens the view in a window frame (null when the host has none): the window is created
 		/// (<see cref="WindowPane.OnCreate"/>), the view becomes the current one, and it loads its content
-		/// as soon as the document is loaded. True when the view has loaded its content.
+		/// when the document is loaded already. True when the view has loaded its content.
 		/// </summary>
 		public bool Open(IVsWindowFrame windowFrame)
 		{
@@ -198,9 +198,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			MonitorSelectionService.Activate(this);
 		}
 
+		/// <summary>The view loads its content when its document has finished loading or reloading.</summary>
 		private void OnDocumentLoaded(object sender, EventArgs e)
 		{
-			if (created) loaded = LoadView();
+			loaded = LoadView();
 		}
 
 		private void OnDocumentClosing(object sender, EventArgs e)

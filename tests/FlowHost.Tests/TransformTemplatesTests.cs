@@ -20,27 +20,11 @@ namespace Flow.FlowHost.Tests
     /// A Flow project (a C++ project with the LanraDexDsl global) holding a hardware description, to
     /// which FlowHost adds a datastructures file and a dataflow and the templates, then transforms them.
     /// </summary>
-    public class TransformTemplatesTests : IDisposable
+    public class TransformTemplatesTests : FlowHostProject
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "FlowHostTests-" + Guid.NewGuid().ToString("N"));
-
         public TransformTemplatesTests()
         {
-            Directory.CreateDirectory(dir);
-            ProjectFile.Create(dir, "Node", ProjectFile.CppProjectKind, new Dictionary<string, string> { { "LanraDexDsl", "1" } }, new[] { "Board.hardware" });
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
-        private string Run(int? expectedExitCode, params string[] args)
-        {
-            var output = new StringWriter();
-            int exitCode = Program.Run(new[] { dir }.Concat(args).ToArray(), output);
-            Assert.True(expectedExitCode == null || expectedExitCode == exitCode, output.ToString());
-            return output.ToString();
+            CreateProject("", "Board.hardware");
         }
 
         // The button activates the dataflow (its trigger flow); the program flow shows the sensor

@@ -30,7 +30,7 @@ namespace Packages.Tests
         {
             var project = Create(new[] { "Board.hardware" }.Concat(files).Select(f => File_(f, "")).ToArray());
             var factory = new DataFlowEditorFactory(project.Host);
-            project.Host.RegisterDocumentFactory(".dataflow", factory.OpenDocData, (docData, frame) =>
+            project.Host.RegisterDocumentFactory(".dataflow", factory.CreateDocData, (docData, frame) =>
             {
                 var view = factory.CreateView((DataFlowDocData)docData);
                 view.Open(frame);
@@ -47,6 +47,15 @@ namespace Packages.Tests
             return (DataFlowDocData)new DataFlowEditorFactory(project.Host).OpenDocData(project.PathOf(name), project.Host.Project.Hierarchy, item.ItemId);
         }
 
+        /// <summary>A dataflow element for a hardware port with one boolean field.</summary>
+        private static T Port<T>(T element, string name, Guid guid, string field, Guid fieldGuid) where T : FieldedDefinitionBase
+        {
+            element.Name = name;
+            element.Guid = guid;
+            element.Fields.Add(new Field(element.Store) { Name = field, Guid = fieldGuid, Type = new DataTypeString("bool") });
+            return element;
+        }
+
         private static DataFlowModel Model(ModelingDocData docData)
         {
             return (DataFlowModel)docData.RootElement;
@@ -57,10 +66,47 @@ namespace Packages.Tests
         {
             using (var project = CreateDataflowProject("Flow.dataflow"))
             {
-                var docData = OpenDataflow(project, "Flow.dataflow");
+                // a valid flow: the board's button shows on its LED through a formula, typed by the board's data types
+                var hardware = project.OpenDocData("Board.hardware");
+                Hardware.Event button = null;
+                Hardware.Output led = null;
+                hardware.Change(() =>
+                {
+                    button = new Hardware.Event(hardware.Store) { Name = "Button", InitCall = "RegisterButton()" };
+                    led = new Hardware.Output(hardware.Store) { Name = "Led", Call = "SetLed()" };
+                    hardware.Model().DataTypes.Add(new Hardware.DataType(hardware.Store) { Name = "bool", CType = "bool", DslType = DslDataType.Bool });
+                    button.Fields.Add(new Hardware.EventField(hardware.Store) { Name = "Pressed", Type = new DataTypeString("bool"), Call = "1" });
+                    led.Fields.Add(new Hardware.OutputField(hardware.Store) { Name = "On", Type = new DataTypeString("bool"), Call = "1" });
+                    hardware.Model().Platforms.Single().Events.Add(button);
+                    hardware.Model().Platforms.Single().Outputs.Add(led);
+                });
+                hardware.Save();
+                hardware.Dispose();
+                var flow = OpenDataflow(project, "Flow.dataflow");
+                DataTypeConverter.AddDataType(flow.Store, "bool", "bool", DslDataType.Bool);
+                flow.Change(() =>
+                {
+                    var master = new MasterTrigger(flow.Store);
+                    var trigger = Port(new InputEvent(flow.Store), button.Name, button.Guid, button.Fields[0].Name, button.Fields[0].Guid);
+                    var pressed = Port(new InputEvent(flow.Store), button.Name, button.Guid, button.Fields[0].Name, button.Fields[0].Guid);
+                    var formula = new Formula(flow.Store) { FormulaText = "x" };
+                    var shown = Port(new Output(flow.Store), led.Name, led.Guid, led.Fields[0].Name, led.Fields[0].Guid);
+                    foreach (var e in new FlowElement[] { master, trigger })
+                        Model(flow).TriggerFlow.FlowElements.Add(e);
+                    foreach (var e in new FlowElement[] { pressed, formula, shown })
+                        Model(flow).ProgramFlow.FlowElements.Add(e);
+                    new FlowElementReferencesTargetFlowElements(trigger, master);
+                    new FlowElementReferencesTargetFlowElements(pressed, formula) { SourceEntry = button.Fields[0].Guid, TargetAnnotation = "x" };
+                    new FlowElementReferencesTargetFlowElements(formula, shown) { TargetEntry = led.Fields[0].Guid };
+                });
+                flow.Save();
+                flow.Dispose();
+
+                var docData = project.Open<DataFlowDocData>("Flow.dataflow");
+                Assert.Empty(project.Errors);
                 docData.Change(() => Model(docData).TriggerFlow.FlowElements.Add(new CodeBlock(docData.Store) { Name = "1st" }));
 
-                docData.ValidationController.Validate(docData.GetAllElementsForValidation(), ValidationCategories.Menu);
+                RunCommand(new DataFlowCommandSet(project.Host), CommonModelingCommands.Validate);
                 Assert.Contains(project.Errors, e => e.Text.Contains("The Name '1st' of a Code Block is not a valid identifier."));
 
                 project.Host.UIShell.Answer = 6;
@@ -79,9 +125,11 @@ namespace Packages.Tests
         [Fact]
         public void BrokenDataflowReportsItsLoadErrors()
         {
-            using (var project = Create(File_("Flow.dataflow", "<dataFlowModel><triggerFlow><flowElements")))
+            using (var project = CreateDataflowProject("Flow.dataflow"))
             {
-                Assert.ThrowsAny<Exception>(() => OpenDataflow(project, "Flow.dataflow"));
+                File.WriteAllText(project.PathOf("Flow.dataflow"), "<dataFlowModel><triggerFlow><flowElements");
+                Assert.Null(project.Open<DataFlowDocData>("Flow.dataflow"));
+                Assert.Single(project.Host.UIShell.Messages);
                 Assert.Contains(project.Errors, e => e.Document == project.PathOf("Flow.dataflow"));
             }
         }

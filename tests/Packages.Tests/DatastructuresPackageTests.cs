@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Modeling.Validation;
 using ValraLix.Flow.Datastructures;
 using ValraLix.Flow.Datastructures.DataService;
@@ -17,7 +18,7 @@ namespace Packages.Tests
         internal static DatastructuresEditorFactory RegisterDatastructures(HardwareDescriptionProject project)
         {
             var factory = new DatastructuresEditorFactory(project.Host);
-            project.Host.RegisterDocumentFactory(".datastruct", factory.OpenDocData, (docData, frame) =>
+            project.Host.RegisterDocumentFactory(".datastruct", factory.CreateDocData, (docData, frame) =>
             {
                 var view = factory.CreateView((DatastructuresDocData)docData);
                 view.Open(frame);
@@ -41,16 +42,22 @@ namespace Packages.Tests
         [Fact]
         public void DatastructDocumentOpensValidatesIntoErrorListAndSaves()
         {
-            using (var project = Create(File_("Types.datastruct", "")))
+            // a record field of a type that the project's hardware description declares
+            using (var project = Create(File_("Board.hardware", "<hardwareDescriptionModel xmlns=\"http://schemas.microsoft.com/dsltools/HardwareDescription\"><platforms><hardwarePlatform name=\"Board\" /></platforms>" +
+                                                                "<dataTypes><dataType name=\"int16_t\" cType=\"int16_t\" dslType=\"Numeric\" /></dataTypes></hardwareDescriptionModel>"),
+                                        File_("Types.datastruct", "<datastructureModel xmlns=\"http://schemas.microsoft.com/dsltools/Datastructures\"><records><record name=\"Reading\" recordId=\"3\">" +
+                                                                  "<fields><recordField name=\"Temp\" type=\"int16_t\" /></fields></record></records></datastructureModel>")))
             {
-                var docData = OpenDatastruct(project, "Types.datastruct");
+                RegisterDatastructures(project);
+                var docData = project.Open<DatastructuresDocData>("Types.datastruct");
+                Assert.Empty(project.Errors);
                 docData.Change(() =>
                 {
                     Model(docData).Variables.Add(new Variable(docData.Store) { Name = "Speed", InternalRecordId = 1 });
                     Model(docData).Variables.Add(new Variable(docData.Store) { Name = "Speed", InternalRecordId = 2 });
                 });
 
-                docData.ValidationController.Validate(docData.GetAllElementsForValidation(), ValidationCategories.Menu);
+                RunCommand(new DatastructuresCommandSet(project.Host), CommonModelingCommands.Validate);
                 Assert.Contains(project.Errors, e => e.Text.Contains("The Name (Speed) of the following elements must be unique"));
 
                 // the save validation finds the error: declined, the document stays dirty; saved when the user agrees
@@ -72,7 +79,9 @@ namespace Packages.Tests
         {
             using (var project = Create(File_("Types.datastruct", "<datastructureModel><variables><variable")))
             {
-                Assert.ThrowsAny<Exception>(() => OpenDatastruct(project, "Types.datastruct"));
+                RegisterDatastructures(project);
+                Assert.Null(project.Open<DatastructuresDocData>("Types.datastruct"));
+                Assert.Single(project.Host.UIShell.Messages);
                 Assert.Contains(project.Errors, e => e.Document == project.PathOf("Types.datastruct"));
             }
         }

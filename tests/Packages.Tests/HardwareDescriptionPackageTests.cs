@@ -23,11 +23,12 @@ namespace Packages.Tests
         {
             using (var project = Create(File_("Board.hardware", "")))
             {
-                var docData = project.OpenDocData("Board.hardware");
+                var docData = project.Open<HardwareDescriptionDocData>("Board.hardware");
+                Assert.Empty(project.Errors);
                 var platform = docData.Model().Platforms.OfType<HardwarePlatform>().Single();
                 docData.Change(() => platform.Inputs.Add(new Input(docData.Store) { Name = "Temperature", Call = "ReadTemperature()" }));
 
-                docData.ValidationController.Validate(docData.GetAllElementsForValidation(), ValidationCategories.Menu);
+                RunCommand(new HardwareDescriptionCommandSet(project.Host), CommonModelingCommands.Validate);
                 Assert.Contains(project.Errors, e => e.Text.Contains("'Temperature' must contain at least"));
 
                 // the save validation finds the error; the user declines to save anyway
@@ -56,7 +57,8 @@ namespace Packages.Tests
         {
             using (var project = Create(File_("Board.hardware", "<hardwareDescriptionModel><platforms><hardwarePlatform")))
             {
-                Assert.ThrowsAny<Exception>(() => project.OpenDocData("Board.hardware"));
+                Assert.Null(project.Open<HardwareDescriptionDocData>("Board.hardware"));
+                Assert.Single(project.Host.UIShell.Messages);
                 Assert.Contains(project.Errors, e => e.Document == project.PathOf("Board.hardware"));
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -31,7 +32,7 @@ namespace Packages.Tests
             var project = new HardwareDescriptionProject { Folder = folder, Host = VisualStudioHost.Open(folder) };
             var factory = new HardwareDescriptionEditorFactory(project.Host);
             foreach (var extension in new[] { ".hardware", ".hardwareinfo", ".driver", ".driverinfo" })
-                project.Host.RegisterDocumentFactory(extension, factory.OpenDocData, (docData, frame) =>
+                project.Host.RegisterDocumentFactory(extension, factory.CreateDocData, (docData, frame) =>
                 {
                     var view = factory.CreateView((ModelingDocData)docData);
                     view.Open(frame);
@@ -55,6 +56,25 @@ namespace Packages.Tests
         {
             var item = Host.Project.FindItem(PathOf(name));
             return (HardwareDescriptionDocData)new HardwareDescriptionEditorFactory(Host).OpenDocData(PathOf(name), Host.Project.Hierarchy, item.ItemId);
+        }
+
+        /// <summary>
+        /// Opens a document of the project in its registered editor, as the shell does (document data and
+        /// view, then the load); null when it cannot be loaded.
+        /// </summary>
+        public T Open<T>(string name) where T : ModelingDocData
+        {
+            return Host.OpenDocument(name) == null ? null : (T)Host.RunningDocumentTable.Find(PathOf(name)).DocData;
+        }
+
+        /// <summary>Runs a designer command on the current document, as its menu item does.</summary>
+        public static void RunCommand(CommandSet commands, CommandID id)
+        {
+            commands.Initialize();
+            var command = (DynamicStatusMenuCommand)commands.FindCommand(id);
+            command.QueryStatus();
+            Xunit.Assert.True(command.Visible && command.Enabled);
+            command.Invoke();
         }
 
         public List<ErrorListEntry> Errors

@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using EnvDTE;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
-using Microsoft.VisualStudio.Shell;
 using ValraLix.Flow.DataFlow;
-using ValraLix.Flow.HardwareDescription;
 using ValraLix.Flow.UiSupportPackage;
 using ValraLix.GlobalValidation;
 using Xunit;
@@ -65,29 +61,6 @@ namespace UiSupport.Tests
         }
 
         [Fact]
-        public void OptionsPageDecidesWhetherAddEmptyDriverShowsAndItWritesNoTemplate()
-        {
-            using (var p = new FlowProject("Board.hardware"))
-            {
-                var page = (UiSupportPackageOptionPage)p.Host.GetDialogPage(typeof(UiSupportPackageOptionPage));
-                // The command as the package's Initialize adds it, its status asked as the shell asks it.
-                var command = new DynamicStatusMenuCommand(
-                    (sender, e) => AddDslItemHandler.QueryStatusVendorItems(sender, p.Host, page.ShowHardwareVendorOptions, true),
-                    (sender, e) => AddDslItemHandler.AddEmptyDriver(p.Host),
-                    new CommandID(AddDslItemHandler.guidAddDsl, AddDslItemHandler.cmdidAddEmptyDriver));
-                Assert.False(page.ShowHardwareVendorOptions);
-                command.QueryStatus();
-                Assert.False(command.Visible);
-
-                page.ShowHardwareVendorOptions = true;
-                command.QueryStatus();
-                Assert.True(command.Visible);
-                Dialogs.Answer(command.Invoke, Dialogs.Type("Sensor"));
-                Assert.Equal(new[] { "Board.hardware", "Sensor.driver", "Sensor.driver.diagram" }, p.Items);
-            }
-        }
-
-        [Fact]
         public void RepairProjectRemovesOrphanedTemplatesAndWritesMissingOnes()
         {
             using (var p = new FlowProject("Board.hardware", "Data.datastruct", "Net.dataflow", "GeneratedCode/Data.tt", "GeneratedCode/Old.tt"))
@@ -100,61 +73,6 @@ namespace UiSupport.Tests
 
                 captions = Dialogs.Answer(() => AddDslItemHandler.RepairProject(p.Host), Dialogs.Click("OK"));
                 Assert.Equal(new[] { "Repair Flow Project" }, captions);
-            }
-        }
-
-        [Fact]
-        public void RemovedAndRenamedModelsTakeTheirCompanionFilesAlong()
-        {
-            using (var p = new FlowProject("Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/Data.tt", "GeneratedCode/main.tt",
-                                           "Net.dataflow", "Net.dataflow.diagram", "GeneratedCode/Net.tt", "GeneratedCode/Net.c"))
-            {
-                File.WriteAllText(p.PathOf("GeneratedCode/Data.tt"), "requires=\"FileName='../Data.datastruct'\"");
-                // The handlers hooked to the DTE's project item events, as the package's Initialize hooks them.
-                var events = (ProjectItemsEvents)p.Host.Dte.Events.GetObject("ProjectItemsEvents");
-                events.ItemRemoved += RemoveProjectItemHandler.ProjectItemsEvents_ItemRemoved;
-                events.ItemRenamed += RenameProjectItemHandler.ProjectItemsEvents_ItemRenamed;
-
-                p.Host.Project.FindItem(p.PathOf("Net.dataflow")).Remove();
-                Assert.Equal(new[] { "Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/Data.tt", "GeneratedCode/main.tt" }, p.Items);
-                Assert.False(File.Exists(p.PathOf("GeneratedCode/Net.tt")));
-
-                p.Host.Project.FindItem(p.PathOf("Data.datastruct")).Name = "Store.datastruct";
-                Assert.Equal(new[] { "Board.hardware", "GeneratedCode/main.tt", "GeneratedCode/Store.tt", "Store.datastruct", "Store.datastruct.diagram" }, p.Items);
-                Assert.Equal("requires=\"FileName='../Store.datastruct'\"", File.ReadAllText(p.PathOf("GeneratedCode/Store.tt")));
-            }
-        }
-
-        [Fact]
-        public void RenamedProjectIsRenamedInItsTemplates()
-        {
-            using (var p = new FlowProject("Board.hardware", "GeneratedCode/main.tt"))
-            {
-                File.WriteAllText(p.PathOf("GeneratedCode/main.tt"), "Host.ResolvePath(\"../Node.flowproj\")");
-                p.Host.Dte.Events.SolutionEvents.ProjectRenamed += RenameProjectHandler.ProjectEvents_ProjectRenamed;
-                p.Host.Project.Name = "Sensor";
-                Assert.Equal("Host.ResolvePath(\"../Sensor.flowproj\")", File.ReadAllText(p.PathOf("GeneratedCode/main.tt")));
-            }
-        }
-
-        [Fact]
-        public void ParseFirmwareHandsTheSelectedHardwareDescriptionToTheParser()
-        {
-            using (var p = new FlowProject("Board.hardware", "Data.datastruct"))
-            {
-                var parser = new RecordingParser();
-                p.Host.AddService(typeof(SFirmwareParser), parser);
-                var command = new MenuCommand(delegate { }, new CommandID(ParseFirmwareHandler.guidParseFirmware, ParseFirmwareHandler.cmdidParseFirmware));
-
-                p.Host.SelectFiles("Data.datastruct");
-                ParseFirmwareHandler.QueryStatus(command, p.Host);
-                Assert.False(command.Visible);
-
-                p.Host.SelectFiles("Board.hardware");
-                ParseFirmwareHandler.QueryStatus(command, p.Host);
-                Assert.True(command.Visible);
-                ParseFirmwareHandler.Invoke(p.Host);
-                Assert.Equal(new[] { p.PathOf("Board.hardware") }, parser.Parsed);
             }
         }
 
@@ -237,7 +155,7 @@ namespace UiSupport.Tests
         {
             var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
             var factory = (ModelingEditorFactory)Activator.CreateInstance(System.Reflection.Assembly.Load(assembly).GetType(factoryType, true), flags, null, new object[] { p.Host }, null);
-            p.Host.RegisterDocumentFactory(extension, factory.OpenDocData);
+            p.Host.RegisterDocumentFactory(extension, factory.CreateDocData);
         }
 
         /// <summary>The text a WinForms message box shows.</summary>
@@ -245,16 +163,6 @@ namespace UiSupport.Tests
         {
             var field = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             return field == null ? form.Text : (string)field.GetValue(form);
-        }
-
-        private class RecordingParser : IFirmwareParser
-        {
-            public readonly List<string> Parsed = new List<string>();
-
-            public void ParseFirmwareCommandInvoke(ProjectItem item)
-            {
-                Parsed.Add(item.get_FileNames(0));
-            }
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using Flow.VisualStudioStandIn;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
-using Microsoft.VisualStudio.Modeling.Validation;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using ValraLix.Dsl.UserRestrictions;
@@ -31,6 +30,8 @@ namespace Flow.FlowHost
 		private readonly VisualStudioHost host;
 		private readonly MenuCommandService menuCommands;
 		private readonly Dictionary<string, CommandID> commandNames = new Dictionary<string, CommandID>(StringComparer.OrdinalIgnoreCase);
+		// The designers' command sets, by the document data of their designer.
+		private readonly Dictionary<Type, CommandSet> designerCommands = new Dictionary<Type, CommandSet>();
 
 		public Packages(VisualStudioHost host)
 		{
@@ -55,18 +56,18 @@ namespace Flow.FlowHost
 			OfferService(typeof(SHardwareDescriptionDataService), () => new HardwareDescriptionDataService(host));
 			OfferService(typeof(SFirmwareParser), () => new FirmwareParserService(host, host.GetDialogPage(typeof(FirmwareParserOptionPage)) as FirmwareParserOptionPage, hardwareErrors));
 			RegisterEditor(new HardwareDescriptionEditorFactory(host), ".hardware", ".hardwareinfo", ".driver", ".driverinfo");
-			new HardwareDescriptionCommandSet(host).Initialize();
+			AddDesignerCommands(typeof(HardwareDescriptionDocData), new HardwareDescriptionCommandSet(host));
 			UserRestrictionProvider.RegisterAllRestrictedElements<HardwareDescriptionDiagram>();
 
 			// 012 DatastructuresPackage: data service, editor, command set.
 			OfferService(typeof(SDatastructureDataService), () => new DatastructureDataService(host));
 			RegisterEditor(new DatastructuresEditorFactory(host), ".datastruct");
-			new DatastructuresCommandSet(host).Initialize();
+			AddDesignerCommands(typeof(DatastructuresDocData), new DatastructuresCommandSet(host));
 			UserRestrictionProvider.RegisterAllRestrictedElements<DatastructuresDiagram>();
 
 			// 009 DataFlowPackage: editor, command set.
 			RegisterEditor(new DataFlowEditorFactory(host), ".dataflow");
-			new DataFlowCommandSet(host).Initialize();
+			AddDesignerCommands(typeof(DataFlowDocData), new DataFlowCommandSet(host));
 			UserRestrictionProvider.RegisterAllRestrictedElements<DataFlowDiagram>();
 
 			// 018 UiSupportPackage: global validation (006), the code block editor, driver import.
@@ -166,13 +167,12 @@ namespace Flow.FlowHost
 
 		/// <summary>
 		/// Registers a package's editor factory for the extensions it is registered for: opening such
-		/// a file makes and loads the document data, and shows the designer view.
+		/// a file makes the document data and the designer view, then loads the document.
 		/// </summary>
 		private void RegisterEditor(ModelingEditorFactory factory, params string[] extensions)
 		{
 			foreach (var extension in extensions)
-				host.RegisterDocumentFactory(extension,
-					(path, hierarchy, itemId) => factory.OpenDocData(path, hierarchy, itemId),
+				host.RegisterDocumentFactory(extension, factory.CreateDocData,
 					(docData, frame) =>
 					{
 						var view = factory.CreateView((ModelingDocData)docData);
@@ -181,13 +181,30 @@ namespace Flow.FlowHost
 					});
 		}
 
-		/// <summary>The validation controller of a designer document (each package's document data has its own).</summary>
-		public static ValidationController ValidationControllerOf(ModelingDocData docData)
+		private void AddDesignerCommands(Type docDataType, CommandSet commands)
 		{
-			if (docData is HardwareDescriptionDocData) return ((HardwareDescriptionDocData)docData).ValidationController;
-			if (docData is DatastructuresDocData) return ((DatastructuresDocData)docData).ValidationController;
-			if (docData is DataFlowDocData) return ((DataFlowDocData)docData).ValidationController;
-			return null;
+			commands.Initialize();
+			designerCommands[docDataType] = commands;
+		}
+
+		/// <summary>Runs the Validate command of the document's designer on it (the current document).</summary>
+		public void Validate(ModelingDocData docData)
+		{
+			var commands = designerCommands.First(c => c.Key.IsInstanceOfType(docData)).Value;
+			var command = (DynamicStatusMenuCommand)commands.FindCommand(CommonModelingCommands.Validate);
+			command.QueryStatus();
+			if (command.Visible && command.Enabled)
+				command.Invoke();
+		}
+
+		/// <summary>The option page of the packages with this name (as under Flow in Tools > Options).</summary>
+		public Type OptionPage(string name)
+		{
+			var page = new[] { typeof(HardwareDescriptionPackage), typeof(UiSupportPackage) }
+				.SelectMany(p => p.GetCustomAttributes(typeof(ProvideOptionPageAttribute), true).Cast<ProvideOptionPageAttribute>())
+				.FirstOrDefault(a => string.Equals(a.PageName, name, StringComparison.OrdinalIgnoreCase));
+			if (page == null) throw new ArgumentException("No option page " + name + "; the pages are FirmwareParser and Options.");
+			return page.PageType;
 		}
 	}
 }

@@ -1,28 +1,41 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Flow.VisualStudioStandIn;
 using Microsoft.VisualStudio.Modeling.Shell;
-using Microsoft.VisualStudio.Modeling.Validation;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Flow.FlowHost
 {
 	/// <summary>
-	/// FlowHost &lt;project folder&gt; &lt;command&gt; [arguments]: opens the project folder (the one
+	/// FlowHost &lt;project folder&gt; &lt;action&gt; [arguments]: opens the project folder (the one
 	/// *.flowproj in it) in the Visual Studio stand-in with the designer packages loaded, and runs
-	/// a document action or a command:
+	/// a document action, a solution explorer action, an option setting or a command:
 	///   open &lt;file&gt;      opens a designer document (its document data and view)
-	///   validate &lt;file&gt;  opens it and validates it, as the designer's Validate menu does
+	///   validate &lt;file&gt;  opens it and runs the designer's Validate command on it
 	///   save &lt;file&gt;      opens it and saves it
-	///   &lt;command name&gt; [answers]  runs a package command (the names are printed when none is given);
-	///                   the answers answer its dialogs in order (see DialogAnswers), and what it
-	///                   left open or changed is saved, as on leaving Visual Studio with Yes to saving
+	///   rename &lt;item&gt; &lt;new name&gt;, remove &lt;item&gt;, rename-project &lt;new name&gt;
+	///                   renames or removes (from the project; the file stays) a project item, or renames
+	///                   the project, as the solution explorer does
+	///   option &lt;page&gt; &lt;property&gt; &lt;value&gt;  sets a value of a package's option page (Tools > Options,
+	///                   pages FirmwareParser and Options), kept for the next runs
+	///   &lt;command name&gt; [--select &lt;item&gt;] [answers]  runs a package command (the names are printed
+	///                   when none is given) on the project, or on the item selected as in the solution
+	///                   explorer; what it left open or changed is saved, as on leaving Visual Studio with
+	///                   Yes to saving
+	/// Answers after the arguments answer the dialogs an action shows, in order (see DialogAnswers).
 	/// It prints what it did, the output window and the error list. Exit code 0 when the action ran
 	/// and the error list holds no error, 1 otherwise, 2 for a wrong command line.
 	/// </summary>
 	public static class Program
 	{
+		/// <summary>The actions other than commands, with the number of arguments they take.</summary>
+		private static readonly Dictionary<string, int> Actions = new Dictionary<string, int>
+		{
+			{ "open", 1 }, { "validate", 1 }, { "save", 1 }, { "rename", 2 }, { "remove", 1 }, { "rename-project", 1 }, { "option", 3 }
+		};
+
 		public static int Main(string[] args)
 		{
 			return Run(args, Console.Out);
@@ -30,12 +43,18 @@ namespace Flow.FlowHost
 
 		public static int Run(string[] args, TextWriter output)
 		{
-			if (args.Length < 2)
+			string action = args.Length < 2 ? null : args[1].ToLowerInvariant();
+			int count;
+			if (action == null || (Actions.TryGetValue(action, out count) && args.Length < 2 + count))
 			{
-				output.WriteLine("Usage: FlowHost <project folder> <open|validate|save> <file>");
-				output.WriteLine("       FlowHost <project folder> <command> [answers to its dialogs]");
+				output.WriteLine("Usage: FlowHost <project folder> <open|validate|save> <file> [answers to its dialogs]");
+				output.WriteLine("       FlowHost <project folder> rename <item> <new name> | remove <item> | rename-project <new name>");
+				output.WriteLine("       FlowHost <project folder> option <page> <property> <value>");
+				output.WriteLine("       FlowHost <project folder> <command> [--select <item>] [answers to its dialogs]");
 				return 2;
 			}
+			var arguments = args.Skip(2).Take(count).ToArray();
+			var answers = args.Skip(2 + count).ToList();
 			var host = VisualStudioHost.Open(args[0]);
 			bool save = false;
 			try
@@ -43,24 +62,47 @@ namespace Flow.FlowHost
 				host.OutputWindow.Echo = output;
 				var packages = new Packages(host);
 				output.WriteLine("Opened project {0} ({1} items).", host.Project.Name, host.Project.ProjectItems.Count);
-				bool ran;
-				switch (args[1].ToLowerInvariant())
+				bool ran = true;
+				if (!Actions.ContainsKey(action) && answers.Count > 1 && answers[0] == "--select")
 				{
-					case "open":
-					case "validate":
-					case "save":
-						if (args.Length < 3)
-						{
-							output.WriteLine("The action '{0}' needs a file of the project.", args[1]);
-							return 2;
-						}
-						ran = RunDocumentAction(host, args[1].ToLowerInvariant(), args[2], output);
-						break;
-					default:
-						using (new DialogAnswers(args.Skip(2), output))
+					host.SelectFiles(answers[1]);
+					answers.RemoveRange(0, 2);
+				}
+				using (new DialogAnswers(answers, output))
+				{
+					switch (action)
+					{
+						case "open":
+						case "validate":
+						case "save":
+							ran = RunDocumentAction(host, packages, action, arguments[0], output);
+							break;
+						case "rename":
+							Item(host, arguments[0]).Name = arguments[1];
+							output.WriteLine("Renamed {0} to {1}.", arguments[0], arguments[1]);
+							save = true;
+							break;
+						case "remove":
+							Item(host, arguments[0]).Remove();
+							output.WriteLine("Removed {0} from the project.", arguments[0]);
+							save = true;
+							break;
+						case "rename-project":
+							host.Project.Name = arguments[0];
+							output.WriteLine("Renamed the project to {0}.", arguments[0]);
+							save = true;
+							break;
+						case "option":
+							var page = packages.OptionPage(arguments[0]);
+							host.OptionPages.Set(page, arguments[1], arguments[2]);
+							host.OptionPages.Store(page, arguments[1]);
+							output.WriteLine("Set {0} {1} to {2}.", arguments[0], arguments[1], arguments[2]);
+							break;
+						default:
 							ran = save = packages.RunCommand(args[1], output);
-						if (!ran) output.WriteLine("Commands: " + string.Join(", ", packages.CommandNames.OrderBy(n => n)));
-						break;
+							if (!ran) output.WriteLine("Commands: " + string.Join(", ", packages.CommandNames.OrderBy(n => n)));
+							break;
+					}
 				}
 				foreach (var message in host.UIShell.Messages)
 					output.WriteLine("Message box: " + message);
@@ -78,9 +120,20 @@ namespace Flow.FlowHost
 			}
 		}
 
-		private static bool RunDocumentAction(VisualStudioHost host, string action, string file, TextWriter output)
+		private static DteProjectItem Item(VisualStudioHost host, string path)
 		{
-			host.OpenDocument(file);
+			var item = host.Project.FindItem(Path.Combine(host.Project.Folder, path));
+			if (item == null) throw new ArgumentException("Not an item of the project: " + path);
+			return item;
+		}
+
+		private static bool RunDocumentAction(VisualStudioHost host, Packages packages, string action, string file, TextWriter output)
+		{
+			if (host.OpenDocument(file) == null)
+			{
+				output.WriteLine("{0} could not be opened.", file);
+				return false;
+			}
 			var entry = host.RunningDocumentTable.Find(Path.GetFullPath(Path.Combine(host.Project.Folder, file)));
 			var docData = entry.DocData as ModelingDocData;
 			if (docData == null)
@@ -92,9 +145,8 @@ namespace Flow.FlowHost
 				docData.Store == null ? 0 : docData.Store.ElementDirectory.AllElements.Count);
 			if (action == "validate")
 			{
-				// The package's document data owns the validation controller that shows its messages.
-				bool valid = Packages.ValidationControllerOf(docData).Validate(docData.GetAllElementsForValidation(), ValidationCategories.Menu);
-				output.WriteLine("Validated {0}: {1}.", file, valid ? "no errors" : "errors found");
+				packages.Validate(docData);
+				output.WriteLine("Validated {0}.", file);
 			}
 			else if (action == "save")
 			{

@@ -143,13 +143,13 @@ namespace Flow.VisualStudioStandIn
             return VSConstants.S_OK;
         }
 
-        internal void Remove(RdtEntry entry, uint lockType)
+        internal void Remove(RdtEntry entry, uint lockType, bool close = true)
         {
             if (!entries.Contains(entry)) return;
             Raise(s => s.OnBeforeLastDocumentUnlock(entry.Cookie, lockType, 0, 0));
             entries.Remove(entry);
             var persist = entry.DocData as IVsPersistDocData;
-            if (persist != null)
+            if (persist != null && close)
                 persist.Close();
         }
 

@@ -34,10 +34,10 @@ namespace Flow.VisualStudioStandIn
         private readonly List<SelectionEntry> selection = new List<SelectionEntry>();
         private readonly Dictionary<string, DocumentFactory> documentFactories = new Dictionary<string, DocumentFactory>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>An editor: it makes and loads the document data of a project item, and may make its view.</summary>
+        /// <summary>An editor: it makes the document data of a project item, and may make its view.</summary>
         private sealed class DocumentFactory
         {
-            public Func<string, IVsHierarchy, uint, object> OpenDocData;
+            public Func<string, IVsHierarchy, uint, object> CreateDocData;
             public Func<object, IVsWindowFrame, object> CreateView;
         }
 
@@ -226,17 +226,17 @@ namespace Flow.VisualStudioStandIn
         // Documents
 
         /// <summary>
-        /// Registers the editor for files of an extension (".datastruct"): openDocData makes the document
-        /// data of a project item (path, project hierarchy, item id) and loads it from the file, as an
-        /// editor factory does; createView, when given, makes the view shown in the document's window
-        /// frame once the document is registered. Files of other extensions open in the text editor.
+        /// Registers the editor for files of an extension (".datastruct"): createDocData makes the document
+        /// data of a project item (path, project hierarchy, item id), not yet loaded, as an editor factory
+        /// does; createView, when given, makes the view shown in the document's window frame. Files of other
+        /// extensions open in the text editor.
         /// </summary>
-        public void RegisterDocumentFactory(string extension, Func<string, IVsHierarchy, uint, object> openDocData, Func<object, IVsWindowFrame, object> createView = null)
+        public void RegisterDocumentFactory(string extension, Func<string, IVsHierarchy, uint, object> createDocData, Func<object, IVsWindowFrame, object> createView = null)
         {
-            documentFactories[extension] = new DocumentFactory { OpenDocData = openDocData, CreateView = createView };
+            documentFactories[extension] = new DocumentFactory { CreateDocData = createDocData, CreateView = createView };
         }
 
-        /// <summary>Opens a file of the project (full or project-relative path).</summary>
+        /// <summary>Opens a file of the project (full or project-relative path); null when it cannot be loaded.</summary>
         public Window OpenDocument(string path)
         {
             var item = Project.FindItem(Path.IsPathRooted(path) ? path : Path.Combine(Project.Folder, path));
@@ -245,8 +245,10 @@ namespace Flow.VisualStudioStandIn
         }
 
         /// <summary>
-        /// Opens an item: an open document just shows its window again; otherwise its document data is
-        /// made, loaded from the file, registered in the running document table, and its window shown.
+        /// Opens an item: an open document just shows its window again; otherwise its document data and
+        /// view are made, the document data is registered in the running document table, loaded from the
+        /// file, and its window shown. A document that fails to load is dropped again, with a message box
+        /// telling why, and null is returned.
         /// </summary>
         internal Window OpenDocument(DteProjectItem item)
         {
@@ -259,14 +261,9 @@ namespace Flow.VisualStudioStandIn
             }
 
             DocumentFactory factory;
-            object docData;
-            if (documentFactories.TryGetValue(Path.GetExtension(path), out factory))
-                docData = factory.OpenDocData(path, Project.Hierarchy, item.ItemId);
-            else
-            {
-                docData = new TextDocumentData(path);
-                ErrorHandler.ThrowOnFailure(((IVsPersistDocData)docData).LoadDocData(path));
-            }
+            object docData = documentFactories.TryGetValue(Path.GetExtension(path), out factory)
+                ? factory.CreateDocData(path, Project.Hierarchy, item.ItemId)
+                : new TextDocumentData(path);
             uint cookie;
             RunningDocumentTable.Register((uint)_VSRDTFLAGS.RDT_EditLock, path, Project.Hierarchy, item.ItemId, docData, out cookie);
             entry = RunningDocumentTable.Find(cookie);
@@ -274,6 +271,20 @@ namespace Flow.VisualStudioStandIn
             entry.Frame = new WindowFrame(this, entry);
             if (factory != null && factory.CreateView != null)
                 entry.Frame.View = factory.CreateView(docData, entry.Frame);
+            try
+            {
+                ErrorHandler.ThrowOnFailure(((IVsPersistDocData)docData).LoadDocData(path));
+            }
+            catch (Exception e)
+            {
+                var view = entry.Frame.View as IDisposable;
+                if (view != null) view.Dispose();
+                RunningDocumentTable.Remove(entry, (uint)_VSRDTFLAGS.RDT_EditLock, false);
+                int result;
+                Guid none = Guid.Empty;
+                UIShell.ShowMessageBox(0, ref none, "Microsoft Visual Studio", e.Message, null, 0, OLEMSGBUTTON.OLEMSGBUTTON_OK, OLEMSGDEFBUTTON.OLEMSGDEFBUTTON_FIRST, OLEMSGICON.OLEMSGICON_CRITICAL, 0, out result);
+                return null;
+            }
             RunningDocumentTable.RaiseBeforeDocumentWindowShow(entry, true, entry.Frame);
             return entry.Document.Window;
         }
