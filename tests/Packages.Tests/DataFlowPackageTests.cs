@@ -168,7 +168,7 @@ namespace Packages.Tests
                 flow.Save();
                 flow.Dispose();
 
-                using (var answerer = new DialogAnswerer(null))
+                using (var answerer = new DialogAnswerer())
                 {
                     project.Host.OpenDocument("Flow.dataflow");
                     Assert.Contains(answerer.Messages, m => m.Contains("Changes in Flow.dataflow"));
@@ -180,6 +180,8 @@ namespace Packages.Tests
                 Assert.Contains(project.Host.ErrorList.Entries, e => e.Text.Contains("Name of Input 'Temp' has changed to 'Temperature'."));
                 Assert.Equal(new[] { "Int16" }, Model(opened).DataTypes);
                 Assert.Equal("Int16", DataTypeConverter.GetDefaultDataType(opened.Store, DslDataType.Int));
+                opened.Save();
+                Assert.Contains("name=\"Temperature\"", File.ReadAllText(project.PathOf("Flow.dataflow")));
             }
         }
 

@@ -112,42 +112,24 @@ namespace Packages.Tests
         }
     }
 
-    /// <summary>
-    /// Answers the dialogs the code shows while an action runs, as a user would: a file dialog gets the
-    /// given file and OK; any other window (a message box) is noted and closed.
-    /// </summary>
+    /// <summary>Notes and closes the dialogs (message boxes) the code shows while an action runs.</summary>
     internal sealed class DialogAnswerer : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 200 };
         public List<string> Messages { get; private set; }
 
-        public DialogAnswerer(string fileToChoose)
+        public DialogAnswerer()
         {
             Messages = new List<string>();
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    var ownerField = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                    if (ownerField != null && ownerField.GetValue(form) is FileDialog)
-                    {
-                        var dialog = (FileDialog)ownerField.GetValue(form);
-                        Field<ComboBox>(dialog, "fileNameComboBox").Text = fileToChoose;
-                        Field<Button>(dialog, "openSaveButton").PerformClick();
-                    }
-                    else
-                    {
-                        Messages.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + " " + form.Text);
-                        form.Close();
-                    }
+                    Messages.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + " " + form.Text);
+                    form.Close();
                 }
             };
             timer.Start();
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)typeof(FileDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
         }
 
         public void Dispose()

@@ -5,7 +5,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using EnvDTE;
+using Microsoft.VisualStudio;
 
 namespace Flow.VisualStudioStandIn
 {
@@ -282,10 +284,12 @@ namespace Flow.VisualStudioStandIn
         }
 
         /// <summary>Opens the item in its editor (the document factory registered for its extension,
-        /// or the text editor) and returns the document's window.</summary>
+        /// or the text editor) and returns the document's window; fails when it cannot be loaded.</summary>
         public Window Open(string ViewKind = "{00000000-0000-0000-0000-000000000000}")
         {
-            return project.Host.OpenDocument(this);
+            var window = project.Host.OpenDocument(this);
+            if (window == null) throw new COMException("The document cannot be opened.", VSConstants.E_FAIL);
+            return window;
         }
 
         public Document Document
