@@ -78,12 +78,12 @@ namespace Flow.FlowHost
 							ran = RunDocumentAction(host, packages, action, arguments[0], output);
 							break;
 						case "rename":
-							Item(host, arguments[0]).Name = arguments[1];
+							host.Item(arguments[0]).Name = arguments[1];
 							output.WriteLine("Renamed {0} to {1}.", arguments[0], arguments[1]);
 							save = true;
 							break;
 						case "remove":
-							Item(host, arguments[0]).Remove();
+							host.Item(arguments[0]).Remove();
 							output.WriteLine("Removed {0} from the project.", arguments[0]);
 							save = true;
 							break;
@@ -118,13 +118,6 @@ namespace Flow.FlowHost
 				host.Close(save);
 				host.Dispose();
 			}
-		}
-
-		private static DteProjectItem Item(VisualStudioHost host, string path)
-		{
-			var item = host.Project.FindItem(Path.Combine(host.Project.Folder, path));
-			if (item == null) throw new ArgumentException("Not an item of the project: " + path);
-			return item;
 		}
 
 		private static bool RunDocumentAction(VisualStudioHost host, Packages packages, string action, string file, TextWriter output)

@@ -209,13 +209,7 @@ namespace Flow.VisualStudioStandIn
         /// <summary>Selects the project items of the given files (full or project-relative paths).</summary>
         public void SelectFiles(params string[] paths)
         {
-            var items = paths.Select(p =>
-            {
-                var item = Project.FindItem(Path.IsPathRooted(p) ? p : Path.Combine(Project.Folder, p));
-                if (item == null) throw new ArgumentException("Not an item of the project: " + p);
-                return item;
-            }).ToArray();
-            SelectItems(false, items);
+            SelectItems(false, paths.Select(Item).ToArray());
         }
 
         public void ClearSelection()
@@ -239,9 +233,15 @@ namespace Flow.VisualStudioStandIn
         /// <summary>Opens a file of the project (full or project-relative path); null when it cannot be loaded.</summary>
         public Window OpenDocument(string path)
         {
+            return OpenDocument(Item(path));
+        }
+
+        /// <summary>The project item of a file (full or project-relative path).</summary>
+        public DteProjectItem Item(string path)
+        {
             var item = Project.FindItem(Path.IsPathRooted(path) ? path : Path.Combine(Project.Folder, path));
             if (item == null) throw new ArgumentException("Not an item of the project: " + path);
-            return OpenDocument(item);
+            return item;
         }
 
         /// <summary>
