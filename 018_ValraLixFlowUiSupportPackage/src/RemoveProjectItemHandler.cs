@@ -75,9 +75,8 @@ namespace ValraLix.Flow.UiSupportPackage
             foreach (ProjectItem projectItem in projectItems)
             {
                 string filename = projectItem.get_FileNames(0);
-                // Suffix matching means "OtherNet.c" also matches for the base name "Net", so
-                // items with a longer name can be deleted too.
-                if (!otherExtensions.Any(x => filename.EndsWith(x, StringComparison.InvariantCultureIgnoreCase)))
+                // Only the files named so (in any folder) match; "OtherNet.c" is not one of them.
+                if (!otherExtensions.Any(x => string.Equals(Path.GetFileName(filename), x, StringComparison.InvariantCultureIgnoreCase)))
                     continue;
 
                 deleteItems.Add(projectItem);

@@ -83,10 +83,9 @@ namespace ValraLix.Flow.UiSupportPackage
             foreach (var file in allFiles)
             {
                 string fileName = file.get_FileNames(0);
-                // With old base "Net" and extension ".df", this matches files ending "Net.c",
-                // "Net.tt" and "Net.df" plus the diagram suffix; matching is by suffix, so
-                // "MyNet.c" matches as well.
-                if (extendedOldNames.Any(x => fileName.EndsWith(x, StringComparison.InvariantCultureIgnoreCase)))
+                // With old base "Net" and extension ".df", this matches the files named "Net.c",
+                // "Net.tt" and "Net.df" plus the diagram suffix, in any folder.
+                if (extendedOldNames.Any(x => string.Equals(System.IO.Path.GetFileName(fileName), x, StringComparison.InvariantCultureIgnoreCase)))
                     renameAlso.Add(file);
             }
 
@@ -94,9 +93,9 @@ namespace ValraLix.Flow.UiSupportPackage
             foreach (var file in renameAlso)
             {
                 // Build new name
-                string newExtendedName = file.Name.Replace(oldNameWithoutExtension, newNameWithoutExtension);
-                // Replace changes every occurrence of the old base and extension in the name, not
-                // only the final one.
+                string newExtendedName = newNameWithoutExtension + file.Name.Substring(oldNameWithoutExtension.Length);
+                // The name starts with the old base, which is replaced; Replace changes every
+                // occurrence of the old extension in the rest.
                 newExtendedName = newExtendedName.Replace(oldExtension, newExtension);
                 file.Name = newExtendedName;
             }

@@ -283,8 +283,6 @@ namespace LanraDexGateway
                 return;
             }
 
-            Write(String.Format("[{0}:record] ok", Id));
-
             string answer = null;
             int answerId = 0;
             lock (_nodes)
@@ -293,6 +291,9 @@ namespace LanraDexGateway
                 if (node.Replies.TryGetValue(recordId, out answerId))
                     node.Records.TryGetValue(answerId, out answer);
             }
+
+            // Acknowledged once the record is kept, so a sender that waited for the ok finds it there.
+            Write(String.Format("[{0}:record] ok", Id));
 
             RecordReceived?.Invoke(nodeId, recordId, words[3]);
 

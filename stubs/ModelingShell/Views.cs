@@ -198,10 +198,14 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			MonitorSelectionService.Activate(this);
 		}
 
-		/// <summary>The view loads its content when its document has finished loading or reloading.</summary>
+		/// <summary>
+		/// The view loads its content when its document has finished loading or reloading; a view that
+		/// cannot load it is not shown: it closes its window, and the document with it.
+		/// </summary>
 		private void OnDocumentLoaded(object sender, EventArgs e)
 		{
 			loaded = LoadView();
+			if (!loaded && Frame != null) Frame.CloseFrame((uint)__FRAMECLOSE.FRAMECLOSE_NoSave);
 		}
 
 		private void OnDocumentClosing(object sender, EventArgs e)

@@ -167,8 +167,10 @@ bool SetLed(bool on);
         [Fact]
         public void RemovedAndRenamedModelsTakeTheirCompanionFilesAlong()
         {
+            // BigData and SubNet end in the names of Data and Net but are models of their own.
+            var others = new[] { "BigData.datastruct", "BigData.datastruct.diagram", "GeneratedCode/BigData.tt", "GeneratedCode/SubNet.tt", "SubNet.dataflow", "SubNet.dataflow.diagram" };
             var files = new[] { "Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/Data.tt", "GeneratedCode/main.tt",
-                                "Net.dataflow", "Net.dataflow.diagram", "GeneratedCode/Net.tt", "GeneratedCode/Net.c" };
+                                "Net.dataflow", "Net.dataflow.diagram", "GeneratedCode/Net.tt", "GeneratedCode/Net.c" }.Concat(others).ToArray();
             CreateProject("", files);
             Directory.CreateDirectory(PathOf("GeneratedCode"));
             foreach (var file in files)
@@ -176,12 +178,15 @@ bool SetLed(bool on);
             File.WriteAllText(PathOf("GeneratedCode/Data.tt"), "requires=\"FileName='../Data.datastruct'\"");
 
             Run(0, "remove", "Net.dataflow");
-            Assert.Equal(new[] { "Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/Data.tt", "GeneratedCode/main.tt" }, Items());
+            Assert.Equal(new[] { "BigData.datastruct", "BigData.datastruct.diagram", "Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/BigData.tt",
+                                 "GeneratedCode/Data.tt", "GeneratedCode/SubNet.tt", "GeneratedCode/main.tt", "SubNet.dataflow", "SubNet.dataflow.diagram" }, Items());
             Assert.False(File.Exists(PathOf("GeneratedCode/Net.tt")));
 
             Run(0, "rename", "Data.datastruct", "Store.datastruct");
-            Assert.Equal(new[] { "Board.hardware", "GeneratedCode/Store.tt", "GeneratedCode/main.tt", "Store.datastruct", "Store.datastruct.diagram" }, Items());
+            Assert.Equal(new[] { "BigData.datastruct", "BigData.datastruct.diagram", "Board.hardware", "GeneratedCode/BigData.tt", "GeneratedCode/Store.tt", "GeneratedCode/SubNet.tt",
+                                 "GeneratedCode/main.tt", "Store.datastruct", "Store.datastruct.diagram", "SubNet.dataflow", "SubNet.dataflow.diagram" }, Items());
             Assert.Equal("requires=\"FileName='../Store.datastruct'\"", File.ReadAllText(PathOf("GeneratedCode/Store.tt")));
+            Assert.All(others, f => Assert.True(File.Exists(PathOf(f)), f));
         }
 
         [Fact]

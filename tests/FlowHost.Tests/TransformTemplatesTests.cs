@@ -131,6 +131,9 @@ namespace Flow.FlowHost.Tests
                 HardwareDescriptionSerializationHelper.Instance.SaveModel(result, hardware, Path.Combine(dir, "Board.hardware"));
                 Run(0, "add-datastructures", "Data");
                 Run(1, "add-dataflow", "Net"); // the new dataflow has no event yet: an error on save
+                string saved = Run(1, "save", "Net.dataflow", "Yes");
+                Assert.Contains("The model has errors. Save it anyway?\n  answered: Yes", saved.Replace("\r", ""));
+                Assert.Contains("Saved Net.dataflow.", saved);
                 Run(0, "repair-project", "Yes");
                 DatastructuresSerializationHelper.Instance.SaveModel(result, data, Path.Combine(dir, "Data.datastruct"));
                 Df.DataFlowSerializationHelper.Instance.SaveModel(result, dataflow, Path.Combine(dir, "Net.dataflow"));

@@ -168,7 +168,14 @@ namespace Packages.Tests
                 flow.Save();
                 flow.Dispose();
 
-                using (var answerer = new DialogAnswerer())
+                // No to opening the changed file: it is not opened, and stays as it was.
+                string saved = File.ReadAllText(project.PathOf("Flow.dataflow"));
+                using (new DialogAnswerer("No"))
+                    Assert.Null(project.Host.OpenDocument("Flow.dataflow"));
+                Assert.Null(project.Host.RunningDocumentTable.Find(project.PathOf("Flow.dataflow")));
+                Assert.Equal(saved, File.ReadAllText(project.PathOf("Flow.dataflow")));
+
+                using (var answerer = new DialogAnswerer("Yes"))
                 {
                     project.Host.OpenDocument("Flow.dataflow");
                     Assert.Contains(answerer.Messages, m => m.Contains("Changes in Flow.dataflow"));

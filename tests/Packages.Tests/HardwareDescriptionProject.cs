@@ -112,21 +112,21 @@ namespace Packages.Tests
         }
     }
 
-    /// <summary>Notes and closes the dialogs (message boxes) the code shows while an action runs.</summary>
+    /// <summary>Notes the dialogs (message boxes) the code shows while an action runs and answers them with a button.</summary>
     internal sealed class DialogAnswerer : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 200 };
         public List<string> Messages { get; private set; }
 
-        public DialogAnswerer()
+        public DialogAnswerer(string button)
         {
             Messages = new List<string>();
             timer.Tick += (s, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
                     Messages.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + " " + form.Text);
-                    form.Close();
+                    form.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
                 }
             };
             timer.Start();

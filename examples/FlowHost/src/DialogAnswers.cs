@@ -13,13 +13,17 @@ namespace Flow.FlowHost
 	/// An answer that names no button gives files, separated by ';': a file dialog gets them (relative to
 	/// the current folder) in its file name box and Open clicked; the project file tree of a dialog gets
 	/// them (relative to the project) ticked and OK clicked. A dialog beyond the answers gets OK, or else
-	/// No, or else Cancel. Each dialog is printed.
+	/// No, or else Cancel. A dialog that is still open once a dialog shown over it has closed (a file
+	/// dialog after its "does not exist" box) is answered again, with the next answer or Cancel. Each
+	/// dialog is printed.
 	/// </summary>
 	internal sealed class DialogAnswers : IDisposable
 	{
 		private readonly Queue<string> answers;
 		private readonly TextWriter output;
-		private readonly HashSet<Form> seen = new HashSet<Form>();
+		// The dialogs answered, each with the dialogs that were open under it; and those answered before.
+		private readonly Dictionary<Form, Form[]> answered = new Dictionary<Form, Form[]>();
+		private readonly HashSet<Form> answeredBefore = new HashSet<Form>();
 		private readonly Timer timer = new Timer { Interval = 50 };
 
 		public DialogAnswers(IEnumerable<string> answers, TextWriter output)
@@ -32,13 +36,23 @@ namespace Flow.FlowHost
 
 		private void Answer()
 		{
-			foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && seen.Add(f)).ToList())
+			var open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+			foreach (var closed in answered.Keys.Except(open).ToList())
 			{
+				Form[] under;
+				if (answered.TryGetValue(closed, out under))
+					foreach (var form in under) answered.Remove(form);
+				answered.Remove(closed);
+			}
+			foreach (var form in open.Where(f => !answered.ContainsKey(f)))
+			{
+				answered[form] = open.Where(f => f != form).ToArray();
 				// A message box keeps its text in a field of its own form.
 				var textField = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 				output.WriteLine("Dialog '{0}'{1}", form.Text, textField == null ? "" : ": " + ((string)textField.GetValue(form)).Replace("\n", " "));
 				var buttons = Buttons(form).ToList();
 				var textBox = form.Controls.OfType<TextBox>().FirstOrDefault();
+				bool again = !answeredBefore.Add(form);
 				string answer = answers.Count > 0 ? answers.Dequeue() : null;
 				if (answer != null && textBox != null)
 				{
@@ -49,9 +63,10 @@ namespace Flow.FlowHost
 					answer = AnswerWithFiles(form, answer.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
 				var button = answer != null
 					? buttons.FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), answer, StringComparison.OrdinalIgnoreCase))
-					: new[] { "OK", "No", "Cancel" }.Select(t => buttons.FirstOrDefault(b => b.Text.Replace("&", "") == t)).FirstOrDefault(b => b != null);
+					: (again ? new[] { "Cancel" } : new[] { "OK", "No", "Cancel" }).Select(t => buttons.FirstOrDefault(b => b.Text.Replace("&", "") == t)).FirstOrDefault(b => b != null);
 				output.WriteLine("  answered: " + (button == null ? "Cancel" : button.Text.Replace("&", "")));
-				if (button != null) button.PerformClick();
+				// Clicked once this answering is over, so that a dialog the click shows is answered too.
+				if (button != null) form.BeginInvoke(new Action(button.PerformClick));
 				else form.DialogResult = DialogResult.Cancel;
 			}
 		}

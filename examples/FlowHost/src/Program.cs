@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Flow.VisualStudioStandIn;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -25,8 +27,9 @@ namespace Flow.FlowHost
 	///                   explorer; what it left open or changed is saved, as on leaving Visual Studio with
 	///                   Yes to saving
 	/// Answers after the arguments answer the dialogs an action shows, in order (see DialogAnswers).
-	/// It prints what it did, the output window and the error list. Exit code 0 when the action ran
-	/// and the error list holds no error, 1 otherwise, 2 for a wrong command line.
+	/// It prints what it did, the output window and the error list, and waits for the programs a command
+	/// started. Exit code 0 when the action ran and the error list holds no error, 1 otherwise, 2 for a
+	/// wrong command line or an item, option page, property or value that does not exist.
 	/// </summary>
 	public static class Program
 	{
@@ -55,57 +58,65 @@ namespace Flow.FlowHost
 			}
 			var arguments = args.Skip(2).Take(count).ToArray();
 			var answers = args.Skip(2 + count).ToList();
+			bool select = !Actions.ContainsKey(action) && answers.Count > 1 && answers[0] == "--select";
+			int busy = BusyPoolThreads();
 			var host = VisualStudioHost.Open(args[0]);
 			bool save = false;
+			// The shell's message boxes are shown, so the answers reach them as they reach any other dialog.
+			host.UIShell.ShowBoxes = true;
+			var dialogs = new DialogAnswers(answers.Skip(select ? 2 : 0), output);
 			try
 			{
 				host.OutputWindow.Echo = output;
 				var packages = new Packages(host);
 				output.WriteLine("Opened project {0} ({1} items).", host.Project.Name, host.Project.ProjectItems.Count);
 				bool ran = true;
-				if (!Actions.ContainsKey(action) && answers.Count > 1 && answers[0] == "--select")
+				DteProjectItem item = null;
+				Type page = null;
+				try
 				{
-					host.SelectFiles(answers[1]);
-					answers.RemoveRange(0, 2);
+					// A mistake in FlowHost's own arguments ends it as a wrong command line does.
+					if (select) host.SelectFiles(answers[1]);
+					if (action == "rename" || action == "remove") item = host.Item(arguments[0]);
+					if (action == "option") host.OptionPages.Set(page = packages.OptionPage(arguments[0]), arguments[1], arguments[2]);
 				}
-				using (new DialogAnswers(answers, output))
+				catch (Exception e) when (e is ArgumentException || e is FormatException)
 				{
-					switch (action)
-					{
-						case "open":
-						case "validate":
-						case "save":
-							ran = RunDocumentAction(host, packages, action, arguments[0], output);
-							break;
-						case "rename":
-							host.Item(arguments[0]).Name = arguments[1];
-							output.WriteLine("Renamed {0} to {1}.", arguments[0], arguments[1]);
-							save = true;
-							break;
-						case "remove":
-							host.Item(arguments[0]).Remove();
-							output.WriteLine("Removed {0} from the project.", arguments[0]);
-							save = true;
-							break;
-						case "rename-project":
-							host.Project.Name = arguments[0];
-							output.WriteLine("Renamed the project to {0}.", arguments[0]);
-							save = true;
-							break;
-						case "option":
-							var page = packages.OptionPage(arguments[0]);
-							host.OptionPages.Set(page, arguments[1], arguments[2]);
-							host.OptionPages.Store(page, arguments[1]);
-							output.WriteLine("Set {0} {1} to {2}.", arguments[0], arguments[1], arguments[2]);
-							break;
-						default:
-							ran = save = packages.RunCommand(args[1], output);
-							if (!ran) output.WriteLine("Commands: " + string.Join(", ", packages.CommandNames.OrderBy(n => n)));
-							break;
-					}
+					output.WriteLine(e.Message);
+					return 2;
 				}
-				foreach (var message in host.UIShell.Messages)
-					output.WriteLine("Message box: " + message);
+				switch (action)
+				{
+					case "open":
+					case "validate":
+					case "save":
+						ran = RunDocumentAction(host, packages, action, arguments[0], output);
+						break;
+					case "rename":
+						item.Name = arguments[1];
+						output.WriteLine("Renamed {0} to {1}.", arguments[0], arguments[1]);
+						save = true;
+						break;
+					case "remove":
+						item.Remove();
+						output.WriteLine("Removed {0} from the project.", arguments[0]);
+						save = true;
+						break;
+					case "rename-project":
+						host.Project.Name = arguments[0];
+						output.WriteLine("Renamed the project to {0}.", arguments[0]);
+						save = true;
+						break;
+					case "option":
+						host.OptionPages.Store(page, arguments[1]);
+						output.WriteLine("Set {0} {1} to {2}.", arguments[0], arguments[1], arguments[2]);
+						break;
+					default:
+						ran = save = packages.RunCommand(args[1], output);
+						if (!ran) output.WriteLine("Commands: " + string.Join(", ", packages.CommandNames.OrderBy(n => n)));
+						break;
+				}
+				WaitForStartedPrograms(busy);
 				var entries = host.ErrorList.Entries;
 				output.WriteLine("Error list: {0} entries", entries.Count);
 				foreach (var entry in entries)
@@ -117,6 +128,46 @@ namespace Flow.FlowHost
 				// The document actions save only through the save action; a command's documents are saved.
 				host.Close(save);
 				host.Dispose();
+				dialogs.Dispose();
+			}
+		}
+
+		/// <summary>The pool threads at work (they run, among others, the handlers of programs' Exited events).</summary>
+		private static int BusyPoolThreads()
+		{
+			int workers, ports, maxWorkers, maxPorts;
+			ThreadPool.GetMaxThreads(out maxWorkers, out maxPorts);
+			ThreadPool.GetAvailableThreads(out workers, out ports);
+			return maxWorkers - workers;
+		}
+
+		/// <summary>
+		/// Waits, as Visual Studio stays open, until the programs the action started have ended (Linux names
+		/// each process's parent in /proc/&lt;pid&gt;/stat) and no more pool threads are at work than before it.
+		/// </summary>
+		private static void WaitForStartedPrograms(int busyBefore)
+		{
+			if (!Directory.Exists("/proc")) return;
+			string self = Process.GetCurrentProcess().Id.ToString();
+			// Quiet for three checks in a row: an ended program's Exited handler is queued a moment after it ends.
+			for (int quiet = 0; quiet < 3; )
+			{
+				Thread.Sleep(100);
+				quiet = BusyPoolThreads() > busyBefore || Directory.GetDirectories("/proc").Any(d => Path.GetFileName(d).All(char.IsDigit) && ParentOf(d) == self) ? 0 : quiet + 1;
+			}
+		}
+
+		/// <summary>The parent of a process in /proc: the second field after the program's name in brackets.</summary>
+		private static string ParentOf(string process)
+		{
+			try
+			{
+				string stat = File.ReadAllText(Path.Combine(process, "stat"));
+				return stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[1];
+			}
+			catch (IOException)
+			{
+				return null;
 			}
 		}
 

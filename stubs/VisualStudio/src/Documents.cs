@@ -363,11 +363,15 @@ namespace Flow.VisualStudioStandIn
             return Closed ? VSConstants.S_FALSE : VSConstants.S_OK;
         }
 
+        /// <summary>Whether the window's document is being loaded: a window closed then drops its document once loaded.</summary>
+        internal bool Loading { get; set; }
+
         /// <summary>Closes the window and its document, saving it first when the options ask for it.</summary>
         public int CloseFrame(uint grfSaveOptions)
         {
             if (Closed) return VSConstants.S_OK;
             Closed = true;
+            if (Loading) return VSConstants.S_OK;
             bool save = (grfSaveOptions & (uint)__FRAMECLOSE.FRAMECLOSE_SaveIfDirty) != 0;
             host.CloseDocument(entry.Moniker, save);
             return VSConstants.S_OK;

@@ -142,8 +142,9 @@ namespace Flow.VisualStudioStandIn
     }
 
     /// <summary>
-    /// Message boxes of the shell. Nobody sits in front of the stand-in: each box is recorded and
-    /// answered with <see cref="Answer"/> when set, else with the box's default button.
+    /// Message boxes of the shell. Each box is recorded. Unless <see cref="ShowBoxes"/> is set, nobody sits
+    /// in front of the stand-in: the box is answered with <see cref="Answer"/> when set, else with its
+    /// default button.
     /// </summary>
     public partial class UIShell : IVsUIShell
     {
@@ -158,10 +159,20 @@ namespace Flow.VisualStudioStandIn
         /// <summary>Title and text of every message box shown.</summary>
         public List<string> Messages { get; private set; }
 
+        /// <summary>
+        /// Whether the boxes are shown, as Windows Forms message boxes with the same buttons, and answered
+        /// by whoever answers the host's dialogs.
+        /// </summary>
+        public bool ShowBoxes { get; set; }
+
         public int ShowMessageBox(uint dwCompRole, ref Guid rclsidComp, string pszTitle, string pszText, string pszHelpFile, uint dwHelpContextID, OLEMSGBUTTON msgbtn, OLEMSGDEFBUTTON msgdefbtn, OLEMSGICON msgicon, int fSysAlert, out int pnResult)
         {
             Messages.Add(string.IsNullOrEmpty(pszTitle) ? pszText : pszTitle + ": " + pszText);
-            pnResult = Answer ?? DefaultAnswer(msgbtn, msgdefbtn);
+            // The Windows Forms buttons, default buttons, icons and results are the shell's, numbered alike.
+            pnResult = ShowBoxes
+                ? (int)System.Windows.Forms.MessageBox.Show(pszText, pszTitle, (System.Windows.Forms.MessageBoxButtons)msgbtn,
+                    (System.Windows.Forms.MessageBoxIcon)((int)msgicon << 4), (System.Windows.Forms.MessageBoxDefaultButton)((int)msgdefbtn << 8))
+                : Answer ?? DefaultAnswer(msgbtn, msgdefbtn);
             return VSConstants.S_OK;
         }
 

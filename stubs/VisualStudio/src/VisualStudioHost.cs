@@ -248,7 +248,8 @@ namespace Flow.VisualStudioStandIn
         /// Opens an item: an open document just shows its window again; otherwise its document data and
         /// view are made, the document data is registered in the running document table, loaded from the
         /// file, and its window shown. A document that fails to load is dropped again, with a message box
-        /// telling why, and null is returned.
+        /// telling why, and null is returned; so is one whose view closed its window while it loaded (a view
+        /// that cannot show the document).
         /// </summary>
         internal Window OpenDocument(DteProjectItem item)
         {
@@ -273,7 +274,14 @@ namespace Flow.VisualStudioStandIn
                 entry.Frame.View = factory.CreateView(docData, entry.Frame);
             try
             {
+                entry.Frame.Loading = true;
                 ErrorHandler.ThrowOnFailure(((IVsPersistDocData)docData).LoadDocData(path));
+                entry.Frame.Loading = false;
+                if (entry.Frame.Closed)
+                {
+                    RunningDocumentTable.Remove(entry, (uint)_VSRDTFLAGS.RDT_EditLock);
+                    return null;
+                }
             }
             catch (Exception e)
             {
