@@ -51,6 +51,7 @@ namespace Flow.FlowHost
 				var textField = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 				output.WriteLine("Dialog '{0}'{1}", form.Text, textField == null ? "" : ": " + ((string)textField.GetValue(form)).Replace("\n", " "));
 				var buttons = Buttons(form).ToList();
+				Button ButtonOf(string text) => buttons.FirstOrDefault(b => string.Equals(Caption(b), text, StringComparison.OrdinalIgnoreCase));
 				var textBox = form.Controls.OfType<TextBox>().FirstOrDefault();
 				bool again = !answeredBefore.Add(form);
 				string answer = answers.Count > 0 ? answers.Dequeue() : null;
@@ -59,12 +60,12 @@ namespace Flow.FlowHost
 					textBox.Text = answer;
 					answer = "OK";
 				}
-				else if (answer != null && !buttons.Any(b => string.Equals(b.Text.Replace("&", ""), answer, StringComparison.OrdinalIgnoreCase)))
+				else if (answer != null && ButtonOf(answer) == null)
 					answer = AnswerWithFiles(form, answer.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
 				var button = answer != null
-					? buttons.FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), answer, StringComparison.OrdinalIgnoreCase))
-					: (again ? new[] { "Cancel" } : new[] { "OK", "No", "Cancel" }).Select(t => buttons.FirstOrDefault(b => b.Text.Replace("&", "") == t)).FirstOrDefault(b => b != null);
-				output.WriteLine("  answered: " + (button == null ? "Cancel" : button.Text.Replace("&", "")));
+					? ButtonOf(answer)
+					: (again ? new[] { "Cancel" } : new[] { "OK", "No", "Cancel" }).Select(ButtonOf).FirstOrDefault(b => b != null);
+				output.WriteLine("  answered: " + (button == null ? "Cancel" : Caption(button)));
 				// Clicked once this answering is over, so that a dialog the click shows is answered too.
 				if (button != null) form.BeginInvoke(new Action(button.PerformClick));
 				else form.DialogResult = DialogResult.Cancel;
@@ -92,6 +93,12 @@ namespace Flow.FlowHost
 		private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
 		{
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+		}
+
+		/// <summary>A button's text without its access key mark.</summary>
+		private static string Caption(Button button)
+		{
+			return button.Text.Replace("&", "");
 		}
 
 		private static IEnumerable<Button> Buttons(Control control)
