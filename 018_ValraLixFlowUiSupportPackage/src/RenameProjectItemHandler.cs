@@ -117,7 +117,7 @@ namespace ValraLix.Flow.UiSupportPackage
         /// Specifies the full path of the file.
         /// </param>
         /// <param name="name">
-        /// Specifies the name to replace when it is followed by a quote.
+        /// Specifies the file name to replace where it stands whole before a quote.
         /// </param>
         /// <param name="newName">
         /// Specifies the new name.
@@ -142,11 +142,12 @@ namespace ValraLix.Flow.UiSupportPackage
                     // The reader is closed before writing so the same file can be reopened for
                     // output.
                     reader.Close();
-                    // Only a name directly followed by a single quote is replaced, which limits
-                    // changes to quoted references.
-                    if (content.Contains(name + @"'"))
+                    // Only the whole name, after a single quote or a path separator and followed
+                    // by a single quote, is replaced; renaming "Data.datastruct" leaves "'../BigData.datastruct'".
+                    string reference = @"(?<=['/\\])" + System.Text.RegularExpressions.Regex.Escape(name) + @"'";
+                    if (System.Text.RegularExpressions.Regex.IsMatch(content, reference))
                     {
-                        content = content.Replace(name + @"'", newName + @"'");
+                        content = System.Text.RegularExpressions.Regex.Replace(content, reference, m => newName + @"'");
                         using (System.IO.StreamWriter writer = new System.IO.StreamWriter(ttFile, false, encoding))
                             writer.Write(content);
                     }

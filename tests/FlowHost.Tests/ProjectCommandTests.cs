@@ -176,6 +176,7 @@ bool SetLed(bool on);
             foreach (var file in files)
                 File.WriteAllText(PathOf(file), "");
             File.WriteAllText(PathOf("GeneratedCode/Data.tt"), "requires=\"FileName='../Data.datastruct'\"");
+            File.WriteAllText(PathOf("GeneratedCode/BigData.tt"), "requires=\"FileName='../BigData.datastruct'\"");
 
             Run(0, "remove", "Net.dataflow");
             Assert.Equal(new[] { "BigData.datastruct", "BigData.datastruct.diagram", "Board.hardware", "Data.datastruct", "Data.datastruct.diagram", "GeneratedCode/BigData.tt",
@@ -187,6 +188,7 @@ bool SetLed(bool on);
                                  "GeneratedCode/main.tt", "Store.datastruct", "Store.datastruct.diagram", "SubNet.dataflow", "SubNet.dataflow.diagram" }, Items());
             Assert.Equal("requires=\"FileName='../Store.datastruct'\"", File.ReadAllText(PathOf("GeneratedCode/Store.tt")));
             Assert.All(others, f => Assert.True(File.Exists(PathOf(f)), f));
+            Assert.Equal("requires=\"FileName='../BigData.datastruct'\"", File.ReadAllText(PathOf("GeneratedCode/BigData.tt")));
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace Flow.FlowHost
 	/// Answers after the arguments answer the dialogs an action shows, in order (see DialogAnswers).
 	/// It prints what it did, the output window and the error list, and waits for the programs a command
 	/// started. Exit code 0 when the action ran and the error list holds no error, 1 otherwise, 2 for a
-	/// wrong command line or an item, option page, property or value that does not exist.
+	/// wrong command line or a project folder, item, option page, property or value that does not exist.
 	/// </summary>
 	public static class Program
 	{
@@ -60,7 +60,17 @@ namespace Flow.FlowHost
 			var answers = args.Skip(2 + count).ToList();
 			bool select = !Actions.ContainsKey(action) && answers.Count > 1 && answers[0] == "--select";
 			int busy = BusyPoolThreads();
-			var host = VisualStudioHost.Open(args[0]);
+			VisualStudioHost host;
+			try
+			{
+				host = VisualStudioHost.Open(args[0]);
+			}
+			catch (Exception e) when (e is IOException || e is InvalidOperationException)
+			{
+				// A project folder that does not exist or holds no single project file.
+				output.WriteLine(e.Message);
+				return 2;
+			}
 			bool save = false;
 			// The shell's message boxes are shown, so the answers reach them as they reach any other dialog.
 			host.UIShell.ShowBoxes = true;
