@@ -134,8 +134,8 @@ namespace ValraLix.VsxTools {
         /// <param name="project">The project.</param>
         /// <param name="silent">if set to <c>true</c> [do not show save "message box"].</param>
         public static void SaveAllDocumentsFromProject( this IVsRunningDocumentTable rdt, Project project, bool silent ) {
-            // Silent mode saves a copy, which writes the file without the normal save prompts.
-            VSSAVEFLAGS saveFlags = silent ? VSSAVEFLAGS.VSSAVE_SaveCopyAs : VSSAVEFLAGS.VSSAVE_Save;
+            // Silent mode saves the document itself without the normal save prompts.
+            VSSAVEFLAGS saveFlags = silent ? VSSAVEFLAGS.VSSAVE_SilentSave : VSSAVEFLAGS.VSSAVE_Save;
             foreach ( RdtInfo testItem in rdt.GetDocDataForOpenDocuments() ) {
                 IVsPersistDocData2 pdd = testItem.DocData as IVsPersistDocData2;
                 if ( pdd == null ) {
