@@ -98,6 +98,10 @@ namespace ValraLix.Flow.UiSupportPackage
         /// </param>
         private void CreateChildren(EnvDTE.ProjectItems items, string[] hiddenFileExtensions, TreeNode rootnode)
         {
+            // ProjectItems can be null for some item kinds, so those have no children to show.
+            if (items == null)
+                return;
+
             // Enumerate items
             foreach (EnvDTE.ProjectItem item in items)
             {

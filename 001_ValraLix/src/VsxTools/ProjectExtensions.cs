@@ -26,7 +26,12 @@ namespace ValraLix.VsxTools
 
         private static void FindAllFiles(ProjectItem root, List<ProjectItem> items)
         {
-            // ProjectItems can be null for some item kinds, which would throw here.
+            // ProjectItems can be null for some item kinds, so those have no children to visit.
+            if (root.ProjectItems == null)
+            {
+                return;
+            }
+
             foreach (ProjectItem item in root.ProjectItems)
             {
                 items.Add(item);
