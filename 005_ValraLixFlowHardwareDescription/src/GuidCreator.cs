@@ -117,9 +117,11 @@ namespace ValraLix.Flow.HardwareDescription
 
         private void AddGuid(Guid guid, object element, params string[] args)
         {
-            // Dictionary.Add throws on a duplicate key, so two elements of one type with the same
-            // names in the model make initialisation fail.
-            guids.Add(Key(element, args), guid);
+            // Two elements of one type with the same names in the model share a key; the first
+            // guid seen is kept.
+            string key = Key(element, args);
+            if (!guids.ContainsKey(key))
+                guids.Add(key, guid);
         }
     }
 }
