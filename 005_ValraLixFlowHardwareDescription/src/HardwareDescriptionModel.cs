@@ -24,7 +24,6 @@ namespace ValraLix.Flow.HardwareDescription
 	[ValraLix.Dsl.UserRestrictions.RestrictElementMerge(1, "DataType", false)]
 	[ValraLix.Dsl.UserRestrictions.RestrictElementMerge(3, "DataType", false)]
 	[Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ValraLix.Flow.HardwareDescription.HardwareDescriptionModel.Description", typeof(global::ValraLix.Flow.HardwareDescription.HardwareDescriptionDomainModel), "ValraLix.Flow.HardwareDescription.GeneratedCode.DomainModelResx")]
-	[Microsoft.VisualStudio.Modeling.Validation.ValidationState(Microsoft.VisualStudio.Modeling.Validation.ValidationState.Enabled)]
 	public class HardwareDescriptionModel : Microsoft.VisualStudio.Modeling.ModelElement
 	{
 		#region public guid DomainClassId
