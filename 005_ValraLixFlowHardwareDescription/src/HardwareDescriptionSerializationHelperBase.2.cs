@@ -138,7 +138,7 @@ namespace ValraLix.Flow.HardwareDescription
 									// Read the root element
 									rootElement = serializer.TryCreateInstance(serializationContext, reader, partition) as HardwareDescriptionModel;
 									// A root created after errors were already reported is
-									// returned without its content being read.
+									// not read; the load is rolled back below and null is returned.
 									if (rootElement != null && !serializationResult.Failed)
 									{
 										// Create a validating reader if we have a schema resolver. This will also be set to
@@ -154,10 +154,14 @@ namespace ValraLix.Flow.HardwareDescription
 								// no default root is created below.
 								SerializationUtilities.AddMessage(serializationContext, SerializationMessageKind.Error, e, new KeyValuePair<string, object>[] { });
 							}
+							if (serializationResult.Failed)
+							{
+								rootElement = null;
+								loadTransaction.Rollback();
+							}
 						}
 						// A default root is substituted only for an empty or unrecognised file.
-						// After a failure the root stays null or partly read and is returned as
-						// is.
+						// After a failure the load is rolled back and the root stays null.
 						if (rootElement == null && !serializationResult.Failed)
 						{
 							// We didn't get a root element, create a new callout message to act as the root element.
@@ -181,8 +185,7 @@ namespace ValraLix.Flow.HardwareDescription
 					}
 				}
 			}
-			// The return value may be null: the serializer was missing, or the load failed before
-			// a root was created.
+			// The return value may be null: the serializer was missing, or the load failed.
 			return rootElement;
 		}
 

@@ -305,17 +305,20 @@ namespace ValraLix.Flow.DataFlow
 								// replaces it.
 								SerializationUtilities.AddMessage(schemaSerializationContext, SerializationMessageKind.Error, ex);
 							}
+							if (serializationResult.Failed)
+							{
+								modelRoot = null;
+								loadTransaction.Rollback();
+							}
 						}
-						// A fresh model is created only when nothing failed. Otherwise a failed
-						// load returns null or the partly read root.
+						// A fresh model is created only when nothing failed. After a failure the
+						// load is rolled back and the root stays null.
 						if (modelRoot == null && !serializationResult.Failed)
 						{
 							modelRoot = CreateModelHelper(partition);
 
 						}
-						// Commit runs even when an XmlException was recorded after the root was
-						// created. In that case a partly read model is kept in the store and
-						// returned alongside a failed result.
+						// After a rollback IsActive is false, so Commit runs only on success.
 						if (loadTransaction.IsActive) loadTransaction.Commit(); 
 					}
 					
