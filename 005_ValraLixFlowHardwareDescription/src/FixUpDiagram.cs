@@ -36,7 +36,7 @@ namespace ValraLix.Flow.HardwareDescription
 
             global::Microsoft.VisualStudio.Modeling.ModelElement parent;
             // This link type is checked before the general ElementLink case, so it is parented by
-            // its Comment instead of by the common parent of the two shapes.
+            // the model that owns its Comment instead of by the common parent of the two shapes.
             if (element is CommentReferencesEnableableDomainClasses)
             {
                 parent = GetParentForCommentReferencesEnableableDomainClasses((CommentReferencesEnableableDomainClasses)element);
@@ -263,14 +263,15 @@ namespace ValraLix.Flow.HardwareDescription
 
         /// <summary>
         /// Gets and returns the parent element for the CommentReferencesEnableableDomainClasses link. 
-        /// Elements of this type are parented by the base Comment element.
+        /// Elements of this type are parented by the model that owns their Comment element.
         /// Returns null if no parent is found.
         /// </summary>
         private global::Microsoft.VisualStudio.Modeling.ModelElement GetParentForCommentReferencesEnableableDomainClasses(CommentReferencesEnableableDomainClasses childLink)
         {
             global::Microsoft.VisualStudio.Modeling.ModelElement parent;
-            // The link is parented by its Comment end, so the connector is drawn with the comment.
-            parent = childLink.Comment;
+            // The link is parented by the model owning its Comment end, so the connector is drawn
+            // on that model's diagram.
+            parent = GetParentForComment(childLink.Comment);
             return parent;
         }
         #endregion // Helper fixup methods

@@ -278,9 +278,9 @@ namespace ValraLix.Flow.Datastructures
 	{
 		private Microsoft.VisualStudio.Modeling.ModelElement GetParentForCommentReferencesBaseDomainClasses(global::ValraLix.Flow.Datastructures.CommentReferencesBaseDomainClasses childLink)
 		{
-			// A comment link is placed under its Comment end, so it is drawn from the comment's
-			// shape.
-			return childLink.Comment;
+			// A comment link is placed under the model that owns its Comment end, so it is drawn
+			// on that model's diagram.
+			return GetParentForComment(childLink.Comment);
 		}
 
 		public override void ElementAdded(Microsoft.VisualStudio.Modeling.ElementAddedEventArgs e)
