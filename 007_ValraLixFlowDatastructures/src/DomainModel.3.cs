@@ -726,6 +726,8 @@ namespace ValraLix.Flow.Datastructures
 			// the id stays 0 and becomes 1.
 			if (datastructures.Records.Count > 0) byteId = System.Math.Max(byteId, System.Linq.Enumerable.Max(datastructures.Records, (global::ValraLix.Flow.Datastructures.Data.RecordData record) => record.RecordId));
 
+			// With 255 in use there is no next id; the record keeps its RecordId.
+			if (byteId == byte.MaxValue) return;
 			byteId++;		
 			this.RecordId = byteId;
 			

@@ -265,6 +265,10 @@ namespace ValraLix.Flow.Datastructures
 			// The floor of 127 keeps new numbers above the reserved low range: if the highest
 			// number in use is 40, the result is 127 + 1 = 128.
 			maxValue = Math.Max(maxValue, (byte)127);
+			// With no unused number left up to 255 the element keeps the one it already had, as
+			// when no open document matches. A function needs two: its own and its return value's.
+			if (maxValue >= byte.MaxValue - (this is Function ? 1 : 0))
+				return;
 			// increment the max value so we have the next unused one
 			maxValue++;
 			InternalRecordId = maxValue;
@@ -274,8 +278,7 @@ namespace ValraLix.Flow.Datastructures
 			if (func != null)
 			{
 				// The return value takes the number right after the function's: a function given
-				// 128 gets 129 for its return value. A function given 255 wraps to 0 for its
-				// return value.
+				// 128 gets 129 for its return value.
 				func.InternalRecordIdForReturn = (byte)(InternalRecordId + 1);
 			}
 		}
