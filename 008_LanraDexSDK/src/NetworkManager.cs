@@ -133,15 +133,15 @@ namespace LanraDex.SDK
 
                     NetworkMessage nmsg = MessageDecoder.DecodeMessage(response);
 
-                    // A reply that is not a Response leaves oldID unchanged, so the next pass can
-                    // match and end the loop with the previous ID.
+                    // A reply that is not a Response leaves oldID unchanged: while oldID is still
+                    // the seed -2 the loop asks again, otherwise it ends with the previous ID.
                     if (nmsg.MessageType == MessageTypes.Response)
                     {
                         // set the id
                         oldID = Convert.ToInt32(nmsg.Message);
                     }
                 }
-                while (id != oldID);
+                while (id != oldID || oldID == -2);
 
 				System.Diagnostics.Debug.WriteLine(String.Format("[{0}] Detected GatewayID {1}...", GetType().FullName, id));
 
@@ -251,6 +251,8 @@ namespace LanraDex.SDK
         /// </summary>
         public void Close()
         {
+            _channel.NotRequestedLineReceived -= new LineReceivedEventHandler(_channel_NotRequestedLineReceived);
+
             _channel.Close();
 
             _isConnected = false;
