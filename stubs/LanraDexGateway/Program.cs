@@ -12,7 +12,7 @@ namespace LanraDexGateway
         const string Usage =
             "usage: LanraDexGateway <port> [--id <gateway id>] [--type <gateway type>] [--node <id>:<type>]...\n" +
             "commands on standard input:\n" +
-            "  event <node> <text>            the node sends an event (text without ':')\n" +
+            "  event <node> <text>            the node sends an event\n" +
             "  record <node> <record> <hex>   the node sets its record and sends it\n" +
             "  reply <node> <record> <answer> on receiving <record>, the node sends its record <answer>\n" +
             "  add <node> <type> | remove <node> | list | quit";

@@ -11,9 +11,9 @@ namespace LanraDex.SDK.Support
         public static Boolean IsEvent(String message)
         {
             // the [XX:!] is in the first part of the message
-            String[] parser = message.Split(new Char[] { ':' });
+            String[] parser = message.Split(new Char[] { ':' }, 2);
 
-            // Exactly one ':' is required; more colons, or a line without one, count as not an
+            // Only the first ':' separates; a line without one counts as not an
             // event.
             if (parser.Length == 2)
                 return parser[1][0] == '!';
