@@ -463,8 +463,10 @@ namespace ValraLix.Flow.DataFlow
 				foreach (var parameter in inputEventData.Parameters)
 				{
 					// The parameter's type is looked up by name among the hardware data types; if
-					// no type matches, paramType is null and DslType is read on it.
+					// no type matches, the parameter is left out.
 					var paramType = hardware.DataTypes.FirstOrDefault(x => x.Name == parameter.Type.Value);
+					if (paramType == null)
+						continue;
 					var dotNetType = DataTypeHelper.DslType2DotNet(paramType.DslType);
 
 					object defaultValue = null;
