@@ -167,7 +167,15 @@ namespace LanraDex.API.Messaging.Channels
             _activeSingleLineRecognizer = recognizer;
 
             // Submits the request. Could be any class...
-            SubmitLine(request);
+            try
+            {
+                SubmitLine(request);
+            }
+            catch
+            {
+                _channelState = ChannelStates.Idle;
+                throw;
+            }
 
             // Waits until the response is got or timeout happens
             bool successful = _executionBlocker.WaitOne(ChannelTimeout, false);
@@ -211,7 +219,15 @@ namespace LanraDex.API.Messaging.Channels
             _channelState = ChannelStates.BlockRequestSubmitted;   // non-blocking call
 
             // Submits the request. Could be any class...
-            SubmitLine(request);
+            try
+            {
+                SubmitLine(request);
+            }
+            catch
+            {
+                _channelState = ChannelStates.Idle;
+                throw;
+            }
 
             // Waits until the response is got or timeout happens
             bool successful = _executionBlocker.WaitOne(ChannelTimeout, false);
@@ -258,17 +274,20 @@ namespace LanraDex.API.Messaging.Channels
                 }
             }
 
-            // The end check runs before the start and part checks. A line that matches more than
-            // one of them is added to the list once for each match.
+            // The end check runs before the start and part checks. A line that matches both the
+            // start and part checks is added to the list once for each match.
             if (_channelState == ChannelStates.BlockRequestSubmitted ||
                 _channelState == ChannelStates.BlockReading)
             {
+                bool blockEnded = false;
+
                 if (_activeBlockResponseRecognizer.IsEndOfBulkResponse(_submittedRequest, line))
                 {
                     _lastBlockReceived.Add(line);
-                    // Once the state is BlockRequestDone the later checks in this call are
-                    // skipped, so a line matching both end and start is not added twice.
+                    // Once the block has ended the later checks in this call are skipped, so a
+                    // line matching end and start or part is not added twice.
                     _channelState = ChannelStates.BlockRequestDone;
+                    blockEnded = true;
 
                     // Releases the waiting request
                     _executionBlocker.Set();
@@ -276,7 +295,7 @@ namespace LanraDex.API.Messaging.Channels
                     requestMatched = true;
                 }
 
-                if (_activeBlockResponseRecognizer.IsStartOfBulkResponse(_submittedRequest, line))
+                else if (_activeBlockResponseRecognizer.IsStartOfBulkResponse(_submittedRequest, line))
                 {
                     _lastBlockReceived.Add(line);
                     _channelState = ChannelStates.BlockReading;
@@ -284,7 +303,7 @@ namespace LanraDex.API.Messaging.Channels
                     requestMatched = true;
                 }
 
-                if (_activeBlockResponseRecognizer.IsPartOfBulkResponse(_submittedRequest, line))
+                if (!blockEnded && _activeBlockResponseRecognizer.IsPartOfBulkResponse(_submittedRequest, line))
                 {
                     // getting data!
                     _lastBlockReceived.Add(line);
