@@ -26,10 +26,14 @@ namespace ValraLix.Flow.CodeGen {
 
 			foreach (var item in flowElement.Inputs) {
 				var link = IncomingLink(item.Guid);
-				// Unconnected inputs are skipped, which shifts the following arguments relative to
-				// the signature's parameter list.
-				if(link == null)
+				// Unconnected inputs are passed a local variable so the following arguments keep
+				// their positions in the signature's parameter list.
+				if(link == null) {
+					varName = nameProvider.GetName(item);
+					VariableDeclaration(item.Type, item.Store, varName);
+					ca.Add(i++, varName, AddCallArgumentType.ByValue);
 					continue;
+				}
 				ca.Add(i++, nameProvider.GetSourceName(link), AddCallArgumentType.ByValue);
 			}
 			
@@ -76,11 +80,11 @@ namespace ValraLix.Flow.CodeGen {
 				var itemDslType = item.Type.AsDslType(item.Store);
 				if(itemDslType == DslDataType.String)
 					suffix = "*"; // strings are allready char*
-				paramList.Add(string.Format("{0}{2} {1}", item.Type.AsCType(item.Store), item.Name, suffix));
+				paramList.Add(string.Format("{0}{2} {1}", item.Type.AsCType(item.Store), UniqueNameProvider.FormatCodeName(item.Name), suffix));
 			}
 			
 			foreach (var item in flowElement.Outputs) {
-				paramList.Add(string.Format("{0}* {1}", item.Type.AsCType(item.Store), item.Name));
+				paramList.Add(string.Format("{0}* {1}", item.Type.AsCType(item.Store), UniqueNameProvider.FormatCodeName(item.Name)));
 			}
 			
 			sb.Append(String.Join(", ", paramList.ToArray()));
