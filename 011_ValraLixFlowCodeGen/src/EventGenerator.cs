@@ -32,8 +32,9 @@ namespace ValraLix.Flow.CodeGen
             InputEvent inputEvent = (flowElement as InputEvent);
             Debug.Assert(inputEvent != null);
             // With a multiplicity above one, a register call naming the "_Callback" function is
-            // generated here; otherwise only a comment pointing to main.c is emitted.
-            if (hardwareDefinition.Multiplicity > 1)
+            // generated here; otherwise, or for an event no platform defines, only a comment
+            // pointing to main.c is emitted.
+            if (hardwareDefinition != null && hardwareDefinition.Multiplicity > 1)
             {
                 SingletonEventRegisterGenerator generator = new SingletonEventRegisterGenerator(hardware, target);
                 return generator.CreateEventRegister(hardwareDefinition, inputEvent.Parameter, prefix + "_Callback");
@@ -56,7 +57,7 @@ namespace ValraLix.Flow.CodeGen
         public string CreateEventCallbackParameter(bool withType)
         {
             Dictionary<int, Field> args = new Dictionary<int, Field>();
-            if (flowElement is InputEvent)
+            if (flowElement is InputEvent && hardwareDefinition != null)
             {
                 foreach (EventField eventField in hardwareDefinition.Fields)
                 {

@@ -59,12 +59,12 @@ namespace ValraLix.Flow.CodeGen
                 IEnumerable<InputEvent> events = model.TriggerFlow.FlowElements.OfType<InputEvent>();
                 foreach (InputEvent i in events)
                 {
-                    // FindEvent returns null when no platform defines the Guid; the Multiplicity
-                    // read then throws.
+                    // FindEvent returns null when no platform defines the Guid; such events are
+                    // left out, as CreateEventRegister leaves them out.
                     Event e = FindEvent(i.Guid);
                     // Events with multiplicity above one are skipped, so they never get a shared
                     // dispatcher or registration here.
-                    if (e.Multiplicity > 1) continue;
+                    if (e == null || e.Multiplicity > 1) continue;
                     if (!methodCalls.ContainsKey(i.Guid))
                         methodCalls.Add(i.Guid, new List<CallHint>());
                     // For example, file "Door.dfl" with event "Open" gives "Door_Callback_Open"
