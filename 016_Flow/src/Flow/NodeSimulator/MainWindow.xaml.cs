@@ -28,7 +28,14 @@ namespace Flow.NodeSimulator
             {
                 if (file.EndsWith("exe") || file.EndsWith("dll"))
                 {
-                    InsertAssemblies(MainApp.OpenAssembly(file));
+                    try
+                    {
+                        InsertAssemblies(MainApp.OpenAssembly(file));
+                    }
+                    catch (Exception)
+                    {
+                        // Files that cannot be loaded as assemblies are skipped.
+                    }
                 }
             }
             // Preselects the first type so the default Create Node button works at once.
