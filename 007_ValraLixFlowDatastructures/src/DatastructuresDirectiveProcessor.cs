@@ -34,9 +34,15 @@ namespace ValraLix.Flow.Datastructures
 			// field, property and helper.
 			base.GenerateTransformCode(directiveName, codeBuffer, languageProvider, requiresArguments, providesArguments);
 
-			// This emits a public string field that holds the resolved model path as a verbatim
-			// literal. With default names, this gives public string FileName = @"C:\m\a.ds";.
-			codeBuffer.AppendFormat(@"public string {1} = @""{0}"";", requiresArguments["FileName"], providesArguments["FileName"]);
+			// This emits a public string field that holds the resolved model path, in the template's
+			// language. With default names and C#, this gives public string FileName = "C:\\m\\a.ds";.
+			System.CodeDom.CodeMemberField fileNameField = new System.CodeDom.CodeMemberField(typeof(string), providesArguments["FileName"]);
+			fileNameField.Attributes = System.CodeDom.MemberAttributes.Public;
+			fileNameField.InitExpression = new System.CodeDom.CodePrimitiveExpression(requiresArguments["FileName"]);
+			using (System.IO.StringWriter codeWriter = new System.IO.StringWriter(codeBuffer, System.Globalization.CultureInfo.InvariantCulture))
+			{
+				languageProvider.GenerateCodeFromMember(fileNameField, codeWriter, new System.CodeDom.Compiler.CodeGeneratorOptions());
+			}
 			codeBuffer.AppendLine();
 		}
 

@@ -616,10 +616,14 @@ namespace ValraLix.Flow.DataFlow
         {
             base.GenerateTransformCode(directiveName, codeBuffer, languageProvider, requiresArguments, providesArguments);
 
-            // public string <<provides FileName>> = @"<<requires FileName>>";
-            codeBuffer.AppendFormat("public string {1} = @\"{0}\";",
-                                    requiresArguments[fileNameParameter],
-                                    providesArguments[fileNameParameter]);
+            // public string <<provides FileName>> = "<<requires FileName>>";, in the template's language
+            CodeMemberField fileNameField = new CodeMemberField(typeof(string), providesArguments[fileNameParameter]);
+            fileNameField.Attributes = MemberAttributes.Public;
+            fileNameField.InitExpression = new CodePrimitiveExpression(requiresArguments[fileNameParameter]);
+            using (StringWriter codeWriter = new StringWriter(codeBuffer, CultureInfo.InvariantCulture))
+            {
+                languageProvider.GenerateCodeFromMember(fileNameField, codeWriter, new CodeGeneratorOptions());
+            }
             codeBuffer.AppendLine();
         }
 
