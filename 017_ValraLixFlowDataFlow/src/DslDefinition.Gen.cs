@@ -835,12 +835,17 @@ namespace ValraLix.Flow.DataFlow {
 		{
 			// Index 0 requires the base to return at least one description. With the shown classes
 			// that is the inherited Fields compartment.
-			global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] baseCompDesc = base.GetCompartmentDescriptions();
-			// The title is set on every call, so it holds whatever the resource title was before
-			// this shape first asked for its descriptions.
-			baseCompDesc[0].Title = "Return Values";
-			return baseCompDesc;
+			if (returnCompartmentDescriptions == null) {
+				global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] baseCompDesc = base.GetCompartmentDescriptions();
+				// The inherited descriptions are shared with other shape classes, so this class keeps
+				// its own copy of the array with its own description at index 0.
+				global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] ownCompDesc = (global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[])baseCompDesc.Clone();
+				ownCompDesc[0] = new global::Microsoft.VisualStudio.Modeling.Diagrams.ElementListCompartmentDescription(baseCompDesc[0].Name, "Return Values", global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.LightGray), false, global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.White), false, null, null, false);
+				returnCompartmentDescriptions = ownCompDesc;
+			}
+			return returnCompartmentDescriptions;
 		}
+		private static global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] returnCompartmentDescriptions;
 		#endregion
 	}
 	#endregion
