@@ -30,9 +30,10 @@ namespace ValraLix.Flow.DataFlow
 		/// <returns>The feedback cursor shown to the user when the UI is in connecting mode</returns>
 		public override Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition)
 		{
-			// Once the framework has already refused with Cursors.No, no hit test is done and the
-			// base cursor is returned.
-			if (currentCursor != Cursors.No)
+			// Only before a drag starts is the hovered shape checked as a source; once the
+			// framework has already refused with Cursors.No, no hit test is done and the base
+			// cursor is returned.
+			if (this.MouseDownHitShape == null && currentCursor != Cursors.No)
 			{
 				// We're in a potentially connectable state; check to see if we can create
 				// a valid connection.

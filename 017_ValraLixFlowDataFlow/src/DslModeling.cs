@@ -461,7 +461,7 @@ namespace ValraLix.Flow.DataFlow
 		public override System.Windows.Forms.Cursor GetCursor(System.Windows.Forms.Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition)
 		{
 			// Check whether the shape under the mouse can act as the source of a connection.
-			if (currentCursor != Cursors.No)
+			if (this.MouseDownHitShape == null && currentCursor != Cursors.No)
 			{
 				DiagramHitTestInfo hitInfo = new DiagramHitTestInfo(diagramClientView);
 				Diagram.DoHitTest(mousePosition, hitInfo);
