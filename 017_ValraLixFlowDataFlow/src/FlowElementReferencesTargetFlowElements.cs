@@ -85,10 +85,10 @@ namespace ValraLix.Flow.DataFlow
             if ("TargetAnnotation" != property)
                 return ValraLix.Dsl.UserRestrictions.Restriction.NeverAllowed;
 
-            // A Formula target also blocks edits to the annotation, although ValidateAnnotations
+            // A Formula target must allow edits to the annotation, because ValidateAnnotations
             // requires a non-empty identifier for exactly that case.
             if (this.TargetFlowElement is Formula)
-                return ValraLix.Dsl.UserRestrictions.Restriction.NeverAllowed;
+                return ValraLix.Dsl.UserRestrictions.Restriction.AlwaysAllowed;
 
             // Reached only for TargetAnnotation on a link whose target is not a Formula, including
             // a link with no target.
