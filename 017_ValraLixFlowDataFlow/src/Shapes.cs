@@ -285,14 +285,18 @@ namespace ValraLix.Flow.DataFlow
 		/// </summary>
 		public override global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] GetCompartmentDescriptions()
 		{
-			// The base call returns its static cached array, not a copy.
-			global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] base0CompartmentDescriptions = base.GetCompartmentDescriptions();
-			// This sets the title on the shared cached description, so every FunctionCallShape
-			// shows "Parameter". It needs at least one description from the base, or indexing at
-			// zero throws IndexOutOfRangeException.
-			base0CompartmentDescriptions[0].Title = "Parameter";
-			return base0CompartmentDescriptions;
+			if (parameterCompartmentDescriptions == null)
+			{
+				// The base call returns descriptions shared with the other shape classes, so this
+				// class keeps its own copy of the array with its own "Parameter" description at index 0.
+				global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] base0CompartmentDescriptions = base.GetCompartmentDescriptions();
+				global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] ownCompartmentDescriptions = (global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[])base0CompartmentDescriptions.Clone();
+				ownCompartmentDescriptions[0] = new global::Microsoft.VisualStudio.Modeling.Diagrams.ElementListCompartmentDescription(base0CompartmentDescriptions[0].Name, "Parameter", global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.LightGray), false, global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.White), false, null, null, false);
+				parameterCompartmentDescriptions = ownCompartmentDescriptions;
+			}
+			return parameterCompartmentDescriptions;
 		}
+		private static global::Microsoft.VisualStudio.Modeling.Diagrams.CompartmentDescription[] parameterCompartmentDescriptions;
 		#endregion
 	}
 	#endregion
