@@ -74,7 +74,7 @@ namespace ValraLix.Flow.DataFlow
 			global::Microsoft.VisualStudio.Modeling.DomainPropertyInfo propertyInfo;
 			global::System.Attribute[] propertyAttributes;
 				DataFlowModel customPropertyObject= (element == null) ? null : FindPropertyElement1(element);
-			if (element == null || customPropertyObject != null)
+			if (customPropertyObject != null)
 			{
 				propertyInfo = base.Store.DomainDataDirectory.FindDomainProperty(global::ValraLix.Flow.DataFlow.DataFlowModel.PriorityDomainPropertyId);
 				propertyAttributes = base.GetDomainPropertyAttributes(propertyInfo);

@@ -44,7 +44,7 @@ namespace ValraLix.Flow.DataFlow
 			DataFlowModel dfModel = (tFlow == null) ? null : FindPropertyElement1(tFlow);
 
 			// Add the properties of the DataFlowModel, unless the TriggerFlow has no DataFlowModel.
-			if (tFlow == null || dfModel != null)
+			if (dfModel != null)
 			{
 				Microsoft.VisualStudio.Modeling.DomainPropertyInfo domainPropertyInfo = this.Store.DomainDataDirectory.FindDomainProperty(DataFlowModel.PriorityDomainPropertyId);
 				// The descriptor edits Priority on the owning DataFlowModel, not on the
