@@ -117,10 +117,9 @@ namespace ValraLix.Flow.DataFlow.Update
                 if (fieldData.Enabled && definitionBase.Fields.FirstOrDefault(x=>x.Guid.Equals(fieldData.Guid))==null)
                 {
                     Field field;
-                    // The kind of field follows the owner: Outputs get optional fields and Records
-                    // get optional fields with defaults. For every other owner, including function
-                    // calls, a plain Field is created, even though the update pass above handles
-                    // the optional kinds.
+                    // The kind of field follows the owner: Outputs get optional fields, and Records,
+                    // output events and function returns get optional fields with defaults. For
+                    // every other owner, including function calls, a plain Field is created.
                     if (definitionBase is Output)
                     {
                         OptionalbleField tmp = new OptionalbleField(definitionBase.Partition);
@@ -129,10 +128,10 @@ namespace ValraLix.Flow.DataFlow.Update
                         field = tmp;
 
                     }
-                    else if (definitionBase is Record)
+                    else if (definitionBase is Record || definitionBase is OutputEvent || definitionBase is FunctionReturn)
                     {
                         OptionalbleFieldWithDefault tmp = new OptionalbleFieldWithDefault(definitionBase.Partition);
-                        RecordFieldData rfd = fieldData as RecordFieldData;
+                        OptionalFieldData rfd = fieldData as OptionalFieldData;
                         if (rfd != null)
                         {
                             tmp.Optional = rfd.Optional;
