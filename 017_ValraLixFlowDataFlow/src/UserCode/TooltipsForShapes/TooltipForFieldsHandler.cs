@@ -44,9 +44,9 @@ namespace ValraLix.Flow.DataFlow.UserCode.TooltipsForShapes
 
             // Instantiate the timer that will force a tooltip to hide after it has appeared for a certain duration
             _forceToolTipHide = new Timer();
-            // Copied once from AutoPopDelay (2500 ms), so changing AutoPopDelay later does not
+            // Copied once from InitialDelay plus AutoPopDelay (4500 ms), so changing either later does not
             // change the timer.
-            _forceToolTipHide.Interval = _tooltip.AutoPopDelay;
+            _forceToolTipHide.Interval = _tooltip.InitialDelay + _tooltip.AutoPopDelay;
             _forceToolTipHide.Tick += new EventHandler(_forceToolTipHide_Tick);
 
 
@@ -150,10 +150,10 @@ namespace ValraLix.Flow.DataFlow.UserCode.TooltipsForShapes
             _tooltip.SetToolTip(e.DiagramClientView, fl.Description + System.Environment.NewLine + "Data type: "+dataType);
 
 
-            // Since a new tooltip has been displayed, start the timer that will force it to hide after the 'AutoPopDelay',
+            // Since a new tooltip has been displayed, start the timer that will force it to hide after the 'InitialDelay' plus 'AutoPopDelay',
             // in case it refuses to disappear:
             if (_forceToolTipHide.Enabled) _forceToolTipHide.Stop();
-            // Each move over a described field restarts the full 2500 ms countdown.
+            // Each move over a described field restarts the full 4500 ms countdown.
             _forceToolTipHide.Start();
         }
 
