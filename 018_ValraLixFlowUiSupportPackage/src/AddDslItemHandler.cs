@@ -134,6 +134,20 @@ namespace ValraLix.Flow.UiSupportPackage
                     return;
                 }
 
+                // A template that main or another model of this base name uses is not overwritten;
+                // one that no model uses is rewritten, as Repair Flow project would remove it.
+                string existingTtFileName = Path.Combine( Path.Combine( projectDir, "GeneratedCode" ), name ) + ".tt";
+                string[] modelExtensions = { Const.FileExtensionHardwareDescription, Const.FileExtensionHardwareInfo, Const.FileExtensionDatastructures, Const.FileExtensionDataFlow };
+                bool templateInUse = name.Equals( "main", StringComparison.InvariantCultureIgnoreCase ) ||
+                    project.FindAllFiles().Select( p => p.FileNames[0] ).Any( f => Path.GetFileNameWithoutExtension( f ).Equals( name, StringComparison.InvariantCultureIgnoreCase ) &&
+                        modelExtensions.Any( e => f.EndsWith( e, StringComparison.InvariantCultureIgnoreCase ) ) );
+                if( content != null && project.IsCppProject() && File.Exists( existingTtFileName ) && templateInUse )
+                {
+                    MessageBox.Show( "A template with the name '" + name + ".tt' already exists. Please choose another name.",
+                        "Error adding " + FileDescription, MessageBoxButtons.OK, MessageBoxIcon.Exclamation );
+                    return;
+                }
+
                 //create empty dsl file
                 File.Create( dslFileName ).Close();
 
