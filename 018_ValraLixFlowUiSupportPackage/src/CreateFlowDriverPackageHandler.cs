@@ -119,11 +119,13 @@ namespace ValraLix.Flow.UiSupportPackage
             {
                 try
                 {
-                    var reader = new XmlTextReader( settingsXmlPath );
-                    reader.XmlResolver = null;
-                    var serializer = new XmlSerializer( typeof(FlowHardwarePlatformSetup) );
-                    settings = (FlowHardwarePlatformSetup) serializer.Deserialize( reader );
-                    reader.Close();
+                    using (var reader = new XmlTextReader( settingsXmlPath ))
+                    {
+                        reader.XmlResolver = null;
+                        var serializer = new XmlSerializer( typeof(FlowHardwarePlatformSetup) );
+                        settings = (FlowHardwarePlatformSetup) serializer.Deserialize( reader );
+                        reader.Close();
+                    }
                 }
                 catch
                 {
