@@ -185,11 +185,13 @@ namespace ValraLix.Flow.UiSupportPackage
             {
                 try
                 {
-                    var textReader = new XmlTextReader(setupXml.FullName);
-                    textReader.XmlResolver = null;
-                    var serializer = new XmlSerializer(typeof(FlowHardwarePlatformSetup));
-                    setupSettings = (FlowHardwarePlatformSetup)serializer.Deserialize(textReader);
-                    textReader.Close();
+                    using (var textReader = new XmlTextReader(setupXml.FullName))
+                    {
+                        textReader.XmlResolver = null;
+                        var serializer = new XmlSerializer(typeof(FlowHardwarePlatformSetup));
+                        setupSettings = (FlowHardwarePlatformSetup)serializer.Deserialize(textReader);
+                        textReader.Close();
+                    }
                 }
                 catch
                 {
