@@ -36,9 +36,9 @@ namespace ValraLix.Flow.UiSupportPackage
 
         public void SetOutputEncoding(Encoding encoding, bool fromOutputDirective)
         {
-            // An encoding from an output directive always wins; otherwise only a null replaces the
-            // UTF-8 default, so a guess from the template file does not override it.
-            if (encoding == null || fromOutputDirective)
+            // An encoding from an output directive always wins; otherwise the UTF-8 default is
+            // kept, so a guess from the template file does not override it.
+            if (fromOutputDirective)
                 Encoding = encoding;
         }
     }
