@@ -287,7 +287,7 @@ namespace ValraLix.Flow.UiSupportPackage
                 }
 
                 // Trigger save operation
-                persist.SaveDocData(VSSAVEFLAGS.VSSAVE_SaveCopyAs, out newName, out rval);
+                persist.SaveDocData(VSSAVEFLAGS.VSSAVE_SilentSave, out newName, out rval);
             }
 
             // If the updated document was not opened, we have to manually save
