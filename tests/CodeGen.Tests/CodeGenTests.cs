@@ -48,6 +48,18 @@ namespace CodeGen.Tests
                 Assert.Contains("SetCounter(Formula);", code);
                 Assert.Contains("Flow_Filter(Value, &y);", code);
                 CCheck.AssertCompiles(code);
+
+                // An unconnected input keeps its place in the call, and a name with a space is
+                // formatted alike in the signature and the body.
+                using (Transaction t = m.Store.TransactionManager.BeginTransaction("input"))
+                {
+                    m.Filter.Inputs.Add(new Df.CodeBlockInputField(m.Store) { Name = "gain value", Type = TestModel.Int });
+                    t.Commit();
+                }
+                code = GenerateC(m, new BlockGeneratorFactory(m.Hardware, m.DataFlow));
+                Assert.Contains("void Flow_Filter(int32_t x, int32_t gainvalue, int32_t* y)", code);
+                Assert.Contains("Flow_Filter(Value, gainvalue, &y);", code);
+                CCheck.AssertCompiles(code);
             }
         }
 
@@ -85,6 +97,16 @@ namespace CodeGen.Tests
                 Assert.Equal("RegisterButton(3, (void*) Callback_Button);" + Environment.NewLine, register);
                 CCheck.AssertCompiles("void Early_Callback_Button(bool Pressed);\nvoid Late_Callback_Button(bool Pressed);\n"
                     + callbacks + "void init(void)\n{\n" + register + "}\n");
+
+                // An event that no platform defines is left out.
+                using (Transaction t = m.Store.TransactionManager.BeginTransaction("unknown event"))
+                {
+                    m.ButtonDef.Guid = Guid.NewGuid();
+                    t.Commit();
+                }
+                generator = new SingletonEventRegisterGenerator(m.Hardware, BlockGeneratorBase.GeneratorTarget.C);
+                generator.ReadEventsFromDataFlow(late);
+                Assert.Equal("", generator.GenerateCallbackFunctions() + generator.CreateEventRegister());
                 Directory.Delete(folder, true);
             }
         }

@@ -414,6 +414,26 @@ namespace ValraLix.Flow.DataFlow.Tests
 			Assert.Empty(f.Code.TargetFlowElements);
 		}
 
+		[Fact]
+		public void DatastructuresUpdateAddsAnOutputEventsNewFieldWithItsDefault()
+		{
+			var f = BuildSensorFlow(store);
+			var data = new ValraLix.Flow.Datastructures.Data.DatastructureModelData();
+			var alarm = new ValraLix.Flow.Datastructures.Data.OutputEventData { Name = "Alarm", Guid = f.Alarm.Guid };
+			alarm.Fields.Add(new ValraLix.Flow.Datastructures.Data.OutputEventFieldData { Name = "Level", Guid = Guid.NewGuid(), Type = new DataTypeString("INT16"), Optional = true, DefaultValue = "3" });
+			data.OutputEvents.Add(alarm);
+
+			using (var tx = store.TransactionManager.BeginTransaction("Update"))
+			{
+				new ValraLix.Flow.DataFlow.Update.DatastructuresUpdater().Update(f.Model, data);
+				tx.Commit();
+			}
+
+			var level = Assert.IsType<OptionalbleFieldWithDefault>(f.Alarm.Fields.Single(x => x.Name == "Level"));
+			Assert.True(level.Optional);
+			Assert.Equal("3", level.DefaultValue);
+		}
+
 		private static DataFlowModel Load(Store s, string modelFile, string diagramFile)
 		{
 			// As the document does on opening: diagram rules on, one transaction around the load.

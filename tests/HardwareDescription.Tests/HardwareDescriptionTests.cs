@@ -176,6 +176,24 @@ namespace HardwareDescription.Tests
                 Assert.Single(PresentationViewsSubject.GetPresentation(CommentReferencesEnableableDomainClasses.GetLinksToEnableableDomainClasses(note).Single()));
                 Assert.Equal(Color.Gray, ShapeOf<OutputShape>(led).StyleSet.GetOverriddenBrushSettings(DiagramBrushes.ShapeBackground).Color);
             }
+
+            // a file cut off partway loads nothing: no root, and no part of it stays in the store
+            string broken = Designer.TempFile(".hardware");
+            string text = File.ReadAllText(file);
+            File.WriteAllText(broken, text.Substring(0, text.Length / 2));
+            using (var store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(HardwareDescriptionDomainModel)))
+            {
+                var result = new SerializationResult();
+                HardwareDescriptionModel model;
+                using (Transaction t = store.TransactionManager.BeginTransaction("load"))
+                {
+                    model = HardwareDescriptionSerializationHelper.Instance.LoadModel(result, store, broken, null, null, null);
+                    t.Commit();
+                }
+                Assert.True(result.Failed);
+                Assert.Null(model);
+                Assert.Empty(store.ElementDirectory.FindElements<Platform>());
+            }
         }
 
         /// <summary>Whether the toolbox item may be dropped on the target.</summary>
@@ -340,6 +358,14 @@ namespace HardwareDescription.Tests
                 Assert.Same(buzzer, EnableableRelationship.GetLinksToTargets(light).Single().Target);
                 Assert.Same(buzzer, d.Model.Comments.Single().EnableableDomainClasses.Single());
                 Assert.Single(PresentationViewsSubject.GetPresentation(EnableableRelationship.GetLinksToTargets(light).Single()));
+
+                // with two variables of one name the creator runs, and the first one's guid is kept
+                Guid threshold = platform.Variables.Single().Guid;
+                d.Change(() => platform.Variables.Add(new Variable(d.Store) { Name = "Threshold", Guid = Guid.NewGuid(), Type = new DataTypeString("uint16_t") }));
+                creator = new ModelCreator(code, new[] { header }, d.Model);
+                creator.ClearModel();
+                creator.CreateModelElements();
+                Assert.Equal(threshold, ((HardwarePlatform)d.Model.Platforms.Single()).Variables.Single().Guid);
             }
         }
     }

@@ -100,6 +100,10 @@ namespace LanraDex.Tests
             Assert.Equal(MessageTypes.Event, message.MessageType);
             Assert.Equal(5, message.SourceID);
             Assert.Equal("temperature 21", message.Message);
+
+            // Only the first ':' ends the sender, so an event's text may hold more.
+            Assert.True(_net.Gateway.SendEvent(5, "time 12:30"));
+            Assert.Equal("time 12:30", Next(_net.FlowNode.Events, m => m.Message.StartsWith("time")).Message);
         }
 
         [Fact]
@@ -159,6 +163,29 @@ namespace LanraDex.Tests
 
             // The channel is idle again after the timeout.
             Assert.Equal("[5:typeid] flowtest", _net.Channel.SubmitRequest("@5 typeid", new DefaultSingleLineRecognizer()));
+        }
+    }
+
+    public class ChannelTests
+    {
+        [Fact]
+        public void RequestWhoseWriteFailsLeavesTheChannelIdle()
+        {
+            using (var line = new PtyPair())
+            using (var gateway = new Gateway(line.Far, 12, "gateway"))
+            using (var channel = new SerialPortChannel(line.Near))
+            {
+                gateway.AddNode(5, "flowtest");
+                gateway.Start();
+
+                // The port is not open yet, so writing either kind of request throws.
+                Assert.Throws<InvalidOperationException>(() => channel.SubmitRequest("@5 typeid", new DefaultSingleLineRecognizer()));
+                Assert.Throws<InvalidOperationException>(() => channel.SubmitRequest("@12 network", new DefaultBulkResponseRecognizer()));
+
+                channel.Open();
+                Assert.Equal("[5:typeid] flowtest", channel.SubmitRequest("@5 typeid", new DefaultSingleLineRecognizer()));
+                Assert.Equal(3, channel.SubmitRequest("@12 network", new DefaultBulkResponseRecognizer()).Count);
+            }
         }
     }
 

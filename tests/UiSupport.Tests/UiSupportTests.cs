@@ -31,6 +31,10 @@ namespace UiSupport.Tests
                 // The same name again is refused with a message; an empty name cannot be confirmed.
                 captions = Dialogs.Answer(() => AddDslItemHandler.AddDatastructes(p.Host), Dialogs.Type("MyData1"), Dialogs.Click("OK"));
                 Assert.Equal(new[] { "Add datastructures", "Error adding datastructures" }, captions);
+                // So is a dataflow of that name, whose template would overwrite the datastructures' one.
+                captions = Dialogs.Answer(() => AddDslItemHandler.AddDataflow(p.Host), Dialogs.Type("MyData1"), Dialogs.Click("OK"));
+                Assert.Equal(new[] { "Add dataflow", "Error adding dataflow" }, captions);
+                Assert.Equal(template, File.ReadAllText(p.PathOf("GeneratedCode/MyData1.tt")));
                 bool okEnabled = true;
                 Dialogs.Answer(() => AddDslItemHandler.AddDatastructes(p.Host), form =>
                 {
