@@ -37,7 +37,7 @@ namespace ValraLix.Flow.HardwareDescription
         link.TargetEntry = GetFieldGuid(targetEntry);
 
 
-      // Automatically disable target when source is disabled
+      // Automatically disable target when source is enabled: both ends must not be enabled
       bool disableSource = false;
       // The flag holds whether the source is enabled, so a disabled target is only forced when the
       // source is currently enabled.

@@ -63,8 +63,8 @@ namespace ValraLix.GlobalValidation
             break;
           }
         }
-        // Multiplicity 1 is not checked here, so exceeding a single-subscriber limit is never
-        // reported by this rule.
+        // Multiplicity 1 is not checked here: such an event gets one dispatcher in main.c that
+        // calls every subscribing dataflow.
         if (maxEventCount == 1)
           continue;
 
