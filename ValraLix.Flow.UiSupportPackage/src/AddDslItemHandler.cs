@@ -270,9 +270,8 @@ namespace ValraLix.Flow.UiSupportPackage
             }
 
             List<string> neededTtFiles = new List<string>();
-            foreach( var dsl in dslFiles )
+            foreach( var dslFile in dslFiles )
             {
-                string dslFile = dsl;
                 string dslName = Path.GetFileNameWithoutExtension( dslFile );
                 // A model whose base name matches any .tt file counts as covered, even if that
                 // template lives outside GeneratedCode.
@@ -290,9 +289,8 @@ namespace ValraLix.Flow.UiSupportPackage
                 if( unwantedTtFiles.Count > 0 )
                 {
                     message.AppendLine( "The following templates will be deleted since no corresponding dsl existes:" );
-                    foreach( var unwanted in unwantedTtFiles )
+                    foreach( var unwantedTtFile in unwantedTtFiles )
                     {
-                        string unwantedTtFile = unwanted;
                         message.AppendLine( " - " + Path.GetFileName( unwantedTtFile ) );
                     }
                     message.AppendLine();
@@ -301,9 +299,8 @@ namespace ValraLix.Flow.UiSupportPackage
                 if( neededTtFiles.Count > 0 || !mainTtFound )
                 {
                     message.AppendLine( "The following templates will be created:" );
-                    foreach( var needed in neededTtFiles )
+                    foreach( var neededTtFile in neededTtFiles )
                     {
-                        string neededTtFile = needed;
                         message.AppendLine( " - " + Path.GetFileName( neededTtFile ) );
                     }
                     if( !mainTtFound )
@@ -332,9 +329,8 @@ namespace ValraLix.Flow.UiSupportPackage
                 if( !mainTtFound )
                     neededTtFiles.Add( "main.main" );
 
-                foreach( string neededTemplate in neededTtFiles )
+                foreach( string neededTtFile in neededTtFiles )
                 {
-                    string neededTtFile = neededTemplate;
                     string dslName = Path.GetFileNameWithoutExtension( neededTtFile );
                     string content = null;
                     string ext = Path.GetExtension( neededTtFile );
