@@ -96,10 +96,8 @@ namespace ValraLix.Flow.DataFlow
             // link collection would change it mid-enumeration.
             List<FlowElementReferencesTargetFlowElements> linksToDelete = new List<FlowElementReferencesTargetFlowElements>();
 
-            foreach (var x in FlowElementReferencesTargetFlowElements.GetLinksToSourceFlowElements(target))
+            foreach (var linkToTarget in FlowElementReferencesTargetFlowElements.GetLinksToSourceFlowElements(target))
             {
-                FlowElementReferencesTargetFlowElements linkToTarget = x;
-
                 if (type == SelectedCompartmentPartType.SelectedEntireElement ||
                     type == SelectedCompartmentPartType.SelectedEntireFieldsCompartment)
                 {
@@ -113,9 +111,8 @@ namespace ValraLix.Flow.DataFlow
                 }
             }
 
-            foreach (var x in linksToDelete)
+            foreach (var toDelete in linksToDelete)
             {
-                FlowElementReferencesTargetFlowElements toDelete = x;
                 toDelete.Delete();
             }
         }

@@ -46,9 +46,8 @@ namespace ValraLix.Dsl
         {
             Dictionary<KEY, List<TYPE>> dict = new Dictionary<KEY, List<TYPE>>();
 
-            foreach (var je in uniqueElements)
+            foreach (var d in uniqueElements)
             {
-                TYPE d = je;
                 KEY key = getKey(d);
                 if (!dict.ContainsKey(key))
                     dict.Add(key, new List<TYPE>());
