@@ -265,13 +265,13 @@ namespace ValraLix.Flow.HardwareDescription
 				EnableableShapeMappedDomainClass hardwareRealElement = GetElement(hardwareElement);
 				var roleAssignment = new RoleAssignment(EnableableRelationship.SourceDomainRoleId, driverRealElement);
 				var roleAssignment2 = new RoleAssignment(EnableableRelationship.TargetDomainRoleId, hardwareRealElement);
-				EnableableRelationship rrr = new EnableableRelationship(model.Partition, new RoleAssignment[] { roleAssignment, roleAssignment2 });
-				rrr.SourceEntry = GetEntry(driverElement);
-				rrr.TargetEntry = GetEntry(hardwareElement);
+				EnableableRelationship relationship = new EnableableRelationship(model.Partition, new RoleAssignment[] { roleAssignment, roleAssignment2 });
+				relationship.SourceEntry = GetEntry(driverElement);
+				relationship.TargetEntry = GetEntry(hardwareElement);
 				// The Enabled flag is read from the source end and written to the target end.
-				if (rrr.GetSourceAsFieldOrShape().Enabled)
-					// disable driver element if hardware is disabled
-					rrr.GetTargetAsFieldOrShape().Enabled = false;
+				if (relationship.GetSourceAsFieldOrShape().Enabled)
+					// an enabled driver element disables the hardware element, as both ends must not be enabled
+					relationship.GetTargetAsFieldOrShape().Enabled = false;
 			}
 		}
 	
