@@ -201,6 +201,7 @@ namespace ValraLix.Flow.UiSupportPackage
                 if( !selectedProject.FindAllFiles().Any(x => x.get_FileNames(0).Equals(fileDst,StringComparison.InvariantCultureIgnoreCase)) )
                     selectedProject.ProjectItems.AddFromFile(fileDst);
             }
+            zfd.Close();
 
             UIHierarchyExtensions.UIHierarchyItems_RestoreExpandedState(dte2.ToolWindows.SolutionExplorer, nodeStates);
         }
